@@ -1,0 +1,177 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for the game flow controller; every method here only logs a warning, so a subclass named
+/// GameFlowController is expected to supply real behaviour.
+/// </summary>
+public class GameflowControllersBase : MonoBehaviour
+{
+	/// <summary>
+	/// Unity calls this private Start by reflection, so a derived class must declare its own Start
+	/// to replace it.
+	/// </summary>
+	void Start ()
+	{
+		Debug.LogWarning("GamefloController.Start() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should initialize proper GameState and invoke start of the game");
+	}
+
+	/// <summary>
+	/// These methods are not virtual, so a same-named method in a subclass hides them and a call
+	/// through a base-typed reference still reaches this version.
+	/// </summary>
+	public void setPlayerObject(GameObject go)
+	{
+		Debug.LogWarning("GameflowController.setPlayerObject function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should set active player's object components in proper controllers");
+	}
+
+	public void startTimer()
+	{
+		Debug.LogWarning("GameflowController. startTimer() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should start countdown");
+	}
+
+	void countTime()
+	{
+		Debug.LogWarning("GameflowController. countTime() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should count time down to make time challenges work");
+	}
+
+	/// <summary>
+	/// Formats seconds as "mm:ss", dropping fractions; 125.7 gives minutes 2, remainder 5.7,
+	/// seconds 5, so "02:05". Minutes exceed two digits past 99.
+	/// </summary>
+	static string formatTime(float time)
+	{
+		// The cast binds before the division, so the float is truncated first and the division is
+		// integer.
+		int minutes =(int) time / 60;
+		time %= 60;
+		int seconds =(int) time;
+		string timer = minutes.ToString("00") + ":" + seconds.ToString("00");
+
+		return timer;
+	}
+
+	public void TimeOver()
+	{
+		Debug.LogWarning("GameflowController. TimeOver() function not set, using parent method which does nothing." + 
+			"To make this method work create it in GameFlowController. It should process the end of time challenge");
+	}
+
+	public void endTimeChallenge()
+	{
+		Debug.LogWarning("GameflowController. endTimeChallenge() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should process completion of time challenge to make timeChallengesWork");
+	}
+
+	/// <summary>
+	/// Reads the shared GameState flag, so pause and resume overrides must keep pausedGame in step
+	/// or toggling flips the wrong way.
+	/// </summary>
+	public void togglePause()
+	{
+		if (GameState.Instance.pausedGame)
+			resumeGame();
+		else
+			pauseGame();
+	}
+
+	public void pauseGame()
+	{
+		Debug.LogWarning("GameflowController.pauseGame() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should pause the game and change GameState");
+	}
+	
+	/// <summary>
+	/// Always returns false in this base version.
+	/// </summary>
+	bool pauseTime()
+	{
+		Debug.LogWarning("GameflowController. pauseTime() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should pause the time and save stats");
+		return false;
+	}
+
+	void hideHud()
+	{
+		Debug.LogWarning("GameflowController.hideHud() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should hide hud");
+	}
+	
+	public void resumeGame()
+	{
+		Debug.LogWarning("GameflowController. resumeGame() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should resume game, restore time and show proper hud or other GUI stuff");
+			
+	}
+
+	public void invokeInitializationSaved(float timeToInitialize)
+	{
+		Debug.LogWarning("GameflowController.invokeInitializationSaved() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should invoke scene initialization that changes GameState");	
+	}
+
+	public void invokeGameStart(float timeToStartGame)
+	{
+		Debug.LogWarning("GameflowController. invokeGameStart() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should invoke game start after specified time");	
+	}
+
+	public void actualGameStart()
+	{
+		Debug.LogWarning("GameflowController. actualGameStart function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should start the game");	
+	}
+
+	void actualSceneInitialized()
+	{
+		Debug.LogWarning("GameflowController. actualSceneInitialized function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should save that the scene has been initialized and allowed movement");	
+	}
+
+	public void timeChallengeActivatorEntered()
+	{
+		Debug.LogWarning("GameflowController. timeChallengeActivatorEntered function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should process what happend when player enters time challenge trigger");	
+	}
+
+	public void startTimeChallengeCount()
+	{
+		Debug.LogWarning("GameflowController.startTimeChallengeCount function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should start time challenge timer");	
+	}
+
+	public void reactivateTimeChallengeActivator(float timeToActivate)
+	{
+		Debug.LogWarning("GameflowController.reactivateTimeChallengeActivator() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should be created to make time challenge work");	
+	}
+
+	public void reactivateTC()
+	{
+
+		Debug.LogWarning("GameflowController.reactivateTC() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should reactivate time cahllenge object on the scene");	
+	}
+
+	public void startTimeChallenge()
+	{
+		Debug.LogWarning("GameflowController.startTimeChallenge() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should startTimeChallenge");	
+	}
+
+	void sendEmptyStringsAfterCountdown()
+	{
+		Debug.LogWarning("GameflowController.sendEmptyStringsAfterCountdown() function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should sent empty string after countdown to hide label");	
+	}
+
+	public void toggleInteraction()
+	{
+		Debug.LogWarning("GameflowController. toggleInteraction function not set, using parent method which does nothing." +
+			"To make this method work create it in GameFlowController. It should be used to activate and desactivate interaction");
+	}
+
+}
