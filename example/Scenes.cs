@@ -16,6 +16,10 @@ namespace Example
             RegisterMultiplayer();
             RegisterLevels();
             RegisterExtras();
+            RegisterLevel();
+            RegisterMovement();
+            RegisterCamera();
+            RegisterFun();
             Host.Build(() =>
             {
                 var cat = new GameObject(PlayerPrefabName);
@@ -44,6 +48,10 @@ namespace Example
         static partial void RegisterMultiplayer();
         static partial void RegisterLevels();
         static partial void RegisterExtras();
+        static partial void RegisterLevel();
+        static partial void RegisterMovement();
+        static partial void RegisterCamera();
+        static partial void RegisterFun();
         static partial void PrefabCore(GameObject cat);
         static partial void PrefabMovement(GameObject cat);
         static partial void PrefabCamera(GameObject cat);
