@@ -5,6 +5,8 @@ public class UIWidget : MonoBehaviour { public float alpha = 1f; }
 
 public class UITexture : UIWidget { public Texture mainTexture { get; set; } }
 
+public class UILabel : UIWidget { public string text = ""; }
+
 public class UIPanel : MonoBehaviour { public int depth; public float alpha = 1f; }
 
 public class UIInput : MonoBehaviour { public string value = ""; }
