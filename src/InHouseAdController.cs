@@ -233,7 +233,7 @@ public class InHouseAdController : MonoBehaviour {
                 this.inHouseAds[currentlyShowingInterstitial].serverData.ID,
                 this.inHouseAds[currentlyShowingInterstitial].serverData.targetGameName,
                 true,
-                this.currentlyShowingbannerTexture,
+                this.currentlyShowingInterstitialTexture,
                 (InHouseAdDisplaySettings.Instance.CurrentSpecialEvent != string.Empty) ? InHouseAdDisplaySettings.Instance.CurrentSpecialEvent : "NONE"
             );
         }

@@ -24,18 +24,20 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool done;
+        readonly Task task;
         byte[] data = new byte[0];
         string failure;
 
         public WWW(string url)
         {
             this.url = url;
-            Task.Run(Download);
+            task = Task.Run(Download);
         }
 
         public string url { get; }
-        public bool isDone => done;
-        public bool keepWaiting => !done;
+        // The frame waits (up to 10 s) for the download, so the frame it completes in does not depend on the machine.
+        public bool isDone => done || (task.Wait(10000) && done);
+        public bool keepWaiting => !isDone;
         public string error => done ? failure : null;
         public byte[] bytes => done ? data : new byte[0];
         public string text
