@@ -845,6 +845,11 @@ public static class PrefsKeysMain
   //SET AND GET FUNCTIONS - RATING
   //---------------------------------------
 
+  public static int getRaterAskedCount()
+  {
+    return SimpleCrypt.GetInt(raterAskedCount);
+  }
+
   public static int getRaterAskedCount(int defaultValue)
   {
     return SimpleCrypt.GetInt(raterAskedCount, defaultValue);
@@ -855,10 +860,20 @@ public static class PrefsKeysMain
     SimpleCrypt.SetInt(raterAskedCount, value);
   }
 
+  public static void increaseRaterAskedCount()
+  {
+    increaseRaterAskedCount(1);
+  }
+
   public static void increaseRaterAskedCount(int value)
   {
     // A missing count starts at 0 before the increment is added.
     SimpleCrypt.SetInt(raterAskedCount, getRaterAskedCount(0) + value);
+  }
+
+  public static int getRaterWasAskedAtSceneCount()
+  {
+    return SimpleCrypt.GetInt(raterAskedLastTimeLevelsCount);
   }
 
   public static int getRaterWasAskedAtSceneCount(int defaultValue)
