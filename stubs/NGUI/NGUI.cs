@@ -67,3 +67,12 @@ public class TweenAlpha : UITweener
     }
     protected override void Sample(float f) { value = from * (1f - f) + to * f; }
 }
+
+// A button's click wiring as set in the inspector: OnClick (sent by NGUI's UICamera to the clicked object) sends
+// functionName, with the button as argument, to target (the button itself when unset).
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick() { if (!string.IsNullOrEmpty(functionName)) (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}
