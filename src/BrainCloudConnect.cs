@@ -16,6 +16,9 @@ public class BrainCloudConnect : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
+        // Saved data is set up and the stats counter started once per launch, before the backend.
+        FindObjectOfType<PrefsInitializer>().initializeAll();
+        GeneralStatsCounter.Instance.StartStatsCounter();
         Application.runInBackground = true;
         BrainCloudWrapper.Initialize();
         // Sign-in waits 10 seconds. The list gives one timeout per attempt for other requests, 8
