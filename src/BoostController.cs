@@ -138,6 +138,14 @@ public class BoostController : MonoBehaviour {
 		}
 	}
 
+	void Update(){
+		if (releasing) {
+			release();
+		} else {
+			charge();
+		}
+	}
+
 	void charge(){
 		// Scaled by frame time: at chargeTimeStep 0.01 a full charge takes 100 seconds.
 		chargedAmount += chargeTimeStep * Time.deltaTime;
