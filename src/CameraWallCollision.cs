@@ -21,6 +21,7 @@ public class CameraWallCollision : MonoBehaviour {
 
 		// Начальная дистанция между камерой и персонажем
 		cameraStartDistance = (_transform.position - Target.position).sqrMagnitude;
+		currentCameraDistance = cameraStartDistance;
 
 		ray = new RaycastHit ();
 	}
@@ -38,7 +39,7 @@ public class CameraWallCollision : MonoBehaviour {
 				currentCameraDistance = (_transform.position - Target.position).sqrMagnitude; // Возвращаем новое растоянние между камерой и персонажем
 
 				// Если камера выходит за пределы - возвращаем на место
-				if(currentCameraDistance > cameraStartDistance / 3.5f){
+				if(currentCameraDistance < cameraStartDistance / 3.5f){
 					currentCameraDistance = cameraStartDistance / 3.5f;
 				}
 			}

@@ -1,0 +1,217 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class CameraTests : Harness
+    {
+        static GameObject Wall(Vector3 at)
+        {
+            var wall = new GameObject("Wall") { layer = 10 };
+            wall.transform.position = at;
+            wall.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 0.2f);
+            return wall;
+        }
+
+        [Fact]
+        public void AntiWallBringsTheFollowCameraInFrontOfAWallAndEasesItBack()
+        {
+            Setup();
+            CamSmoothFollow follow = null;
+            GameObject wall = null;
+            Host.Build(() =>
+            {
+                var player = new GameObject("Player").transform;
+                player.position = new Vector3(0f, 0f, 10f);
+                follow = new GameObject("Camera").AddComponent<CamSmoothFollow>();
+                follow.target = player;
+                var antiWall = follow.gameObject.AddComponent<CameraAntiWall>();
+                antiWall.playerTransform = player;
+                antiWall.mask = 1 << 10;
+                antiWall.camera_height = 1f;
+                wall = Wall(new Vector3(0f, 0f, 8f));
+            });
+            Host.Advance(2f);
+            Assert.InRange(follow.distance, 1.85f, 1.95f);
+            Assert.InRange(follow.transform.position.z, 8.05f, 8.15f);
+            Assert.Equal(1f, follow.transform.position.y, 2);
+
+            wall.SetActive(false);
+            Host.Advance(2f);
+            Assert.Equal(3f, follow.distance, 2);
+            Assert.Equal(7f, follow.transform.position.z, 2);
+        }
+
+        [Fact]
+        public void WallCollisionMovesAndTiltsTheCameraInWhileAWallIsRightBehindTheTarget()
+        {
+            Setup();
+            Transform cam = null, target = null;
+            GameObject wall = null;
+            Host.Build(() =>
+            {
+                target = new GameObject("Target").transform;
+                target.position = new Vector3(0f, 0f, 10f);
+                cam = new GameObject("Camera").transform;
+                cam.position = new Vector3(0f, 1f, 7f);
+                cam.LookAt(target);
+                var collision = cam.gameObject.AddComponent<CameraWallCollision>();
+                collision.Target = target;
+                collision.mask = 1 << 10;
+                wall = Wall(new Vector3(0f, 0f, 9.3f));
+            });
+            float startDistance = Vector3.Distance(cam.position, target.position), startPitch = cam.eulerAngles.x;
+            Host.Advance(3f);
+            Assert.InRange(Vector3.Distance(cam.position, target.position), startDistance / 1.9f, startDistance / 1.8f);
+            Assert.True(cam.eulerAngles.x > startPitch + 10f);
+
+            wall.SetActive(false);
+            Host.Advance(3f);
+            Assert.InRange(Vector3.Distance(cam.position, target.position), startDistance - 0.01f, startDistance + 0.03f);
+            Assert.InRange(cam.eulerAngles.x, startPitch - 0.3f, startPitch + 0.01f);
+        }
+
+        [Fact]
+        public void LookAtCameraTurnsItsObjectAwayFromTheThirdPersonCamera()
+        {
+            Setup();
+            Transform sign = null, cam = null;
+            Host.Build(() =>
+            {
+                cam = new GameObject("3rdPersonCamera").transform;
+                sign = new GameObject("Sign").transform;
+                sign.position = new Vector3(3f, 0f, 4f);
+                sign.gameObject.AddComponent<LookAtCamera>();
+            });
+            Host.Step();
+            cam.position = new Vector3(3f, 0f, 8f);
+            Host.Step();
+            Assert.Equal(0f, Vector3.Distance(Vector3.back, sign.forward), 3);
+        }
+
+        [Fact]
+        public void JoystickSizeFollowsTheScreenDiagonalInInches()
+        {
+            Setup();
+            EasyJoystick Stick(int width, int height, float dpi)
+            {
+                Screen.SetSize(width, height, dpi);
+                EasyJoystick stick = null;
+                Host.Build(() =>
+                {
+                    stick = new GameObject("Joystick").AddComponent<EasyJoystick>();
+                    var scale = stick.gameObject.AddComponent<JoyStickScale>();
+                    scale.TabletOffset = new Vector2(1f, 2f);
+                    scale.SmallPhoneOffset = new Vector2(3f, 4f);
+                });
+                Host.Step();
+                return stick;
+            }
+            EasyJoystick tablet = Stick(2048, 1536, 264f), small = Stick(1280, 720, 320f), phone = Stick(1920, 1080, 400f);
+            Assert.Equal((100f, 90f, new Vector2(1f, 2f)), (tablet.ZoneRadius, tablet.TouchSize, tablet.JoystickPositionOffset));
+            Assert.Equal((140f, 115f, new Vector2(3f, 4f)), (small.ZoneRadius, small.TouchSize, small.JoystickPositionOffset));
+            Assert.Equal((100f, 30f, Vector2.zero), (phone.ZoneRadius, phone.TouchSize, phone.JoystickPositionOffset));
+        }
+
+        [Fact]
+        public void JoystickFadesOutAndInWhileTheGameIsPaused()
+        {
+            Setup();
+            EasyJoystick stick = null;
+            JoyStickAlphaTween tween = null;
+            Host.Build(() =>
+            {
+                stick = new GameObject("Joystick").AddComponent<EasyJoystick>();
+                tween = stick.gameObject.AddComponent<JoyStickAlphaTween>();
+                tween.fadeDuration = 0.5f;
+            });
+            Time.timeScale = 0f;
+            tween.fade(true);
+            Host.Advance(1f);
+            Assert.True(stick.enabled);
+            Assert.Equal(1f, stick.areaColor.a);
+
+            tween.fade(false);
+            Host.Step();
+            Assert.True(stick.enabled);
+            Assert.Equal(0f, stick.touchColor.a);
+            Host.Advance(0.5f);
+            Assert.True(stick.areaColor.a > 0.9f);
+
+            tween.fade(true);
+            Host.Advance(0.26f);
+            Assert.InRange(stick.areaColor.a, 0.45f, 0.55f);
+            Assert.True(stick.enabled);
+            Host.Advance(0.26f);
+            Assert.False(stick.enabled);
+        }
+
+        [Fact]
+        public void KeyboardDrivesTheJoystickOnlyInTheWindowsPlayer()
+        {
+            foreach (string platform in new[] { "WindowsPlayer", "Android" })
+            {
+                Settings["GAME_PLATFORM"] = platform;
+                Setup();
+                EasyJoystick stick = null;
+                Host.Build(() =>
+                {
+                    stick = new GameObject("Joystick").AddComponent<EasyJoystick>();
+                    stick.gameObject.AddComponent<ManualControl>().Joystick = stick;
+                });
+                Host.SetAxis("Horizontal", 0.5f);
+                Host.SetAxis("Vertical", -1f);
+                Host.Step();
+                bool windows = platform == "WindowsPlayer";
+                Assert.Equal(windows ? new Vector2(0.5f, -1f).normalized : Vector2.zero, stick.JoystickValue);
+                Assert.Equal(!windows, stick.visible);
+            }
+        }
+
+        [Fact]
+        public void OldCatControllerWalksRunsJumpsAndIdlesFromTheJoystick()
+        {
+            Setup();
+            EasyJoystick stick = null;
+            Animation anim = null;
+            Rigidbody body = null;
+            CatController cat = null;
+            Host.Build(() =>
+            {
+                var go = new GameObject("Cat");
+                body = go.AddComponent<Rigidbody>();
+                body.useGravity = false;
+                anim = go.AddComponent<Animation>();
+                foreach (string clip in new[] { "A_walk", "A_run", "A_idle", "A_jump_idle" })
+                    anim.AddClip(new AnimationClip { name = clip, length = 1f, wrapMode = WrapMode.Loop }, clip);
+                stick = new GameObject("Joystick").AddComponent<EasyJoystick>();
+                stick.receiverGameObject = go;
+                cat = go.AddComponent<CatController>();
+                cat.joyStick = stick;
+                cat.jumpVelocity = 4f;
+            });
+            stick.SetValue(new Vector2(0f, 0.4f));
+            Host.Step();
+            Assert.True(anim.IsPlaying("A_walk"));
+            Assert.Equal(0.9f, anim["A_walk"].speed, 3);
+            stick.SetValue(new Vector2(0f, -0.7f));
+            Host.Step();
+            Assert.Equal(1f, anim["A_walk"].speed, 3);
+            stick.SetValue(new Vector2(0f, 1f));
+            Host.Step();
+            Assert.True(anim.IsPlaying("A_run"));
+            Assert.Equal(1.15f, anim["A_run"].speed, 3);
+
+            stick.SetValue(Vector2.zero);
+            Host.Advance(1.2f);
+            Assert.True(anim.IsPlaying("A_idle"));
+
+            cat.jump();
+            Assert.Equal(4f, body.velocity.y);
+            Assert.True(anim.IsPlaying("A_jump_idle"));
+            stick.SetValue(new Vector2(0f, 0.4f));
+            Host.Step();
+            Assert.True(anim.IsPlaying("A_jump_idle"));
+        }
+    }
+}
