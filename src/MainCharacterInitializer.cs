@@ -28,7 +28,7 @@ public class MainCharacterInitializer : MonoBehaviour {
             return timeChallengeSpawnPoint;
         }
         LevelParams cameFromLevel = PrefsKeys.getDoorFrom();
-        if (cameFromLevel.type == LevelParams.LEVEL_TYPE.STARTUP) {
+        if (cameFromLevel.type == PrefsKeys.LevelType.None) {
             return defaultSpawnPoint;
         }
         if (doorSpawnPoints == null || doorSpawnPoints.Count < 1) {
