@@ -5,6 +5,8 @@ public class UIWidget : MonoBehaviour { public float alpha = 1f; }
 
 public class UITexture : UIWidget { public Texture mainTexture { get; set; } }
 
+public class UILabel : UIWidget { public string text = ""; }
+
 public class UIPanel : MonoBehaviour { public int depth; public float alpha = 1f; }
 
 public class UIInput : MonoBehaviour { public string value = ""; }
@@ -66,4 +68,13 @@ public class TweenAlpha : UITweener
         set { var w = GetComponent<UIWidget>(); var p = GetComponent<UIPanel>(); if (w != null) w.alpha = value; else if (p != null) p.alpha = value; else own = value; }
     }
     protected override void Sample(float f) { value = from * (1f - f) + to * f; }
+}
+
+// A button's click wiring as set in the inspector: OnClick (sent by NGUI's UICamera to the clicked object) sends
+// functionName, with the button as argument, to target (the button itself when unset).
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick() { if (!string.IsNullOrEmpty(functionName)) (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }
