@@ -60,10 +60,9 @@ public class CameraController : MonoBehaviour {
 
 	public void toggleActiveCamera(bool is3personActive){
 
-		// These resets are overwritten by the branch below, which always sets one of the two flags
-		// true.
+		// Both flags are cleared; the branch below sets the one of the view switched to.
 		camera1pActive = false;
-		camera3pActive = true;
+		camera3pActive = false;
 
 		// Each camera is switched on before the other is switched off, so one view always renders;
 		// a missing target camera leaves the current one running.
