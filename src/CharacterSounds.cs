@@ -117,13 +117,13 @@ public class CharacterSounds : MonoBehaviour {
         {
             if (sound.group != null && sound.group != string.Empty)
             {
-                SoundManager.PlaySFX(go, SoundManager.LoadFromGroup(sound.group), false, SoundManager.GetVolumeSFX() * volume, SoundManager.GetPitchSFX() * pitch, float.MaxValue);
+                SoundManager.PlaySFX(go, SoundManager.LoadFromGroup(sound.group), false, 0f, SoundManager.GetVolumeSFX() * volume, SoundManager.GetPitchSFX() * pitch);
             }
         }
         else if (sound.clips != null && sound.clips.Count > 0)
         {
             AudioClip _sound = sound.clips[Random.Range(0, sound.clips.Count)];
-            SoundManager.PlaySFX(go, _sound, false, SoundManager.GetVolumeSFX() * volume, SoundManager.GetPitchSFX() * pitch, float.MaxValue);
+            SoundManager.PlaySFX(go, _sound, false, 0f, SoundManager.GetVolumeSFX() * volume, SoundManager.GetPitchSFX() * pitch);
         }
     }
 
@@ -148,13 +148,13 @@ public class CharacterSounds : MonoBehaviour {
 			if (sound.group != null && sound.group != string.Empty)
 			{
 				// The AudioSource overloads pass volume and pitch without the global SFX scaling.
-				SoundManager.PlaySFX(audioSource_, SoundManager.LoadFromGroup(sound.group), false, volume, pitch);
+				SoundManager.PlaySFX(audioSource_, SoundManager.LoadFromGroup(sound.group), false, 0f, volume, pitch);
 			}
         }
         else if (sound.clips != null && sound.clips.Count > 0)
         {
             AudioClip _sound = sound.clips[Random.Range(0, sound.clips.Count)];
-            SoundManager.PlaySFX(audioSource_, _sound, false, volume, pitch);
+            SoundManager.PlaySFX(audioSource_, _sound, false, 0f, volume, pitch);
         }
 	}
 

@@ -78,14 +78,15 @@ public class GeneralStatsCounter : MonoBehaviour {
 	void OnApplicationPause(bool pause) {	//not perfect (pause, focus)
 		checkAndSendTimeMilestone();
 		if(pause){
-			// On pause the baseline is only reset, not saved, so time spent in the background is
-			// dropped rather than counted as active.
-			startTimeActive();
+			// On pause the active time so far is saved, and the baseline is reset on resume, so
+			// time spent in the background is not counted as active.
+			saveTimeActive();
 			if(Application.loadedLevelName.Contains("Level")){
 				stopCountingGameplayTime();
 			}
 		}
 		else {
+			startTimeActive();
 			Instance.addTotalAppActivations(1);
 			reenableSound();
 			// Sound is restored now and again after 3 seconds, in case the audio listener is
