@@ -64,7 +64,7 @@ namespace Example
 
         static string StatsStatus()
         {
-            var s = "played=" + PrefsKeysMain.getTotalTimePlayed().ToString("0.0", CultureInfo.InvariantCulture) + "s activations="
+            var s = "played=" + PrefsKeysMain.getTotalTimePlayed(0f).ToString("0.0", CultureInfo.InvariantCulture) + "s activations="
                 + PrefsKeysMain.getTotalAppActiveCnt() + " milestones=" + (PrefsKeysMain.getTimeMilestone() + 1);
             var tv = GameObject.Find("TV");
             if (tv != null)
