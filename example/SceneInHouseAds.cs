@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Example
 {
     // The FeedbackGUI prefab (InfoFeedback loads it from Resources): feedback popup, loading bar, the in-house
-    // interstitial panel and the banner. Press them with `click InHouseAdGUI inHouseAdPressed_Interstitial`,
-    // `click InHouseAdGUI hideInHouseAdInterstitial` (close) and `click InHouseAdBanner bannerPressed` (or `key b`).
+    // interstitial panel and the banner. Press them with `click InHouseAdInterstitialGraphics OnClick`,
+    // `click InHouseAdCloseButton OnClick` (close) and `click InHouseAdBannerGraphics OnClick` (or `key b`).
     public static partial class Scenes
     {
         static partial void RegisterExtras()
@@ -27,13 +27,17 @@ namespace Example
                 var adGui = Child(root, "InHouseAdGUI").AddComponent<InHouseAdGUIController>();
                 var interstitial = Child(root, "InHouseAdInterstitial");
                 adGui.inHouseAdPanelAnimation_Interstitial = Panel(interstitial);
-                adGui.adGraphicsInterstitial = Child(interstitial, "InHouseAdInterstitialGraphics").AddComponent<UITexture>();
+                var graphics = Button("InHouseAdInterstitialGraphics", adGui.gameObject, "inHouseAdPressed_Interstitial");
+                graphics.transform.parent = interstitial.transform;
+                adGui.adGraphicsInterstitial = graphics.AddComponent<UITexture>();
+                Button("InHouseAdCloseButton", adGui.gameObject, "hideInHouseAdInterstitial").transform.parent = graphics.transform;
                 gui.inHouseAdGUI = adGui;
 
                 var banner = Child(root, "InHouseAdBanner").AddComponent<InHouseAdBanner>();
                 var bannerPanel = Child(banner.gameObject, "InHouseAdBannerPanel");
-                banner.banner = new BannerAnchors { bannerAnimation = Panel(bannerPanel, SlideAnimation.down),
-                    bannerTexture = Child(bannerPanel, "InHouseAdBannerGraphics").AddComponent<UITexture>() };
+                var bannerGraphics = Button("InHouseAdBannerGraphics", banner.gameObject, "bannerPressed");
+                bannerGraphics.transform.parent = bannerPanel.transform;
+                banner.banner = new BannerAnchors { bannerAnimation = Panel(bannerPanel, SlideAnimation.down), bannerTexture = bannerGraphics.AddComponent<UITexture>() };
                 Host.RegisterAsset("FeedbackGUI", root);
             });
             Program.StatusParts.Add(() => (GameObject.Find("InHouseAdInterstitialGraphics") != null ? "inHouseInterstitial=shown " : "")
