@@ -6,9 +6,16 @@ public class GameflowController : GameflowControllersBase {
     public GameObject player;
     // Use this for initialization
     void Start () {
-
-        // The scene needs an object tagged Player, and moveController must be assigned.
-        player = GameObject.FindGameObjectWithTag("Player");
-        moveController.setPlayerObject(player);
+        GameState.Instance.timeChallenge = RoomConnectionHandler.TimeChallenge;
 	}
+
+    // The local cat is made once the room is joined; ObjectInitializer hands it back through setPlayerObject.
+    void OnJoinedRoom () {
+        FindObjectOfType<ObjectInitializer>().initializeScene(this);
+    }
+
+    public new void setPlayerObject (GameObject go) {
+        player = go;
+        moveController.setPlayerObject(player);
+    }
 }

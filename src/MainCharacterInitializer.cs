@@ -48,9 +48,9 @@ public class MainCharacterInitializer : MonoBehaviour {
 	public GameObject InitializeCharacter(CharacterData playerCharacter) {
         GameObject player = null;
         Transform sp = getSpawnPoint();
-        // The prefab is created at the spawn point's position and rotation. A null spawn point
-        // throws here.
-        player = Instantiate(playerCharacter.characterPrefab, sp.position, sp.rotation) as GameObject;
+        // The prefab is created for the room, owned by the local player, at the spawn point's
+        // position and rotation. A null spawn point throws here.
+        player = PhotonNetwork.Instantiate(playerCharacter.characterPrefab.name, sp.position, sp.rotation, 0);
         CharacterStats player_stats = player.GetComponent<CharacterStats>();
         player_stats.walkStats.data  = playerCharacter.stats;
         player_stats.attackStats.stats = playerCharacter.attackStats;

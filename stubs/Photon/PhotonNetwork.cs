@@ -51,7 +51,8 @@ public static class PhotonNetwork
     }
 
     public static bool connected => offline || state == ConnectionState.Connected;
-    public static bool connectedAndReady => connected;
+    // Ready for the server's matchmaking: offline mode has no server, so the level's offline branch (RoomConnectionHandler) takes it.
+    public static bool connectedAndReady => !offline && state == ConnectionState.Connected;
     public static ConnectionState connectionState => offline ? ConnectionState.Connected : state;
     public static string playerName { get => local.name; set => local.name = value; }
     public static PhotonPlayer player => local;
@@ -190,7 +191,7 @@ public static class PhotonNetwork
 
     static bool Ready(string operation)
     {
-        if (connectedAndReady && current == null) return true;
+        if (connected && current == null) return true;
         Debug.LogError("Photon: " + operation + " failed, " + (current != null ? "already in room " + current.name : "not connected"));
         return false;
     }
