@@ -8,10 +8,18 @@ public class NetworkPlayer : Photon.PunBehaviour {
 	public static NetworkPlayer MyInstance;
 	public int Score;
 
+	private NetworkPlayerList playerList;
+
 	private void Awake() {
 		if (photonView.isMine) {
 			MyInstance = this;
 		}
-		FindObjectOfType<NetworkPlayerList>().RegisterNetworkPlayer(this);
+		playerList = FindObjectOfType<NetworkPlayerList>();
+		playerList.RegisterNetworkPlayer(this);
+	}
+
+	// A cat removed with its room (PUN clears them on leaving) leaves the list as well.
+	private void OnDestroy() {
+		playerList.GetNetworkPlayers().Remove(this);
 	}
 }

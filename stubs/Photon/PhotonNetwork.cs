@@ -216,6 +216,9 @@ public static class PhotonNetwork
         if (current.players.Count == 0) rooms.Remove(current);
         current = null;
         local.ID = -1;
+        // As PUN cleans up on leaving: what PhotonNetwork.Instantiate made goes, scene views (owner 0) stay.
+        foreach (var view in Object.FindObjectsOfType<PhotonView>())
+            if (view.ownerId != 0) Object.Destroy(view.gameObject);
     }
 
     // Results reach the scripts on the next frame, as a server's answer would; a disconnect drops what is still pending.
