@@ -11,6 +11,7 @@ public static class PhotonNetwork
     const int MaxViewIds = 1000;
     internal static readonly List<Room> rooms = new List<Room>();
     static readonly List<Action> queue = new List<Action>();
+    static readonly List<GameObject> instantiated = new List<GameObject>();
     static readonly System.Random random = new System.Random();
     static bool offline;
     static ConnectionState state;
@@ -26,7 +27,7 @@ public static class PhotonNetwork
 
     internal static void Reset()
     {
-        rooms.Clear(); queue.Clear();
+        rooms.Clear(); queue.Clear(); instantiated.Clear();
         offline = false; state = ConnectionState.Disconnected; current = null;
         local = new PhotonPlayer(true, -1, "");
         generation++; serialMatch = 0; lastSerialize = 0f;
@@ -185,7 +186,7 @@ public static class PhotonNetwork
         int viewID = view.viewID, ownerId = view.ownerId;
         view.viewID = owner.ID * MaxViewIds + ++owner.lastViewId;
         view.ownerId = owner.ID;
-        try { return (GameObject)Object.Instantiate(prefab, position, rotation); }
+        try { var go = (GameObject)Object.Instantiate(prefab, position, rotation); instantiated.Add(go); return go; }
         finally { view.viewID = viewID; view.ownerId = ownerId; }
     }
 
@@ -216,9 +217,9 @@ public static class PhotonNetwork
         if (current.players.Count == 0) rooms.Remove(current);
         current = null;
         local.ID = -1;
-        // As PUN cleans up on leaving: what PhotonNetwork.Instantiate made goes, scene views (owner 0) stay.
-        foreach (var view in Object.FindObjectsOfType<PhotonView>())
-            if (view.ownerId != 0) Object.Destroy(view.gameObject);
+        // As PUN cleans up on leaving: what was instantiated in the room goes, scene objects stay.
+        foreach (var go in instantiated) if (go != null) Object.Destroy(go);
+        instantiated.Clear();
     }
 
     // Results reach the scripts on the next frame, as a server's answer would; a disconnect drops what is still pending.
