@@ -5,8 +5,9 @@ using UnityEngine;
 namespace Example
 {
     // Level_1_New's core: the room connection (offline panel, connection dialog), the player list with the cat skins,
-    // spawn points, the game flow with the character initializer, the back button (`click BackButton back`,
-    // `click BackButton restart`, `click ConnectionDialog back`), and the player prefab's network and stats parts.
+    // spawn points, the game flow with the character initializer, the back and restart buttons (`click BackButton OnClick`,
+    // `click RestartButton OnClick`, the dialog's `click ConnectionDialogButton OnClick`), and the player prefab's network
+    // and stats parts.
     public static partial class Scenes
     {
         static partial void RegisterLevel()
@@ -41,6 +42,7 @@ namespace Example
             new GameObject("OfflinePanel");
             var dialog = new GameObject("ConnectionDialog");
             dialog.SetActive(false);
+            Button("ConnectionDialogButton", dialog, "back").transform.parent = dialog.transform;
             var network = new GameObject("Network");
             network.AddComponent<NetworkConnector>();
             network.AddComponent<RoomConnector>();
@@ -67,7 +69,9 @@ namespace Example
             characterInit.defaultSpawnPoint = Point(spawns, "DefaultSpawnPoint", new Vector3(0f, 0.5f, 0f));
             characterInit.timeChallengeSpawnPoint = Point(spawns, "TimeChallengeSpawnPoint", new Vector3(0f, 0.5f, 10f));
             characterInit.doorSpawnPoints = new List<CharacterSpawnPoint>();
-            new GameObject("BackButton").AddComponent<BackButtonReceiver>();
+            var back = Button("BackButton", null, "back");
+            back.AddComponent<BackButtonReceiver>();
+            Button("RestartButton", back, "restart");
         }
 
         static Transform Point(GameObject parent, string name, Vector3 position)
@@ -78,19 +82,14 @@ namespace Example
             return point.transform;
         }
 
-        // The character list, for a level started without the launch scene that keeps it.
+        // The launch scene's character list, for a level started without it.
         static void CharactersForLevel()
         {
             var cat = Resources.Load(PlayerPrefabName) as GameObject;
             new GameObject("MainCharactersSingleton").AddComponent<MainCharacters>().characters = new List<CharacterData>
             {
-                new CharacterData { displayName = "Tom", characterPrefab = cat, mass = 1f, scale = 1f, cameraDistance = 4f,
-                    stats = new WalkingPlayerStatsSerial(), attackStats = new AttackPlayerStatsSerial(), boostStats = new BoostPlayerStatsSerial(),
-                    prefsParams = new StuffParams(PrefsKeys.StuffType.Character, 0, true, true, true, true) },
-                new CharacterData { displayName = "Bella", characterPrefab = cat, mass = 0.8f, scale = 0.8f, cameraDistance = 3f, lookatHeight = 0.25f,
-                    stats = new WalkingPlayerStatsSerial { WALK_SPEED = 2.5f, RUN_SPEED = 6f, JUMP_SPEED = 6f },
-                    attackStats = new AttackPlayerStatsSerial { range = 0.8f }, boostStats = new BoostPlayerStatsSerial(),
-                    prefsParams = new StuffParams(PrefsKeys.StuffType.Character, 1, true, true, false, false) },
+                LaunchCharacter(0, "Tabby", cat, 1f, new WalkingPlayerStatsSerial()),
+                LaunchCharacter(1, "Big Tom", cat, 1.3f, new WalkingPlayerStatsSerial { WALK_SPEED = 1.8f, RUN_SPEED = 4.5f, JUMP_SPEED = 4.5f }),
             };
         }
 
@@ -103,10 +102,11 @@ namespace Example
             if (me == null) return text + " cat=none";
             var stats = me.GetComponent<CharacterStats>();
             var walk = stats.walkStats.data;
-            return text + " cat=" + me.name + " mine=" + me.photonView.isMine + " owner=" + me.photonView.ownerId
+            return text + " cat=" + me.name + " character=" + MainCharacters.Instance.characters[PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Character)].displayName
+                + " mine=" + me.photonView.isMine + " owner=" + me.photonView.ownerId
                 + " at=" + me.transform.position + " skin=" + me.GetComponent<NetworkCatMaterial>().renderer.material.name
-                + " score=" + me.Score + string.Format(CultureInfo.InvariantCulture, " walk={0} run={1} jump={2} scale={3} mass={4}",
-                    walk.WALK_SPEED, walk.RUN_SPEED, walk.JUMP_SPEED, me.transform.localScale.x, me.rigidbody.mass);
+                + " score=" + me.Score + string.Format(CultureInfo.InvariantCulture, " walk={0} run={1} jump={2} scale={3} lookat={4}",
+                    walk.WALK_SPEED, walk.RUN_SPEED, walk.JUMP_SPEED, me.transform.localScale.x, stats.lookatHeight);
         }
     }
 }
