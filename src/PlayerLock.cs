@@ -16,6 +16,5 @@ public class PlayerLock : MonoBehaviour {
 	void setMovement(bool allowed) {
 		MoveState.Instance.CanWalk = allowed;
 		MoveState.Instance.CanJump = allowed;
-		MoveState.Instance.canAttack = allowed;
 	}
 }
