@@ -11,6 +11,7 @@ public static class PhotonNetwork
     const int MaxViewIds = 1000;
     internal static readonly List<Room> rooms = new List<Room>();
     static readonly List<Action> queue = new List<Action>();
+    static readonly List<GameObject> instantiated = new List<GameObject>();
     static readonly System.Random random = new System.Random();
     static bool offline;
     static ConnectionState state;
@@ -26,7 +27,7 @@ public static class PhotonNetwork
 
     internal static void Reset()
     {
-        rooms.Clear(); queue.Clear();
+        rooms.Clear(); queue.Clear(); instantiated.Clear();
         offline = false; state = ConnectionState.Disconnected; current = null;
         local = new PhotonPlayer(true, -1, "");
         generation++; serialMatch = 0; lastSerialize = 0f;
@@ -51,7 +52,8 @@ public static class PhotonNetwork
     }
 
     public static bool connected => offline || state == ConnectionState.Connected;
-    public static bool connectedAndReady => connected;
+    // Ready for the server's matchmaking: offline mode has no server, so the level's offline branch (RoomConnectionHandler) takes it.
+    public static bool connectedAndReady => !offline && state == ConnectionState.Connected;
     public static ConnectionState connectionState => offline ? ConnectionState.Connected : state;
     public static string playerName { get => local.name; set => local.name = value; }
     public static PhotonPlayer player => local;
@@ -184,13 +186,13 @@ public static class PhotonNetwork
         int viewID = view.viewID, ownerId = view.ownerId;
         view.viewID = owner.ID * MaxViewIds + ++owner.lastViewId;
         view.ownerId = owner.ID;
-        try { return (GameObject)Object.Instantiate(prefab, position, rotation); }
+        try { var go = (GameObject)Object.Instantiate(prefab, position, rotation); instantiated.Add(go); return go; }
         finally { view.viewID = viewID; view.ownerId = ownerId; }
     }
 
     static bool Ready(string operation)
     {
-        if (connectedAndReady && current == null) return true;
+        if (connected && current == null) return true;
         Debug.LogError("Photon: " + operation + " failed, " + (current != null ? "already in room " + current.name : "not connected"));
         return false;
     }
@@ -215,6 +217,9 @@ public static class PhotonNetwork
         if (current.players.Count == 0) rooms.Remove(current);
         current = null;
         local.ID = -1;
+        // As PUN cleans up on leaving: what was instantiated in the room goes, scene objects stay.
+        foreach (var go in instantiated) if (go != null) Object.Destroy(go);
+        instantiated.Clear();
     }
 
     // Results reach the scripts on the next frame, as a server's answer would; a disconnect drops what is still pending.
