@@ -11,4 +11,22 @@ public class GameflowController : GameflowControllersBase {
         player = GameObject.FindGameObjectWithTag("Player");
         moveController.setPlayerObject(player);
 	}
+
+    // The base's pause methods are not virtual, so these hide them; InputController calls them through this type.
+    public new void pauseGame() {
+        Time.timeScale = 0;
+        GameState.Instance.pausedGame = true;
+    }
+
+    public new void resumeGame() {
+        Time.timeScale = 1;
+        GameState.Instance.pausedGame = false;
+    }
+
+    public new void togglePause() {
+        if (GameState.Instance.pausedGame)
+            resumeGame();
+        else
+            pauseGame();
+    }
 }
