@@ -7,7 +7,7 @@ using UnityEngine;
 public class WalkingController : MonoBehaviour {
 
 	public bool controlWhenMidAir = true;
-	public float maxJumpTimeAfterCollision = 0.5f;
+	public float maxJumpTimeAfterCollision = 1.5f;
 	/// <summary>
 	/// Stick strength (0 to 1) from which the character runs instead of walking.
 	/// </summary>
@@ -79,6 +79,8 @@ public class WalkingController : MonoBehaviour {
 		}
 		MoveState.Instance.isFlying = true;
 		MoveState.Instance.lastJumpTime = Time.time;
+		// Leaving the floor counts as the jump's first collision for maxJumpTimeAfterCollision.
+		MoveState.Instance.lastJumpCollisionTime = Time.time;
 		doubleJumped = false;
 		takeOff();
 	}
