@@ -6,7 +6,7 @@ public class MultiplayerSceneAnalytics : MonoBehaviour {
 	public Checkbox timeChallenge;
 	public Checkbox privateMode;
 	
-	private MultiplayerPanelController multiPanel;
+	public MultiplayerPanelController multiPanel;
 
 	public void backClicked(){
 		AnalyticsController.reportBackClicked(multiPanel.isCustomGameActive);

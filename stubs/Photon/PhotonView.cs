@@ -79,7 +79,7 @@ public class PhotonView : Photon.MonoBehaviour
         bool here = all || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
         if (!PhotonNetwork.offlineMode && !(target == PhotonTargets.MasterClient && here))
         {
-            if (!here) PhotonHost.SentToOthers.Add((viewID, methodName, parameters));
+            PhotonHost.SentToOthers.Add((viewID, methodName, parameters));
             PhotonPlayer sender = PhotonNetwork.player;
             foreach (var copy in FindObjectsOfType<PhotonView>().Where(c => c != this && c.viewID != 0 && c.viewID == viewID && !c.isMine))
                 PhotonNetwork.Later(() => { if (copy != null) copy.Execute(methodName, parameters, sender); });
