@@ -6,9 +6,34 @@ public class GameflowController : GameflowControllersBase {
     public GameObject player;
     // Use this for initialization
     void Start () {
-
-        // The scene needs an object tagged Player, and moveController must be assigned.
-        player = GameObject.FindGameObjectWithTag("Player");
-        moveController.setPlayerObject(player);
+        GameState.Instance.timeChallenge = RoomConnectionHandler.TimeChallenge;
 	}
+
+    // The local cat is made once the room is joined; ObjectInitializer hands it back through setPlayerObject.
+    void OnJoinedRoom () {
+        FindObjectOfType<ObjectInitializer>().initializeScene(this);
+    }
+
+    public new void setPlayerObject (GameObject go) {
+        player = go;
+        moveController.setPlayerObject(player);
+    }
+
+    // The base's pause methods are not virtual, so these hide them; InputController calls them through this type.
+    public new void pauseGame() {
+        Time.timeScale = 0;
+        GameState.Instance.pausedGame = true;
+    }
+
+    public new void resumeGame() {
+        Time.timeScale = 1;
+        GameState.Instance.pausedGame = false;
+    }
+
+    public new void togglePause() {
+        if (GameState.Instance.pausedGame)
+            resumeGame();
+        else
+            pauseGame();
+    }
 }
