@@ -41,12 +41,12 @@ namespace Example
             levels.firstLevelParams = house1;
             levels.levels = new List<LevelData>
             {
-                LaunchLevel(house1, true, 100, 250, 500,
+                LaunchLevel(house1, HouseLevel, true, 100, 250, 500,
                     new RewardData { type = RewardData.RewardType.Level, levelParams = house2, starsToUnlock = 1 },
                     new RewardData { type = RewardData.RewardType.Money, gold = 50, starsToUnlock = 2 }),
-                LaunchLevel(house2, false, 150, 300, 600,
+                LaunchLevel(house2, Level, false, 150, 300, 600,
                     new RewardData { type = RewardData.RewardType.Level, levelParams = garden1, pointsToUnlock = 300 }),
-                LaunchLevel(garden1, false, 200, 400, 800,
+                LaunchLevel(garden1, Level, false, 200, 400, 800,
                     new RewardData { type = RewardData.RewardType.Money, gems = 2, starsToUnlock = 3 }),
             };
 
@@ -65,8 +65,8 @@ namespace Example
             stuff.glasses = new List<StuffData> { LaunchStuff(PrefsKeys.StuffType.Glasses, 0, "Sunglasses", 80, 0) };
         }
 
-        static LevelData LaunchLevel(LevelParams p, bool unlocked, int one, int two, int three, params RewardData[] rewards) =>
-            new LevelData { levelParams = p, sceneName = Level, unlockedByDefault = unlocked, pointsOneStar = one, pointsTwoStar = two,
+        static LevelData LaunchLevel(LevelParams p, string scene, bool unlocked, int one, int two, int three, params RewardData[] rewards) =>
+            new LevelData { levelParams = p, sceneName = scene, unlockedByDefault = unlocked, pointsOneStar = one, pointsTwoStar = two,
                 pointsThreeStar = three, rewards = new List<RewardData>(rewards) };
 
         static CharacterData LaunchCharacter(int number, string name, GameObject prefab, float scale, WalkingPlayerStatsSerial stats) =>

@@ -24,6 +24,11 @@ public class GameState : GameStateBase {
 	public bool parentSwitched;
 	public bool timeChallenge;
 
+	// The mode Levels.loadLevel saved for the level being played.
+	void Awake() {
+		timeChallenge = PrefsKeys.getTimeChallengeActiv();
+	}
+
 	void Start() {
 		initializedScene = true;
 	}

@@ -61,6 +61,7 @@ public class Levels : MonoBehaviour {
 		// index.
 		activeLevelIndex = getLevelIndex(levelParams);
 		isLevelActive = true;
+		GeneralStatsCounter.Instance.addLoadedLevelCount(1);
 
 		PrefsKeys.setTimeChallengeActive(timeChallengeOn);
 
