@@ -28,7 +28,7 @@ namespace Example
                 int gems = int.Parse(a[4]);
                 Call(() => LevelUnlockController.unlockLevel(gems, level));
                 LevelPrefs prefs = PrefsKeys.loadLevelData(level);
-                Console.WriteLine("level " + level.makeString() + " unlocked=" + prefs.unlocked + " purchased=" + prefs.purchased + " gemsSpent=" + PrefsKeysMain.getTotalGemsSpent());
+                Debug.Log("level " + level.makeString() + " unlocked=" + prefs.unlocked + " purchased=" + prefs.purchased + " gemsSpent=" + PrefsKeysMain.getTotalGemsSpent());
                 Host.Step();
             };
             Program.Commands["record"] = a =>
@@ -37,14 +37,14 @@ namespace Example
                 int score = int.Parse(a[4]), previous = PrefsKeys.getLevelKeyInt(level, PrefsKeys.LevelKey.Record);
                 List<RewardData> rewards = Levels.Instance.getRewardsFromScore(previous, score, level);
                 if (score > previous) PrefsKeys.setLevelKeyInt(level, PrefsKeys.LevelKey.Record, score);
-                Console.WriteLine("record " + level.makeString() + " " + previous + " -> " + score + ", rewards: "
+                Debug.Log("record " + level.makeString() + " " + previous + " -> " + score + ", rewards: "
                     + (rewards.Count == 0 ? "none" : string.Join(", ", rewards.Select(Describe))));
             };
             Program.Commands["rater"] = a =>
             {
                 if (a[1] == "yes") { RaterController.raterYesClicked(); return; }
                 bool ask = RaterController.shouldAskForRater(a[1] == "1", int.Parse(a[2]));
-                Console.WriteLine("rater " + (ask ? "ask" : "no") + " (levels loaded " + PrefsKeysMain.getLevelsLoaded() + ")");
+                Debug.Log("rater " + (ask ? "ask" : "no") + " (levels loaded " + PrefsKeysMain.getLevelsLoaded() + ")");
                 if (ask) RaterController.saveRaterDisplayed();
             };
             Program.StatusParts.Add(LevelsStatus);
