@@ -10,7 +10,7 @@ public class AttackPlayerStatsSerial {
 	public float timeBetweenAttacks = 0.5f;
 	public float attackSphereRadius = 0.3f;
 	public float range = 1f;
-	public float force = 10f;
+	public float force = 500f;
 	public bool playAttackSound;
 	public AnimationSoundSerialized soundOnAttack;
 	public float minTimeBetweenSounds = 0.5f;

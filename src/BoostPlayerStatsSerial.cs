@@ -10,6 +10,6 @@ public class BoostPlayerStatsSerial {
 	public float BOOST_DURATION = 5f;
 	public float SPEED_MULTIPLIER = 1.5f;
 	public float JUMP_MULTIPLIER = 1.2f;
-	public AnimationSoundSerialized soundOnBoost;
+	public AnimationSoundSerialized soundOnBoost = new AnimationSoundSerialized();
 	public GameObject boostParticlesPrefab;
 }

@@ -29,6 +29,10 @@ public class MovementController : MonoBehaviour {
 		if (attackController != null) {
             attackController.setPlayerObject(playerObject);
         }
+		BoostController.Instance.setPlayerObject(playerObject);
+		foreach (NPC_AI npc in FindObjectsOfType<NPC_AI>()) {
+			npc.chaseObject(playerObject.transform);
+		}
 		
 		walkController.setWalkingStats(charStats.walkStats);
 		

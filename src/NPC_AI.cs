@@ -464,7 +464,7 @@ public float HIT_FORCE = 1000F;
 	}
 	
 	void checkIfShouldChase() {
-		if(!chasingEnabled || !chasingCheckEnabled) return;
+		if(!chasingEnabled || !chasingCheckEnabled || player == null) return;
 		if((player.position - myTransform.position).sqrMagnitude < sqrSight) {
 				//dodatkowa opcja -> czy sa przeszkody ktore zatrzymaja go przed ucieczką,a raczej oznacze tylko trzymaniem sie odstepu
 				//bez gonitwy - stan Follow dla schowania.
