@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using State = NPC_AI.AiState;
 
 namespace Tests
 {
@@ -9,6 +10,131 @@ namespace Tests
     {
         static float Charge(BoostController b) =>
             (float)typeof(BoostController).GetField("chargedAmount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+
+        // Single player: the cat is made when the offline room is joined.
+        NetworkPlayer Cat()
+        {
+            Start("Menu");
+            Run("click SinglePlayerButton OnClick", "wait 2.5");
+            return NetworkPlayer.MyInstance;
+        }
+
+        static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+        public class Receiver : MonoBehaviour
+        {
+            public List<string> got = new List<string>();
+            void Knocked(GameObject sender) { got.Add(name + " " + sender.name); }
+        }
+
+        [Fact]
+        public void HittingABoxPushesItAndScoresOnceUntilAReset()
+        {
+            var cat = Cat();
+            var box = GameObject.Find("Box2");
+            Run("key h", "wait 1");
+            Assert.True(box.transform.position.z > 3f);
+            Assert.Equal(10, cat.Score);
+            Assert.True(Logged("Points: MESS +10"));
+
+            cat.transform.position = box.transform.position - new Vector3(0f, 0f, 1f);
+            Run("key h", "wait 1");
+            Assert.Equal(2, Host.Log.FindAll(l => l.Contains("proceed Attack")).Count);
+            Assert.Equal(10, cat.Score);
+
+            Run("click NetworkReset ResetAll");
+            Assert.Equal(new Vector3(0f, 0.25f, 1.2f), box.transform.position);
+            Assert.Equal(0, cat.Score);
+            cat.transform.position = new Vector3(0f, 0.25f, 0f);
+            cat.transform.rotation = Quaternion.identity;
+            Run("key h", "wait 1");
+            Assert.Equal(10, cat.Score);
+        }
+
+        [Fact]
+        public void AttackIsRateLimitedScalesItsForceByMassHitsPlayersAndFiresCustomCollisions()
+        {
+            var cat = Cat();
+            var attack = Object.FindObjectOfType<AttackController>();
+            attack.attack();
+            attack.attack(); // within timeBetweenAttacks: nothing
+            Assert.Single(Host.Log.FindAll(l => l.Contains("proceed Attack")));
+            Run("wait 0.6");
+            GameObject.Find("Box2").transform.position = new Vector3(0f, 0.25f, 1.2f);
+            attack.attack();
+            Assert.Equal(2, Host.Log.FindAll(l => l.Contains("proceed Attack")).Count);
+
+            // 0.1x below mass 0.25, 1x up to 1, then mass times up to 10x: speed = 500 * scale * 0.02 / mass
+            var box = GameObject.Find("Box1");
+            foreach (var (mass, speed) in new[] { (0.1f, 10f), (0.5f, 20f), (5f, 10f), (20f, 5f) })
+            {
+                box.rigidbody.mass = mass;
+                box.rigidbody.velocity = Vector3.zero;
+                attack.proceedAttackOnObject(box, Vector3.forward);
+                Run("frames 1");
+                Assert.Equal(speed, box.rigidbody.velocity.z, 3);
+                Assert.Equal(speed / 10f, box.rigidbody.velocity.y + 9.81f * 0.02f, 3);
+            }
+
+            var receiver = new GameObject("Receiver").AddComponent<Receiver>();
+            var custom = box.AddComponent<CustomCollision>();
+            custom.eventReceiver = receiver.gameObject;
+            custom.methodName = "Knocked";
+            attack.proceedAttackOnObject(box, Vector3.forward);
+            Assert.Equal(new[] { "Receiver Box1" }, receiver.got);
+
+            var other = new GameObject("OtherCat") { layer = attack.otherPlayerLayer };
+            other.transform.position = cat.transform.position + cat.transform.forward * 1.2f;
+            other.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+            other.AddComponent<Rigidbody>();
+            other.AddComponent<NetworkHitReceiver>();
+            Run("wait 0.5");
+            int score = cat.Score;
+            Run("key h");
+            Assert.Equal(score + 10, cat.Score);
+            Assert.Equal("HIT +10", PointController.GetInstance().lastLabel);
+        }
+
+        [Fact]
+        public void KnockedPointsScoreOnlyForTheLocalPlayerAndPassCreditAlong()
+        {
+            var cat = Cat();
+            int me = PhotonNetwork.player.ID;
+            var box1 = Find<NetworkPoints>("Box1");
+            box1.ProcessHit(me + 1); // another player's hit scores nothing here
+            box1.rigidbody.velocity = new Vector3(0f, 1f, -3f);
+            var box2 = Find<NetworkPoints>("Box2");
+            var box3 = Find<NetworkPoints>("Box3");
+            box3.transform.position = new Vector3(0f, 0.25f, 2.5f);
+            box2.ProcessHit(me);
+            box2.rigidbody.velocity = new Vector3(0f, 0f, 10f); // into box3, which goes on to the wall
+            Run("wait 1.5");
+            Assert.True(box1.CheckingMess);
+            Assert.Equal(me, box3.LastPlayerID);
+            Assert.False(box3.CheckingMess);
+            Assert.Equal(20, cat.Score);
+        }
+
+        [Fact]
+        public void BoostWhenChargedSpeedsTheCatUpForItsDuration()
+        {
+            var cat = Cat();
+            var walk = cat.GetComponent<CharacterStats>().walkStats.data;
+            float speed = walk.WALK_SPEED, run = walk.RUN_SPEED;
+            Run("click BoostButton OnClick"); // not charged yet
+            Assert.Equal(speed, walk.WALK_SPEED);
+            Run("wait 8", "click BoostButton OnClick"); // 0.1 a second fills it in 10 s
+            var particles = Find<ParticleSystem>("BoostParticles(Clone)");
+            Assert.Equal(speed * 1.5f, walk.WALK_SPEED);
+            Assert.Equal(run * 1.5f, walk.RUN_SPEED);
+            Assert.True(particles.isPlaying);
+            Run("wait 2.5");
+            Assert.Equal(0.5f, Charge(BoostController.Instance), 1);
+            Run("wait 2.6");
+            Assert.Equal(speed, walk.WALK_SPEED);
+            Assert.False(particles.isPlaying);
+            Assert.True(Charge(BoostController.Instance) < 0.05f);
+        }
 
         [Fact]
         public void BoostChargesPerFrameAndByCombosAndSetChargeClamps()
@@ -32,10 +158,92 @@ namespace Tests
             Assert.False(boost.isBoostAvailable());
         }
 
-        public class Receiver : MonoBehaviour
+        [Fact]
+        public void ThePlatformCarriesTheCatUntilMoveOrJumpAfterMinTimeToLeave()
         {
-            public List<string> got = new List<string>();
-            void Knocked(GameObject sender) { got.Add(name + " " + sender.name); }
+            var cat = Cat();
+            var roomba = GameObject.Find("Roomba");
+            var trigger = GameObject.Find("RoombaTrigger").collider;
+            var move = Object.FindObjectOfType<MovementController>();
+            cat.transform.position = roomba.transform.position + new Vector3(0f, 0.4f, 0.6f);
+            Run("frames 1");
+            Assert.True(GameState.Instance.parentSwitched);
+            Assert.Equal(Example.Scenes.RidingLayer, cat.gameObject.layer);
+            Assert.True(cat.rigidbody.isKinematic);
+            move.tryToMove(Vector2.up); // before minTimeToLeave: still on
+            Assert.True(GameState.Instance.parentSwitched);
+            Vector3 from = cat.transform.position;
+            Run("wait 1");
+            Assert.Equal(GameObject.Find("RoombaTop").transform.position, cat.transform.position);
+            Assert.True(Vector3.Distance(from, cat.transform.position) > 0.5f);
+
+            move.tryToMove(Vector2.up);
+            Assert.False(GameState.Instance.parentSwitched);
+            Assert.Equal(Example.Scenes.PlayerLayer, cat.gameObject.layer);
+            Assert.False(cat.rigidbody.isKinematic);
+            Assert.False(trigger.enabled);
+            Run("wait 2");
+            Assert.True(trigger.enabled);
+
+            cat.transform.position = roomba.transform.position + new Vector3(0f, 0.4f, 0.6f);
+            Run("frames 1", "wait 0.4");
+            Assert.Single(cat.GetComponents<FollowPoint>());
+            move.tryToJump();
+            Assert.False(GameState.Instance.parentSwitched);
+            Assert.True(MoveState.Instance.isFlying);
+        }
+
+        [Fact]
+        public void TheDogChasesCatchesBarksPushesAndTakesAPointAway()
+        {
+            var cat = Cat();
+            var dog = Find<NPC_AI>("Dog");
+            Assert.Equal(State.FakeTween, dog.state);
+            cat.transform.position = new Vector3(0f, 0.25f, -10f);
+            var seen = new List<State> { dog.state };
+            for (int i = 0; i < 150 && dog.state != State.Barking; i++)
+            {
+                Run("frames 1");
+                if (seen[seen.Count - 1] != dog.state) seen.Add(dog.state);
+            }
+            Run("frames 1");
+            Assert.Equal(new[] { State.FakeTween, State.Chase, State.Barking }, seen);
+            Assert.Equal(-1, cat.Score);
+            Assert.Equal("barking", dog.animation.clip.name);
+            Assert.True(cat.rigidbody.velocity.magnitude > 3f);
+            Run("wait 5");
+            Assert.Equal(State.Idle, dog.state);
+            Assert.True(dog.chasingEnabled && dog.chasingCheckEnabled);
+        }
+
+        [Fact]
+        public void TheDogCatchesOnCollisionStopsFarAwayAndIdlesWithoutAPath()
+        {
+            var cat = Cat();
+            var dog = Find<NPC_AI>("Dog");
+            dog.isCatchOnCollision = true;
+            dog.followObject = cat.transform;
+            cat.transform.position = new Vector3(0f, 0.25f, -10f);
+            Run("wait 3");
+            Assert.Equal(State.Barking, dog.state);
+            Assert.Equal(-1, cat.Score);
+
+            dog.chaseObject();
+            dog.chasingEnabled = true;
+            dog.changeState(State.Chase);
+            cat.transform.position = new Vector3(20f, 0.25f, 10f); // beyond maxDistance 12
+            Run("wait 1.2");
+            Assert.Equal(State.Idle, dog.state);
+
+            dog.fakePath = null;
+            dog.changeState(State.FakeTween);
+            Assert.Equal(State.Idle, dog.state);
+
+            var path = Find<FakeTweenPath>("DogPath");
+            path.tweenPoints.Add(path.tweenPoints[0]);
+            Assert.Equal(new[] { 1, 2, 1, 0, 1 }, new[] { path.getNextPoint(0), path.getNextPoint(1), path.getNextPoint(2), path.getNextPoint(1), path.getNextPoint(0) });
+            path.loop = true;
+            Assert.Equal(0, path.getNextPoint(2));
         }
 
         [Fact]
@@ -43,13 +251,12 @@ namespace Tests
         {
             Setup();
             Receiver main = null, other = null;
-            CustomCollision cc = null;
             Rigidbody ball = null;
             Host.Build(() =>
             {
                 main = new GameObject("Main").AddComponent<Receiver>();
                 other = new GameObject("Other").AddComponent<Receiver>();
-                cc = new GameObject("Vase").AddComponent<CustomCollision>();
+                var cc = new GameObject("Vase").AddComponent<CustomCollision>();
                 cc.gameObject.AddComponent<BoxCollider>();
                 cc.collisionMask = 1 << 8;
                 cc.tagRequired = true;
