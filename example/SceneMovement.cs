@@ -51,13 +51,7 @@ namespace Example
 
         static partial void LevelMovement()
         {
-            var floor = GameObject.Find("Ground") ?? new GameObject("Ground");
-            floor.layer = GroundLayer;
-            if (floor.collider == null)
-            {
-                floor.transform.position = new Vector3(0f, -0.5f, 0f);
-                floor.AddComponent<BoxCollider>().size = new Vector3(60f, 1f, 60f);
-            }
+            GameObject.Find("Ground").layer = GroundLayer;
 
             // A ladder at x 8 up to a ledge 3 high; the cat gets off on the ledge.
             var ledge = new GameObject("Ledge") { layer = GroundLayer };
@@ -75,6 +69,10 @@ namespace Example
             ladder.goToPoint = LadderPoint(ladderObject, "LadderGoTo", new Vector3(10f, 3.5f, 0f));
             ladderObject.AddComponent<BlockLadderForCharacters>().charactersToDisableLadder = new List<int> { 1 };
 
+            // Made before the state objects: the input's OnDisable still moves through them when the level unloads.
+            var input = new GameObject("InputController");
+            var inputController = input.AddComponent<InputController>();
+            new GameObject("GameState").AddComponent<GameState>();
             var state = new GameObject("MoveState").AddComponent<MoveState>();
             state.currentMoveState = MoveState.moveState.Walk;
             state.canWalk = state.canJump = state.canDoubleJump = state.canRotate = state.canAttack = true;
@@ -82,11 +80,14 @@ namespace Example
             var movement = new GameObject("MovementController");
             var move = movement.AddComponent<MovementController>();
             move.walkController = movement.AddComponent<WalkingController>();
+            // A camera controller without cameras (moves are then relative to the world) until LevelCamera hands its rig over.
+            move.camController = movement.AddComponent<CameraController>();
+            // The game flow and the object initializer of LevelCore, or made here while it has none.
             var flow = Object.FindObjectOfType<GameflowController>() ?? new GameObject("GameflowController").AddComponent<GameflowController>();
             flow.moveController = move;
+            if (Object.FindObjectOfType<ObjectInitializer>() == null)
+                flow.gameObject.AddComponent<ObjectInitializer>().characterInit = Object.FindObjectOfType<MainCharacterInitializer>();
 
-            var input = new GameObject("InputController");
-            var inputController = input.AddComponent<InputController>();
             inputController.moveController = move;
             inputController.gameflowController = flow;
             input.AddComponent<KeyboardInputReceiver>().inputController = inputController;
