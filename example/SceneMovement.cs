@@ -19,7 +19,7 @@ namespace Example
                 var move = Object.FindObjectOfType<MovementController>();
                 if (move == null || move.playerObject == null) return null;
                 var cat = move.playerObject;
-                return string.Format(CultureInfo.InvariantCulture, "pos={0:0.00} vel={1:0.00} move={2} flying={3} paused={4}", cat.transform.position,
+                return string.Format(CultureInfo.InvariantCulture, "pos={0} vel={1} move={2} flying={3} paused={4}", cat.transform.position,
                     cat.rigidbody.velocity, MoveState.Instance.currentMoveState, MoveState.Instance.isFlying, GameState.Instance.pausedGame);
             });
         }
