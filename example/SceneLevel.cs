@@ -48,7 +48,6 @@ namespace Example
             network.AddComponent<RoomConnector>();
             network.AddComponent<RoomConnectionHandler>().connectionDialog = dialog.AddComponent<ConnectionDialog>();
             network.AddComponent<NetworkAnalytics>();
-            network.AddComponent<RoomAnalytics>();
 
             var players = new GameObject("NetworkPlayers");
             players.AddComponent<PhotonView>().viewID = 1;

@@ -50,6 +50,22 @@ namespace Example
             custom.SetActive(false);
         }
 
+        // The game-state object under the player list (it hears OnPlayerRegistered): rounds in time-challenge rooms, their
+        // timer, the players' lock and reset, and the room's analytics, which count the rounds from its state changes.
+        static partial void LevelMultiplayer()
+        {
+            var state = new GameObject("GameState");
+            state.transform.parent = GameObject.Find("NetworkPlayers").transform;
+            state.AddComponent<PhotonView>().viewID = 2;
+            state.AddComponent<NetworkGameStateMachine>();
+            state.AddComponent<NetworkTimer>();
+            state.AddComponent<NetworkGameStateController>();
+            state.AddComponent<NetworkGameStateHandler>();
+            state.AddComponent<PlayerLock>();
+            state.AddComponent<NetworkReset>();
+            state.AddComponent<RoomAnalytics>();
+        }
+
         // The second player's own client: it joins our room and makes its cat, asks the skin manager for a skin and
         // sends back the one it is given; it hits our cat from where its cat stands, or leaves.
         static void Peer(string[] a)
