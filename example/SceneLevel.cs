@@ -69,6 +69,8 @@ namespace Example
             characterInit.defaultSpawnPoint = Point(spawns, "DefaultSpawnPoint", new Vector3(0f, 0.5f, 0f));
             characterInit.timeChallengeSpawnPoint = Point(spawns, "TimeChallengeSpawnPoint", new Vector3(0f, 0.5f, 10f));
             characterInit.doorSpawnPoints = new List<CharacterSpawnPoint>();
+            init.AddComponent<ObjectInitializer>().characterInit = characterInit;
+            new GameObject("GameFlow").AddComponent<GameflowController>();
             var back = Button("BackButton", null, "back");
             back.AddComponent<BackButtonReceiver>();
             Button("RestartButton", back, "restart");
