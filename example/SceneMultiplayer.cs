@@ -22,7 +22,6 @@ namespace Example
         {
             var network = new GameObject("Network");
             network.AddComponent<NetworkConnector>();
-            network.AddComponent<NetworkAnalytics>();
 
             var panel = new GameObject("MultiplayerPanel");
             var controller = panel.AddComponent<MultiplayerPanelController>();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,6 +7,18 @@ namespace Tests
 {
     public class MultiplayerTests : Harness
     {
+        // From the launch through the menu and the lobby into the level with these clicks, and the room's answers.
+        void Play(params string[] clicks)
+        {
+            Start();
+            Run("wait 1", "click MultiplayerButton OnClick", "wait 1");
+            Run(clicks);
+            Run("wait 3");
+        }
+        static NetworkGameState State => Object.FindObjectOfType<NetworkGameStateMachine>().CurrentState;
+        static NetworkPlayerList Players => Object.FindObjectOfType<NetworkPlayerList>();
+        static string Skin(NetworkPlayer player) => player.GetComponent<NetworkCatMaterial>().renderer.material.name;
+
         [Fact]
         public void LobbyReportsEachClickAndHandsQuickPlayOrTheCustomRoomToTheLevel()
         {
@@ -35,6 +49,119 @@ namespace Tests
             Run("click BackButton OnClick");
             Assert.True(Logged("GoogleAnalytics event buttons/BackButtonMultiplayerScene/"));
             Assert.Equal("Menu", Application.loadedLevelName);
+        }
+    
+        [Fact]
+        public void QuickPlayMakesATimeChallengeRoomWhereASecondCatGetsItsOwnSkinAndPlaysTimedRounds()
+        {
+            Play("click QuickPlayButton OnClick");
+            Room room = PhotonNetwork.room;
+            Assert.True(!PhotonNetwork.offlineMode && room.visible && room.maxPlayers == 6);
+            Assert.Equal(1, room.customProperties["isTimeChallenge"]);
+            NetworkPlayer me = NetworkPlayer.MyInstance;
+            me.Score = 30;
+            PointController.GetInstance().roundEndSound.clips = new List<AudioClip> { AudioClip.Create("round_end", 1f) };
+
+            Run("peer join Bob", "frames 5");
+            NetworkPlayer bob = Players.GetNetworkPlayerByID(PhotonHost.Peer.ID);
+            Assert.False(bob.photonView.isMine);
+            Assert.Equal(2, Players.NumPlayers);
+            Assert.True(Skin(bob) != Skin(me) && Skin(bob) != "cat_default");
+            Assert.Contains(PhotonHost.SentToOthers, s => s.viewID == me.photonView.viewID && s.method == "initialize");
+            Assert.True(Logged("PhotonNetworking/PlayerWaiting/SomeoneJoined/"));
+            Assert.Equal(NetworkGameState.Countdown, State);
+            Assert.False(MoveState.Instance.CanWalk);
+            Assert.Equal(0, me.Score);
+            Assert.Contains(Object.FindObjectOfType<NetworkSpawnController>().spawnPoints, p => p.position.x == me.transform.position.x && p.position.z == me.transform.position.z);
+
+            Run("wait 2.8");
+            Assert.Equal(NetworkGameState.Countdown, State);
+            Run("wait 0.3");
+            Assert.Equal(NetworkGameState.Round, State);
+            Assert.True(MoveState.Instance.CanWalk);
+            Run("wait 89.7");
+            Assert.Equal(NetworkGameState.Round, State);
+            Run("wait 0.3");
+            Assert.Equal(NetworkGameState.Summary, State);
+            Assert.False(MoveState.Instance.CanWalk);
+            Assert.Equal("round_end", GameObject.Find("CappedSFX " + GAMESounds.CAPPED_ID).audio.clip.name);
+            Assert.Equal(1, PrefsKeys.getTimeChallengesStarted());
+            Assert.Equal(1, PrefsKeys.getTimeChallengesFinished());
+            Run("wait 5.1");
+            Assert.Equal(NetworkGameState.Countdown, State);
+
+            Run("peer leave");
+            Assert.Equal(NetworkGameState.Freerun, State);
+            Assert.Equal(1, Players.NumPlayers);
+            Assert.True(bob == null && MoveState.Instance.CanWalk);
+        }
+
+        [Fact]
+        public void RandomJoinSkipsPrivateRoomsAndOtherModesCustomRoomsGoByNameAndTheRoomsOwnerDrivesTheState()
+        {
+            Play("click CustomGameButton OnClick", "type RoomNameInput abc", "click Private OnClick", "click CreateGameButton OnClick");
+            Assert.True(PhotonNetwork.room.name == "abc" && !PhotonNetwork.room.visible);
+            Run("peer join Bob", "click BackButton OnClick");
+            Assert.Null(PhotonNetwork.room);
+            Run("click MultiplayerButton OnClick", "click QuickPlayButton OnClick", "wait 3");
+            Assert.NotEqual("abc", PhotonNetwork.room.name);
+
+            Run("click BackButton OnClick", "click MultiplayerButton OnClick", "click CustomGameButton OnClick", "type RoomNameInput abc", "click JoinGameButton OnClick", "wait 3");
+            Assert.True(PhotonNetwork.room.name == "abc" && PhotonNetwork.room.playerCount == 2);
+            // Bob came first, so his client owns the game state and ours follows what it sends.
+            PhotonView stateView = Object.FindObjectOfType<NetworkGameStateMachine>().GetComponent<PhotonView>();
+            Assert.False(stateView.isMine);
+            PhotonHost.PeerSend(stateView, "Summary", 5f, true, 2f);
+            Run("frames 5");
+            Assert.Equal(NetworkGameState.Summary, State);
+            Assert.Equal(2f, Object.FindObjectOfType<NetworkTimer>().ElapsedTime);
+            Assert.False(MoveState.Instance.CanWalk);
+            Run("wait 4");
+            Assert.Equal(NetworkGameState.Summary, State);
+
+            Run("click BackButton OnClick", "click MultiplayerButton OnClick", "click CustomGameButton OnClick", "type RoomNameInput abc", "click TimeChallenge OnClick", "click CreateGameButton OnClick", "wait 3");
+            Assert.True(Logged("Connection dialog: unable to connect to a room."));
+            Assert.True(GameObject.Find("ConnectionDialog").activeSelf);
+            Run("peer leave", "click ConnectionDialogButton OnClick", "click MultiplayerButton OnClick", "click CustomGameButton OnClick", "type RoomNameInput free", "click CreateGameButton OnClick", "wait 3");
+            Assert.Equal(0, PhotonNetwork.room.customProperties["isTimeChallenge"]);
+            Run("peer join Bob", "click BackButton OnClick", "click MultiplayerButton OnClick", "click QuickPlayButton OnClick", "wait 3");
+            Assert.NotEqual("free", PhotonNetwork.room.name);
+        }
+    
+        [Fact]
+        public void LobbyRetriesTwoSecondsAfterAFailureOrAPauseWhileTheLevelShowsTheDialogAndPlaysOfflineAfterALoss()
+        {
+            Settings["GAME_PHOTON"] = "fail";
+            Start();
+            Run("wait 1", "click MultiplayerButton OnClick", "wait 1");
+            Assert.True(Logged("Reconnecting in: 2 seconds."));
+            Assert.True(PhotonNetwork.sendRate == 15 && PhotonNetwork.sendRateOnSerialize == 15);
+            Host.Settings["GAME_PHOTON"] = "online";
+            Run("wait 0.9");
+            Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+            Run("wait 0.2");
+            Assert.Equal(ConnectionState.Connected, PhotonNetwork.connectionState);
+            Run("pause", "frames 1");
+            Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+            Run("resume", "wait 2.1");
+            Assert.Equal(ConnectionState.Connected, PhotonNetwork.connectionState);
+
+            Run("click QuickPlayButton OnClick", "wait 3");
+            PhotonNetwork.Disconnect();
+            Run("frames 4");
+            Assert.True(PhotonNetwork.offlineMode && GameObject.Find("OfflinePanel") != null);
+            Assert.Equal(1, PhotonNetwork.room.customProperties["isTimeChallenge"]);
+            Assert.Single(Object.FindObjectsOfType<NetworkPlayer>(), p => p == NetworkPlayer.MyInstance);
+
+            Host.Settings["GAME_PHOTON"] = "fail";
+            Run("click BackButton OnClick", "click MultiplayerButton OnClick", "click QuickPlayButton OnClick", "wait 1.9");
+            Assert.False(GameObject.Find("ConnectionDialog"));
+            Run("wait 0.2");
+            Assert.True(GameObject.Find("ConnectionDialog").activeSelf);
+            Assert.Null(PhotonNetwork.room);
+            Host.Log.Clear();
+            Run("wait 3");
+            Assert.False(Logged("Reconnecting in"));
         }
     }
 }
