@@ -76,7 +76,7 @@ namespace Example
         public static void BuildHouseLevel()
         {
             BuildLevel();
-            var init = UnityEngine.Object.FindObjectOfType<MainCharacterInitializer>() ?? new GameObject("CharacterInitializer").AddComponent<MainCharacterInitializer>();
+            var init = UnityEngine.Object.FindObjectOfType<MainCharacterInitializer>();
             var points = new GameObject("HouseSpawnPoints");
             init.defaultSpawnPoint = SpawnPoint(points, "HouseDefault", new Vector3(2f, 0.5f, -3f));
             init.timeChallengeSpawnPoint = SpawnPoint(points, "HouseTimeChallenge", new Vector3(-8f, 0.5f, 4f));

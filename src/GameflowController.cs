@@ -6,7 +6,7 @@ public class GameflowController : GameflowControllersBase {
     public GameObject player;
     // Use this for initialization
     void Start () {
-        GameState.Instance.timeChallenge = RoomConnectionHandler.TimeChallenge;
+        // The game starts when the room is joined, below.
 	}
 
     // The local cat is made once the room is joined; ObjectInitializer hands it back through setPlayerObject.
