@@ -48,7 +48,6 @@ namespace Example
             network.AddComponent<RoomConnector>();
             network.AddComponent<RoomConnectionHandler>().connectionDialog = dialog.AddComponent<ConnectionDialog>();
             network.AddComponent<NetworkAnalytics>();
-            network.AddComponent<RoomAnalytics>();
 
             var players = new GameObject("NetworkPlayers");
             players.AddComponent<PhotonView>().viewID = 1;
@@ -69,6 +68,8 @@ namespace Example
             characterInit.defaultSpawnPoint = Point(spawns, "DefaultSpawnPoint", new Vector3(0f, 0.5f, 0f));
             characterInit.timeChallengeSpawnPoint = Point(spawns, "TimeChallengeSpawnPoint", new Vector3(0f, 0.5f, 10f));
             characterInit.doorSpawnPoints = new List<CharacterSpawnPoint>();
+            init.AddComponent<ObjectInitializer>().characterInit = characterInit;
+            new GameObject("GameFlow").AddComponent<GameflowController>();
             var back = Button("BackButton", null, "back");
             back.AddComponent<BackButtonReceiver>();
             Button("RestartButton", back, "restart");

@@ -22,7 +22,6 @@ namespace Example
         {
             var network = new GameObject("Network");
             network.AddComponent<NetworkConnector>();
-            network.AddComponent<NetworkAnalytics>();
 
             var panel = new GameObject("MultiplayerPanel");
             var controller = panel.AddComponent<MultiplayerPanelController>();
@@ -48,6 +47,22 @@ namespace Example
             controller.privateMode.DefaultValue = false;
             analytics.multiPanel = controller;
             custom.SetActive(false);
+        }
+
+        // The game-state object under the player list (it hears OnPlayerRegistered): rounds in time-challenge rooms, their
+        // timer, the players' lock and reset, and the room's analytics, which count the rounds from its state changes.
+        static partial void LevelMultiplayer()
+        {
+            var state = new GameObject("GameState");
+            state.transform.parent = GameObject.Find("NetworkPlayers").transform;
+            state.AddComponent<PhotonView>().viewID = 2;
+            state.AddComponent<NetworkGameStateMachine>();
+            state.AddComponent<NetworkTimer>();
+            state.AddComponent<NetworkGameStateController>();
+            state.AddComponent<NetworkGameStateHandler>();
+            state.AddComponent<PlayerLock>();
+            state.AddComponent<NetworkReset>();
+            state.AddComponent<RoomAnalytics>();
         }
 
         // The second player's own client: it joins our room and makes its cat, asks the skin manager for a skin and
