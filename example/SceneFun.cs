@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Example
 {
     // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (in front of
-    // the spawn point, a wall behind them), a robot vacuum platform, the dog on a short path, the PointController, the
+    // the spawn point's left, a wall behind them), a robot vacuum platform, the dog on a short path, the PointController, the
     // BoostController and the boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`.
     public static partial class Scenes
     {
@@ -58,31 +58,31 @@ namespace Example
             button.target = movement;
             button.functionName = "tryStartBoost";
 
-            // Boxes 1.2 ahead of the default spawn point: light, normal and heavy; a wall stops what is knocked away.
+            // Boxes 3.5 to the left of the default spawn point: light, normal (straight left) and heavy; a wall stops what is knocked away.
             float[] masses = { 0.2f, 1f, 5f };
             for (int i = 0; i < masses.Length; i++)
             {
                 var box = new GameObject("Box" + (i + 1));
-                box.transform.position = new Vector3(-1.5f + 1.5f * i, 0.25f, 1.2f);
+                box.transform.position = new Vector3(-3.5f, 0.25f, i - 1f);
                 box.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
                 box.AddComponent<Rigidbody>().mass = masses[i];
                 box.AddComponent<NetworkPoints>().soundOnCollision.clips = new List<AudioClip> { AudioClip.Create("thud", 0.3f) };
             }
-            var wall = new GameObject("Wall");
-            wall.transform.position = new Vector3(0f, 0.5f, 4f);
-            wall.AddComponent<BoxCollider>().size = new Vector3(8f, 1f, 0.5f);
+            var wall = new GameObject("BoxWall");
+            wall.transform.position = new Vector3(-6f, 0.5f, 0f);
+            wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1f, 4f);
 
-            // The robot vacuum goes to and fro at x -6..-10; its trigger carries the cat on its top.
+            // The robot vacuum goes to and fro at x 3..6, 3 behind the spawn point; its trigger carries the cat on its top.
             var roomba = new GameObject("Roomba");
-            roomba.transform.position = new Vector3(-6f, 0.1f, -3f);
+            roomba.transform.position = new Vector3(3f, 0.1f, -3f);
             roomba.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.2f, 0.8f);
             roomba.AddComponent<Rigidbody>().mass = 5f;
             roomba.AddComponent<Animation>();
             var vacuum = roomba.AddComponent<NPC_AI>();
             vacuum.state = NPC_AI.AiState.FakeTween;
             vacuum.tweenSpeed = 1f;
-            vacuum.fakePath = Path("RoombaPath", new Vector3(-6f, 0.1f, -3f), new Vector3(-10f, 0.1f, -3f));
-            var top = Point(roomba, "RoombaTop", new Vector3(-6f, 0.46f, -3f));
+            vacuum.fakePath = Path("RoombaPath", new Vector3(3f, 0.1f, -3f), new Vector3(6f, 0.1f, -3f));
+            var top = Point(roomba, "RoombaTop", new Vector3(3f, 0.46f, -3f));
             var seat = new GameObject("RoombaTrigger");
             seat.transform.parent = roomba.transform;
             seat.transform.localPosition = new Vector3(0f, 0.3f, 0f);
@@ -95,9 +95,9 @@ namespace Example
             switcher.moveController = movement.GetComponent<MovementController>();
             switcher.LayerToChange = RidingLayer;
 
-            // The dog walks between two points 8 ahead of spawn point 3; it chases a cat within 4 and catches it within 2.
+            // The dog walks between two points left behind the spawn point; it chases a cat within 4 and catches it within 2.
             var dog = new GameObject("Dog");
-            dog.transform.position = new Vector3(-2f, 0.25f, -13f);
+            dog.transform.position = new Vector3(-7f, 0.25f, -6f);
             dog.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.5f, 0.9f);
             dog.AddComponent<Rigidbody>().mass = 3f;
             var animation = dog.AddComponent<Animation>();
@@ -116,7 +116,7 @@ namespace Example
             ai.tweenSpeed = 1.5f;
             ai.HIT_FORCE = 300f;
             ai.screamAudio = new[] { AudioClip.Create("bark", 0.5f) };
-            ai.fakePath = Path("DogPath", new Vector3(-2f, 0.25f, -13f), new Vector3(2f, 0.25f, -13f));
+            ai.fakePath = Path("DogPath", new Vector3(-7f, 0.25f, -6f), new Vector3(-10f, 0.25f, -6f));
         }
 
         static FakeTweenPath Path(string name, Vector3 from, Vector3 to)

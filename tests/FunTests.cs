@@ -27,26 +27,33 @@ namespace Tests
             void Knocked(GameObject sender) { got.Add(name + " " + sender.name); }
         }
 
+        // The cat turned left, within reach of Box2 (mass 1) in front of the wall.
+        void FacingBox2(NetworkPlayer cat)
+        {
+            cat.transform.position = new Vector3(-2.4f, 0.25f, 0f);
+            cat.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+        }
+
+        int Attacks() => Host.Log.FindAll(l => l.Contains("proceed Attack")).Count;
+
         [Fact]
         public void HittingABoxPushesItAndScoresOnceUntilAReset()
         {
             var cat = Cat();
             var box = GameObject.Find("Box2");
-            Run("key h", "wait 1");
-            Assert.True(box.transform.position.z > 3f);
+            Run("axis HorizontalMain -1", "wait 0.6", "axis HorizontalMain 0", "frames 2", "key h", "wait 1");
+            Assert.True(box.transform.position.x < -5f);
             Assert.Equal(10, cat.Score);
             Assert.True(Logged("Points: MESS +10"));
 
-            cat.transform.position = box.transform.position - new Vector3(0f, 0f, 1f);
-            Run("key h", "wait 1");
-            Assert.Equal(2, Host.Log.FindAll(l => l.Contains("proceed Attack")).Count);
+            Run("axis HorizontalMain -1", "wait 0.55", "axis HorizontalMain 0", "wait 0.5", "key h", "wait 1");
+            Assert.Equal(2, Attacks());
             Assert.Equal(10, cat.Score);
 
             Run("click NetworkReset ResetAll");
-            Assert.Equal(new Vector3(0f, 0.25f, 1.2f), box.transform.position);
+            Assert.Equal(new Vector3(-3.5f, 0.25f, 0f), box.transform.position);
             Assert.Equal(0, cat.Score);
-            cat.transform.position = new Vector3(0f, 0.25f, 0f);
-            cat.transform.rotation = Quaternion.identity;
+            FacingBox2(cat);
             Run("key h", "wait 1");
             Assert.Equal(10, cat.Score);
         }
@@ -55,14 +62,15 @@ namespace Tests
         public void AttackIsRateLimitedScalesItsForceByMassHitsPlayersAndFiresCustomCollisions()
         {
             var cat = Cat();
+            FacingBox2(cat);
             var attack = Object.FindObjectOfType<AttackController>();
             attack.attack();
             attack.attack(); // within timeBetweenAttacks: nothing
-            Assert.Single(Host.Log.FindAll(l => l.Contains("proceed Attack")));
+            Assert.Equal(1, Attacks());
             Run("wait 0.6");
-            GameObject.Find("Box2").transform.position = new Vector3(0f, 0.25f, 1.2f);
+            GameObject.Find("Box2").transform.position = new Vector3(-3.5f, 0.25f, 0f);
             attack.attack();
-            Assert.Equal(2, Host.Log.FindAll(l => l.Contains("proceed Attack")).Count);
+            Assert.Equal(2, Attacks());
 
             // 0.1x below mass 0.25, 1x up to 1, then mass times up to 10x: speed = 500 * scale * 0.02 / mass
             var box = GameObject.Find("Box1");
@@ -70,9 +78,9 @@ namespace Tests
             {
                 box.rigidbody.mass = mass;
                 box.rigidbody.velocity = Vector3.zero;
-                attack.proceedAttackOnObject(box, Vector3.forward);
+                attack.proceedAttackOnObject(box, Vector3.back);
                 Run("frames 1");
-                Assert.Equal(speed, box.rigidbody.velocity.z, 3);
+                Assert.Equal(-speed, box.rigidbody.velocity.z, 3);
                 Assert.Equal(speed / 10f, box.rigidbody.velocity.y + 9.81f * 0.02f, 3);
             }
 
@@ -80,11 +88,11 @@ namespace Tests
             var custom = box.AddComponent<CustomCollision>();
             custom.eventReceiver = receiver.gameObject;
             custom.methodName = "Knocked";
-            attack.proceedAttackOnObject(box, Vector3.forward);
+            attack.proceedAttackOnObject(box, Vector3.back);
             Assert.Equal(new[] { "Receiver Box1" }, receiver.got);
 
             var other = new GameObject("OtherCat") { layer = attack.otherPlayerLayer };
-            other.transform.position = cat.transform.position + cat.transform.forward * 1.2f;
+            other.transform.position = new Vector3(-3.6f, 0.25f, 0f);
             other.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
             other.AddComponent<Rigidbody>();
             other.AddComponent<NetworkHitReceiver>();
@@ -100,18 +108,18 @@ namespace Tests
         {
             var cat = Cat();
             int me = PhotonNetwork.player.ID;
-            var box1 = Find<NetworkPoints>("Box1");
-            box1.ProcessHit(me + 1); // another player's hit scores nothing here
-            box1.rigidbody.velocity = new Vector3(0f, 1f, -3f);
-            var box2 = Find<NetworkPoints>("Box2");
             var box3 = Find<NetworkPoints>("Box3");
-            box3.transform.position = new Vector3(0f, 0.25f, 2.5f);
+            box3.ProcessHit(me + 1); // another player's hit scores nothing here
+            box3.rigidbody.velocity = new Vector3(0f, 1f, 3f);
+            var box1 = Find<NetworkPoints>("Box1");
+            box1.transform.position = new Vector3(-4.5f, 0.25f, 0f);
+            var box2 = Find<NetworkPoints>("Box2");
             box2.ProcessHit(me);
-            box2.rigidbody.velocity = new Vector3(0f, 0f, 10f); // into box3, which goes on to the wall
-            Run("wait 1.5");
-            Assert.True(box1.CheckingMess);
-            Assert.Equal(me, box3.LastPlayerID);
-            Assert.False(box3.CheckingMess);
+            box2.rigidbody.velocity = new Vector3(-10f, 0f, 0f); // into box1, which goes on to the wall
+            Run("wait 1");
+            Assert.True(box3.CheckingMess);
+            Assert.Equal(me, box1.LastPlayerID);
+            Assert.False(box1.CheckingMess);
             Assert.Equal(20, cat.Score);
         }
 
@@ -199,9 +207,9 @@ namespace Tests
             var cat = Cat();
             var dog = Find<NPC_AI>("Dog");
             Assert.Equal(State.FakeTween, dog.state);
-            cat.transform.position = new Vector3(0f, 0.25f, -10f);
             var seen = new List<State> { dog.state };
-            for (int i = 0; i < 150 && dog.state != State.Barking; i++)
+            Run("axis VerticalMain -1", "wait 1", "axis VerticalMain 0", "axis HorizontalMain -1", "wait 1.2", "axis HorizontalMain 0");
+            for (int i = 0; i < 200 && dog.state != State.Barking; i++)
             {
                 Run("frames 1");
                 if (seen[seen.Count - 1] != dog.state) seen.Add(dog.state);
@@ -223,7 +231,7 @@ namespace Tests
             var dog = Find<NPC_AI>("Dog");
             dog.isCatchOnCollision = true;
             dog.followObject = cat.transform;
-            cat.transform.position = new Vector3(0f, 0.25f, -10f);
+            cat.transform.position = new Vector3(-5f, 0.25f, -4f);
             Run("wait 3");
             Assert.Equal(State.Barking, dog.state);
             Assert.Equal(-1, cat.Score);
