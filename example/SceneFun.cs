@@ -5,9 +5,10 @@ using UnityEngine;
 
 namespace Example
 {
-    // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (in front of
-    // the spawn point's left, a wall behind them), a robot vacuum platform, the dog on a short path, the PointController, the
-    // BoostController and the boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`.
+    // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (to the left
+    // of the spawn point, a wall behind them), a robot vacuum platform, the dog on a short path, the PointController, the
+    // BoostController and the boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`;
+    // the status shows the charge, the last points label, riding and the dog's state.
     public static partial class Scenes
     {
         public const int PlayerLayer = 10;
@@ -28,7 +29,9 @@ namespace Example
                 var boost = Object.FindObjectOfType<BoostController>();
                 if (boost == null || Application.loadedLevelName != Level) return null;
                 float charge = (float)typeof(BoostController).GetField("chargedAmount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(boost);
-                return string.Format(CultureInfo.InvariantCulture, "charge={0:0.00} label={1}", charge, PointController.GetInstance().lastLabel ?? "-");
+                var dog = GameObject.Find("Dog");
+                return string.Format(CultureInfo.InvariantCulture, "charge={0:0.00} label={1} riding={2} dog={3}", charge,
+                    PointController.GetInstance().lastLabel ?? "-", GameState.Instance.parentSwitched, dog == null ? "none" : dog.GetComponent<NPC_AI>().state.ToString());
             });
         }
 
