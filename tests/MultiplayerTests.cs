@@ -1,12 +1,22 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    public class MultiplayerTests : Harness
+    public class MultiplayerTests : Harness, IDisposable
     {
+        // The lobby's choice is static, as in the game: clear it for the next test.
+        void IDisposable.Dispose()
+        {
+            RoomConnectionHandler.TimeChallenge = RoomConnectionHandler.Private = RoomConnectionHandler.Create = false;
+            RoomConnectionHandler.RoomName = string.Empty;
+            Dispose();
+        }
+
         // From the launch through the menu and the lobby into the level with these clicks, and the room's answers.
         void Play(params string[] clicks)
         {
