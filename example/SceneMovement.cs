@@ -41,7 +41,7 @@ namespace Example
             clips.climbMiddle = "A_climb";
             clips.climbEnd = "A_climb_end";
             clips.attackAnimations = new List<string> { "A_hit" };
-            cat.AddComponent<AnimationManager>().walkAnimations = clips;
+            cat.AddComponent<MultiplayerAnimationManager>().walkAnimations = clips;
             var collisions = cat.AddComponent<CollisionHandler>();
             collisions.groundMask = 1 << GroundLayer;
             collisions.climbMask = 1 << ClimbLayer;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +8,7 @@ namespace Example
     // The Multiplayer lobby (`click QuickPlayButton OnClick`, `click CustomGameButton OnClick`, `type RoomNameInput abc`,
     // `click TimeChallenge OnClick`, `click Private OnClick`, `click CreateGameButton OnClick`, `click JoinGameButton
     // OnClick`, `click BackButton OnClick`), the level's game-state object for rounds, and the simulated second player
-    // in our room: `peer join <name>`, `peer hit [force]`, `peer leave`.
+    // in our room: `peer join <name>`, `peer move <x> <z> [seconds]`, `peer hit [force]`, `peer leave`.
     public static partial class Scenes
     {
         static partial void RegisterMultiplayer()
@@ -50,7 +51,8 @@ namespace Example
         }
 
         // The game-state object under the player list (it hears OnPlayerRegistered): rounds in time-challenge rooms, their
-        // timer, the players' lock and reset, and the room's analytics, which count the rounds from its state changes.
+        // timer and the players' lock, and the room's analytics, which count the rounds from its state changes; the round-end
+        // and get-hit sounds.
         static partial void LevelMultiplayer()
         {
             var state = new GameObject("GameState");
@@ -61,12 +63,15 @@ namespace Example
             state.AddComponent<NetworkGameStateController>();
             state.AddComponent<NetworkGameStateHandler>();
             state.AddComponent<PlayerLock>();
-            state.AddComponent<NetworkReset>();
             state.AddComponent<RoomAnalytics>();
+            var points = PointController.GetInstance();
+            points.roundEndSound.clips = new List<AudioClip> { AudioClip.Create("round_end", 1f) };
+            points.catHitSoundGetHit.clips = new List<AudioClip> { AudioClip.Create("get_hit", 0.3f) };
         }
 
         // The second player's own client: it joins our room and makes its cat, asks the skin manager for a skin and
-        // sends back the one it is given; it hits our cat from where its cat stands, or leaves.
+        // sends back the one it is given, and switches its walk to follow the speed; its cat moves (position updates), hits
+        // our cat from where it stands, or leaves.
         static void Peer(string[] a)
         {
             if (a[1] == "join")
@@ -79,19 +84,41 @@ namespace Example
                 PhotonHost.PeerRpc(GameObject.Find("NetworkPlayers"), "requestMaterial", PhotonHost.Peer.ID);
                 var given = PhotonHost.SentToOthers.LastOrDefault(s => s.viewID == view.viewID && s.method == "setMaterial");
                 if (given.method != null) PhotonHost.PeerSend(view, given.args[0]);
+                PhotonHost.PeerRpc(cat, "changeAnimationToMovement", new WalkingPlayerStatsSerial().RUN_SPEED);
+            }
+            else if (a[1] == "move")
+            {
+                NetworkPlayer peerCat = PeerCat();
+                if (peerCat == null) { System.Console.WriteLine("no peer cat"); return; }
+                // Its position updates arrive each frame, a steady walk to x z over the given seconds.
+                Vector3 from = peerCat.transform.position, to = new Vector3(Program.F(a[2]), from.y, Program.F(a[3]));
+                int frames = Mathf.Max(1, Mathf.RoundToInt((a.Length > 4 ? Program.F(a[4]) : 1f) / Host.FrameStep));
+                for (int i = 1; i < frames; i++) { peerCat.transform.position = Vector3.Lerp(from, to, (float)i / frames); Host.Step(); }
+                peerCat.transform.position = to;
             }
             else if (a[1] == "hit")
             {
-                NetworkPlayer peerCat = PhotonHost.Peer == null ? null : Object.FindObjectsOfType<NetworkPlayer>().FirstOrDefault(p => p.photonView.ownerId == PhotonHost.Peer.ID);
+                NetworkPlayer peerCat = PeerCat();
                 if (peerCat == null || NetworkPlayer.MyInstance == null) { System.Console.WriteLine("no peer cat or own cat to hit"); return; }
                 Vector3 direction = NetworkPlayer.MyInstance.transform.position - peerCat.transform.position;
                 direction.y = 0f;
                 PhotonHost.PeerRpc(NetworkPlayer.MyInstance.gameObject, "applyForce", direction.normalized * (a.Length > 2 ? Program.F(a[2]) : 100f));
             }
             else if (a[1] == "leave") PhotonHost.PeerLeave();
-            else { System.Console.WriteLine("peer join <name> | peer hit [force] | peer leave"); return; }
+            else { System.Console.WriteLine("peer join <name> | peer move <x> <z> [seconds] | peer hit [force] | peer leave"); return; }
             Host.Step();
         }
+
+        // The clip a remote cat shows and its speed.
+        static string Playing(GameObject cat)
+        {
+            var clips = cat.GetComponent<WalkAnimations>();
+            string name = new[] { clips.walk, clips.run, clips.jump, clips.idle }.FirstOrDefault(n => cat.animation.IsPlaying(n));
+            return name == null ? "-" : name + string.Format(CultureInfo.InvariantCulture, "@{0:0.00}", cat.animation[name].speed);
+        }
+
+        static NetworkPlayer PeerCat() =>
+            PhotonHost.Peer == null ? null : Object.FindObjectsOfType<NetworkPlayer>().FirstOrDefault(p => p.photonView.ownerId == PhotonHost.Peer.ID);
 
         static string MultiplayerStatus()
         {
@@ -99,7 +126,8 @@ namespace Example
                 return "photon=" + PhotonNetwork.connectionState + " custom=" + Object.FindObjectOfType<MultiplayerPanelController>().isCustomGameActive;
             var list = Object.FindObjectOfType<NetworkPlayerList>();
             if (list == null || PhotonNetwork.room == null) return "";
-            string text = "players=" + string.Join(",", list.GetNetworkPlayers().Select(p => (p.photonView.owner?.name ?? "?") + ":" + p.GetComponent<NetworkCatMaterial>().renderer.material.name));
+            string text = "players=" + string.Join(",", list.GetNetworkPlayers().Select(p => (p.photonView.owner?.name ?? "?") + ":" + p.GetComponent<NetworkCatMaterial>().renderer.material.name
+                + (p.photonView.isMine ? "" : ":" + Playing(p.gameObject))));
             var machine = Object.FindObjectOfType<NetworkGameStateMachine>();
             var timer = Object.FindObjectOfType<NetworkTimer>();
             if (machine != null) text += " state=" + machine.CurrentState;

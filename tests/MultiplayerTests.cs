@@ -70,7 +70,6 @@ namespace Tests
             Assert.Equal(1, room.customProperties["isTimeChallenge"]);
             NetworkPlayer me = NetworkPlayer.MyInstance;
             me.Score = 30;
-            PointController.GetInstance().roundEndSound.clips = new List<AudioClip> { AudioClip.Create("round_end", 1f) };
 
             Run("peer join Bob", "frames 5");
             NetworkPlayer bob = Players.GetNetworkPlayerByID(PhotonHost.Peer.ID);
@@ -172,6 +171,51 @@ namespace Tests
             Host.Log.Clear();
             Run("wait 3");
             Assert.False(Logged("Reconnecting in"));
+        }
+    
+        [Fact]
+        public void ThePeersHitPushesOurWalkingCatAtLeastAQuarterUpAndLocksItForThreeQuartersOfASecondWhileOurHitOnlyGoesOut()
+        {
+            Play("click QuickPlayButton OnClick");
+            Run("peer join Bob", "wait 3.2");
+            NetworkPlayer me = NetworkPlayer.MyInstance, bob = Players.GetNetworkPlayerByID(PhotonHost.Peer.ID);
+            float mass = me.rigidbody.mass;
+            PhotonHost.PeerRpc(me.gameObject, "applyForce", new Vector3(100f, 0f, 0f));
+            Run("frames 1");
+            Assert.Equal(4f / mass, me.rigidbody.velocity.x, 3);
+            Assert.Equal(1f / mass + Physics.gravity.y * 0.02f, me.rigidbody.velocity.y, 3);
+            Assert.True(!MoveState.Instance.CanWalk && MoveState.Instance.currentMoveState == MoveState.moveState.None);
+            Assert.Equal("get_hit", GameObject.Find("CappedSFX " + GAMESounds.CAPPED_ID).audio.clip.name);
+
+            // A hit while not walking is dropped.
+            PhotonHost.PeerRpc(me.gameObject, "applyForce", new Vector3(100f, 0f, 0f));
+            Run("frames 1");
+            Assert.Equal(4f / mass, me.rigidbody.velocity.x, 3);
+            Run("wait 0.7");
+            Assert.False(MoveState.Instance.CanWalk);
+            Run("wait 0.06");
+            Assert.True(MoveState.Instance.CanWalk && MoveState.Instance.currentMoveState == MoveState.moveState.Walk);
+
+            bob.GetComponent<NetworkHitReceiver>().ApplyForce(new Vector3(0f, 0f, 50f));
+            Run("frames 2");
+            Assert.Contains(PhotonHost.SentToOthers, s => s.viewID == bob.photonView.viewID && s.method == "applyForce");
+            Assert.Equal(0f, bob.rigidbody.velocity.z);
+        }
+    
+        [Fact]
+        public void AnotherCatWalksAtItsSampledSpeedAndOurAnimationsGoOutToIt()
+        {
+            Play("click QuickPlayButton OnClick");
+            Run("peer join Bob", "wait 3.2", "peer move 2 3 1");
+            NetworkPlayer me = NetworkPlayer.MyInstance, bob = Players.GetNetworkPlayerByID(PhotonHost.Peer.ID);
+            Assert.True(bob.animation.IsPlaying("A_walk"));
+            Assert.Equal(1.5f, bob.animation["A_walk"].speed, 3); // 3 m in 1 s over the walk clip's base speed of 2
+            Run("wait 0.5");
+            Assert.True(bob.animation.IsPlaying("A_idle"));
+
+            Run("key Jump");
+            Assert.Contains(PhotonHost.SentToOthers, s => s.viewID == me.photonView.viewID && s.method == "changeAnimationToMovement");
+            Assert.Contains(PhotonHost.SentToOthers, s => s.viewID == me.photonView.viewID && s.method == "playJumpAnimation");
         }
     }
 }
