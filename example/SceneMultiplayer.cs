@@ -85,6 +85,7 @@ namespace Example
                 var given = PhotonHost.SentToOthers.LastOrDefault(s => s.viewID == view.viewID && s.method == "setMaterial");
                 if (given.method != null) PhotonHost.PeerSend(view, given.args[0]);
                 PhotonHost.PeerRpc(cat, "changeAnimationToMovement", new WalkingPlayerStatsSerial().RUN_SPEED);
+                Host.Step(3); // its skin arrives with the next serialization
             }
             else if (a[1] == "move")
             {
@@ -130,7 +131,7 @@ namespace Example
                 + (p.photonView.isMine ? "" : ":" + Playing(p.gameObject))));
             var machine = Object.FindObjectOfType<NetworkGameStateMachine>();
             var timer = Object.FindObjectOfType<NetworkTimer>();
-            if (machine != null) text += " state=" + machine.CurrentState;
+            if (machine != null) text += " state=" + machine.CurrentState + (MoveState.Instance.CanWalk ? "" : " locked");
             if (timer != null) text += string.Format(CultureInfo.InvariantCulture, " timer={0:0.0}/{1:0}", timer.ElapsedTime, timer.Duration);
             return text;
         }
