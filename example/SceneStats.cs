@@ -28,8 +28,10 @@ namespace Example
             introCat.introCamera = new GameObject("IntroCamera");
             introCat.introCamera.AddComponent<Camera>();
             introCat.musicSource = musicSource;
-            introCat.camera = GameObject.Find("3rdPersonCamera")?.transform.root.gameObject ?? new GameObject("TMPCAM");
-            introCat.controls = GameObject.Find("EasyTouch") ?? new GameObject("TMPCONTROLS");
+            // The game camera rig (a placeholder until the camera part builds its rig in the level).
+            GameObject gameCamera = GameObject.Find("3rdPersonCamera");
+            introCat.camera = gameCamera != null ? gameCamera.transform.root.gameObject : new GameObject("GameCamera");
+            introCat.controls = GameObject.Find("Joystick");
             introCat.camera.SetActive(false);
             introCat.controls.SetActive(false);
             var meows = intro.AddComponent<CharacterSounds>();

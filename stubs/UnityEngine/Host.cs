@@ -43,7 +43,8 @@ namespace UnityEngine
         // ---- set-up ----
         public static void Reset(Dictionary<string, string> settings = null)
         {
-            foreach (var g in sceneObjects.ToList()) g.DestroyNow();
+            // Objects a script makes while being destroyed (a singleton asked for in OnDisable) go too.
+            while (sceneObjects.Count > 0) foreach (var g in sceneObjects.ToList()) g.DestroyNow();
             sceneObjects.Clear(); pendingDestroy.Clear(); created.Clear(); awoken.Clear(); started.Clear();
             coroutines.Clear(); invokes.Clear(); timers.Clear(); pendingAwake.Clear(); building = 0;
             scenes.Clear(); sceneOrder.Clear(); assets.Clear(); pendingLevel = null;
