@@ -9,17 +9,12 @@ namespace Tests
     {
         static float Played => PrefsKeysMain.getTotalTimePlayed();
 
-        // The launch's first-run statistics keys (until the launch scene lands).
-        static void Launched() => new GameObject("Prefs").AddComponent<MainPrefsInitializer>().initializeGeneralStatistics();
-
         [Fact]
         public void TenMinutesInTheLevelAddToThePlayedTimeAndReportTheFiveAndTenMinuteMilestonesOnce()
         {
-            Start(Example.Scenes.Level);
-            Launched();
+            Start();
             PrefsKeysAnalytics.SetTimeMilestoneReportingEnabled(true);
-            GeneralStatsCounter.Instance.gameplayStarted();
-            Run("wait 605", "quit");
+            Run("wait 1", "click SinglePlayerButton OnClick", "wait 605", "quit");
 
             Assert.InRange(Played, 604.9f, 605.1f);
             Assert.Equal(1, PrefsKeysMain.getTimeMilestone());
@@ -49,11 +44,11 @@ namespace Tests
         [Fact]
         public void PauseResumeCountsAnActivationAndGameplayTimeRunsOnlyInALevelScene()
         {
-            Setup();
+            Start();
             Host.RegisterScene("Level_Test", () => { });
             Host.RegisterScene("Shop", () => { });
-            Host.LoadFirstScene("Level_Test");
-            Launched();
+            Application.LoadLevel("Level_Test");
+            Run("frames 1");
             GeneralStatsCounter.Instance.StartStatsCounter();
             GeneralStatsCounter.Instance.gameplayStarted();
             AudioListener.pause = true;
