@@ -11,11 +11,11 @@ namespace Tests
         static float Charge(BoostController b) =>
             (float)typeof(BoostController).GetField("chargedAmount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
 
-        // Single player: the cat is made when the offline room is joined.
+        // Single player from the Menu: the cat is made when the offline room is joined.
         NetworkPlayer Cat()
         {
-            Start("Menu");
-            Run("click SinglePlayerButton OnClick", "wait 2.5");
+            Start();
+            Run("wait 3", "click SinglePlayerButton OnClick", "wait 3");
             return NetworkPlayer.MyInstance;
         }
 
@@ -222,6 +222,7 @@ namespace Tests
             Run("wait 5");
             Assert.Equal(State.Idle, dog.state);
             Assert.True(dog.chasingEnabled && dog.chasingCheckEnabled);
+            Assert.False(Logged("Exception")); // nor before the cat was made
         }
 
         [Fact]
@@ -236,9 +237,8 @@ namespace Tests
             Assert.Equal(State.Barking, dog.state);
             Assert.Equal(-1, cat.Score);
 
-            dog.chaseObject();
             dog.chasingEnabled = true;
-            dog.changeState(State.Chase);
+            dog.chaseObject();
             cat.transform.position = new Vector3(20f, 0.25f, 10f); // beyond maxDistance 12
             Run("wait 1.2");
             Assert.Equal(State.Idle, dog.state);
