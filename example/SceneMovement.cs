@@ -82,11 +82,8 @@ namespace Example
             move.walkController = movement.AddComponent<WalkingController>();
             // A camera controller without cameras (moves are then relative to the world) until LevelCamera hands its rig over.
             move.camController = movement.AddComponent<CameraController>();
-            // The game flow and the object initializer of LevelCore, or made here while it has none.
-            var flow = Object.FindObjectOfType<GameflowController>() ?? new GameObject("GameflowController").AddComponent<GameflowController>();
+            var flow = Object.FindObjectOfType<GameflowController>();
             flow.moveController = move;
-            if (Object.FindObjectOfType<ObjectInitializer>() == null)
-                flow.gameObject.AddComponent<ObjectInitializer>().characterInit = Object.FindObjectOfType<MainCharacterInitializer>();
 
             inputController.moveController = move;
             inputController.gameflowController = flow;

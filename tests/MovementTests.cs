@@ -24,6 +24,7 @@ namespace Tests
         public void HoldingForwardRunsALightPushWalksAndLettingGoStops()
         {
             StartLevel();
+            Run("axis HorizontalMain -1", "wait 1.25", "axis HorizontalMain 0", "frames 2"); // aside, off the boxes ahead
             Vector3 start = cat.transform.position;
             Run("axis VerticalMain 1", "wait 2");
             Assert.InRange(cat.transform.position.z - start.z, Stats.RUN_SPEED * 2 - 0.2f, Stats.RUN_SPEED * 2 + 0.05f);
@@ -112,7 +113,7 @@ namespace Tests
         public void PauseStopsMovementAndTimeAndResumeRestoresThem()
         {
             StartLevel();
-            Run("axis VerticalMain 1", "click PauseButton OnClick");
+            Run("axis HorizontalMain -1", "click PauseButton OnClick");
             Assert.True(GameState.Instance.pausedGame);
             Vector3 at = cat.transform.position;
             float time = Time.time;
@@ -123,7 +124,7 @@ namespace Tests
             Run("click ResumeButton OnClick", "wait 1");
             Assert.False(GameState.Instance.pausedGame);
             Assert.Equal(1f, Time.timeScale);
-            Assert.True(cat.transform.position.z > at.z + 3f);
+            Assert.True(cat.transform.position.x < at.x - 3f);
 
             var input = Object.FindObjectOfType<InputController>();
             input.togglePause();
