@@ -5,8 +5,8 @@ using UnityEngine;
 
 namespace Example
 {
-    // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (to the left
-    // of the spawn point, a wall behind them), a robot vacuum platform, the dog on a short path, the PointController, the
+    // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (behind the
+    // spawn point), a robot vacuum platform, the dog on a short path, the PointController, the
     // BoostController and the boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`;
     // the status shows the charge, the last points label, riding and the dog's state.
     public static partial class Scenes
@@ -61,19 +61,17 @@ namespace Example
             button.target = movement;
             button.functionName = "tryStartBoost";
 
-            // Boxes 3.5 to the left of the default spawn point: light, normal (straight left) and heavy; a wall stops what is knocked away.
+            // Boxes 3.5 behind the default spawn point: light, normal (straight behind) and heavy; the camera wall behind them
+            // stops what is knocked away.
             float[] masses = { 0.2f, 1f, 5f };
             for (int i = 0; i < masses.Length; i++)
             {
                 var box = new GameObject("Box" + (i + 1));
-                box.transform.position = new Vector3(-3.5f, 0.25f, i - 1f);
+                box.transform.position = new Vector3(1.5f * i - 1.5f, 0.25f, -3.5f);
                 box.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
                 box.AddComponent<Rigidbody>().mass = masses[i];
                 box.AddComponent<NetworkPoints>().soundOnCollision.clips = new List<AudioClip> { AudioClip.Create("thud", 0.3f) };
             }
-            var wall = new GameObject("BoxWall");
-            wall.transform.position = new Vector3(-6f, 0.5f, 0f);
-            wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1f, 4f);
 
             // The robot vacuum goes to and fro at x 3..6, 3 behind the spawn point; its trigger carries the cat on its top.
             var roomba = new GameObject("Roomba");
@@ -98,9 +96,9 @@ namespace Example
             switcher.moveController = movement.GetComponent<MovementController>();
             switcher.LayerToChange = RidingLayer;
 
-            // The dog walks between two points left behind the spawn point; it chases a cat within 4 and catches it within 2.
+            // The dog walks between two points far to the left; it chases a cat within 4 and catches it within 2.
             var dog = new GameObject("Dog");
-            dog.transform.position = new Vector3(-7f, 0.25f, -6f);
+            dog.transform.position = new Vector3(-11f, 0.25f, 4f);
             dog.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.5f, 0.9f);
             dog.AddComponent<Rigidbody>().mass = 3f;
             var animation = dog.AddComponent<Animation>();
@@ -119,7 +117,7 @@ namespace Example
             ai.tweenSpeed = 1.5f;
             ai.HIT_FORCE = 300f;
             ai.screamAudio = new[] { AudioClip.Create("bark", 0.5f) };
-            ai.fakePath = Path("DogPath", new Vector3(-7f, 0.25f, -6f), new Vector3(-10f, 0.25f, -6f));
+            ai.fakePath = Path("DogPath", new Vector3(-11f, 0.25f, 4f), new Vector3(-14f, 0.25f, 4f));
         }
 
         static FakeTweenPath Path(string name, Vector3 from, Vector3 to)

@@ -27,11 +27,11 @@ namespace Tests
             void Knocked(GameObject sender) { got.Add(name + " " + sender.name); }
         }
 
-        // The cat turned left, within reach of Box2 (mass 1) in front of the wall.
+        // The cat turned round, within reach of Box2 (mass 1).
         void FacingBox2(NetworkPlayer cat)
         {
-            cat.transform.position = new Vector3(-2.4f, 0.25f, 0f);
-            cat.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+            cat.transform.position = new Vector3(0f, 0.25f, -2.4f);
+            cat.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
         }
 
         int Attacks() => Host.Log.FindAll(l => l.Contains("proceed Attack")).Count;
@@ -41,17 +41,17 @@ namespace Tests
         {
             var cat = Cat();
             var box = GameObject.Find("Box2");
-            Run("axis HorizontalMain -1", "wait 0.6", "axis HorizontalMain 0", "frames 2", "key h", "wait 1");
-            Assert.True(box.transform.position.x < -5f);
+            Run("axis VerticalMain -1", "wait 0.6", "axis VerticalMain 0", "frames 2", "key h", "wait 1");
+            Assert.True(box.transform.position.z < -5f);
             Assert.Equal(10, cat.Score);
             Assert.True(Logged("Points: MESS +10"));
 
-            Run("axis HorizontalMain -1", "wait 0.55", "axis HorizontalMain 0", "wait 0.5", "key h", "wait 1");
+            Run("axis VerticalMain -1", "wait 0.5", "axis VerticalMain 0", "wait 0.5", "key h", "wait 1");
             Assert.Equal(2, Attacks());
             Assert.Equal(10, cat.Score);
 
             Run("click NetworkReset ResetAll");
-            Assert.Equal(new Vector3(-3.5f, 0.25f, 0f), box.transform.position);
+            Assert.Equal(new Vector3(0f, 0.25f, -3.5f), box.transform.position);
             Assert.Equal(0, cat.Score);
             FacingBox2(cat);
             Run("key h", "wait 1");
@@ -68,7 +68,7 @@ namespace Tests
             attack.attack(); // within timeBetweenAttacks: nothing
             Assert.Equal(1, Attacks());
             Run("wait 0.6");
-            GameObject.Find("Box2").transform.position = new Vector3(-3.5f, 0.25f, 0f);
+            GameObject.Find("Box2").transform.position = new Vector3(0f, 0.25f, -3.5f);
             attack.attack();
             Assert.Equal(2, Attacks());
 
@@ -78,9 +78,9 @@ namespace Tests
             {
                 box.rigidbody.mass = mass;
                 box.rigidbody.velocity = Vector3.zero;
-                attack.proceedAttackOnObject(box, Vector3.back);
+                attack.proceedAttackOnObject(box, Vector3.left);
                 Run("frames 1");
-                Assert.Equal(-speed, box.rigidbody.velocity.z, 3);
+                Assert.Equal(-speed, box.rigidbody.velocity.x, 3);
                 Assert.Equal(speed / 10f, box.rigidbody.velocity.y + 9.81f * 0.02f, 3);
             }
 
@@ -88,11 +88,11 @@ namespace Tests
             var custom = box.AddComponent<CustomCollision>();
             custom.eventReceiver = receiver.gameObject;
             custom.methodName = "Knocked";
-            attack.proceedAttackOnObject(box, Vector3.back);
+            attack.proceedAttackOnObject(box, Vector3.left);
             Assert.Equal(new[] { "Receiver Box1" }, receiver.got);
 
             var other = new GameObject("OtherCat") { layer = attack.otherPlayerLayer };
-            other.transform.position = new Vector3(-3.6f, 0.25f, 0f);
+            other.transform.position = new Vector3(0f, 0.25f, -3.6f);
             other.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
             other.AddComponent<Rigidbody>();
             other.AddComponent<NetworkHitReceiver>();
@@ -112,10 +112,10 @@ namespace Tests
             box3.ProcessHit(me + 1); // another player's hit scores nothing here
             box3.rigidbody.velocity = new Vector3(0f, 1f, 3f);
             var box1 = Find<NetworkPoints>("Box1");
-            box1.transform.position = new Vector3(-4.5f, 0.25f, 0f);
+            box1.transform.position = new Vector3(0f, 0.25f, -4.5f);
             var box2 = Find<NetworkPoints>("Box2");
             box2.ProcessHit(me);
-            box2.rigidbody.velocity = new Vector3(-10f, 0f, 0f); // into box1, which goes on to the wall
+            box2.rigidbody.velocity = new Vector3(0f, 0f, -10f); // into box1, which goes on to the wall
             Run("wait 1");
             Assert.True(box3.CheckingMess);
             Assert.Equal(me, box1.LastPlayerID);
@@ -208,7 +208,7 @@ namespace Tests
             var dog = Find<NPC_AI>("Dog");
             Assert.Equal(State.FakeTween, dog.state);
             var seen = new List<State> { dog.state };
-            Run("axis VerticalMain -1", "wait 1", "axis VerticalMain 0", "axis HorizontalMain -1", "wait 1.2", "axis HorizontalMain 0");
+            Run("axis HorizontalMain -1", "wait 2", "axis HorizontalMain 0", "axis VerticalMain 1", "wait 0.75", "axis VerticalMain 0");
             for (int i = 0; i < 200 && dog.state != State.Barking; i++)
             {
                 Run("frames 1");
@@ -232,7 +232,7 @@ namespace Tests
             var dog = Find<NPC_AI>("Dog");
             dog.isCatchOnCollision = true;
             dog.followObject = cat.transform;
-            cat.transform.position = new Vector3(-5f, 0.25f, -4f);
+            cat.transform.position = new Vector3(-9f, 0.25f, 3.5f);
             Run("wait 3");
             Assert.Equal(State.Barking, dog.state);
             Assert.Equal(-1, cat.Score);
