@@ -6,9 +6,9 @@ using UnityEngine;
 namespace Example
 {
     // The fun of the level: the cat's attack and boost parts; in the level three knockable boxes that score (behind the
-    // spawn point), a robot vacuum platform, the dog on a short path, the PointController, the
-    // BoostController and the boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`;
-    // the status shows the charge, the last points label, riding and the dog's state.
+    // spawn point), a robot vacuum platform, the dog on a short path, the PointController, the BoostController and the
+    // boost button. Try `key h`, `click BoostButton OnClick`, `click NetworkReset ResetAll`; the status shows the charge,
+    // the last points label, riding and the dog's state.
     public static partial class Scenes
     {
         public const int PlayerLayer = 10;
@@ -43,6 +43,7 @@ namespace Example
 
         static partial void LevelFun()
         {
+            // The characters' boost stats (inspector data of the character list) get the particles prefab.
             var particles = Resources.Load(BoostParticlesName) as GameObject;
             foreach (CharacterData character in MainCharacters.Instance.characters)
                 character.boostStats.boostParticlesPrefab = particles;
