@@ -43,9 +43,9 @@ namespace UnityEngine
         // ---- set-up ----
         public static void Reset(Dictionary<string, string> settings = null)
         {
-            // Again while OnDisable/OnDestroy make new objects (e.g. a find-or-create singleton), so none outlives the reset.
-            while (sceneObjects.Count > 0) foreach (var g in sceneObjects.ToList()) g.DestroyNow();
-            sceneObjects.Clear(); pendingDestroy.Clear(); created.Clear(); awoken.Clear(); started.Clear();
+            // Until none is left: an OnDestroy/OnDisable may make an object (a lazy singleton) while the others go.
+            while (sceneObjects.Count > 0) { foreach (var g in sceneObjects.ToList()) g.DestroyNow(); sceneObjects.RemoveAll(g => g.destroyed); }
+            pendingDestroy.Clear(); created.Clear(); awoken.Clear(); started.Clear();
             coroutines.Clear(); invokes.Clear(); timers.Clear(); pendingAwake.Clear(); building = 0;
             scenes.Clear(); sceneOrder.Clear(); assets.Clear(); pendingLevel = null;
             Settings = settings ?? new Dictionary<string, string>();
