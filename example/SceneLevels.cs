@@ -80,7 +80,7 @@ namespace Example
             var points = new GameObject("HouseSpawnPoints");
             init.defaultSpawnPoint = SpawnPoint(points, "HouseDefault", new Vector3(2f, 0.5f, -3f));
             init.timeChallengeSpawnPoint = SpawnPoint(points, "HouseTimeChallenge", new Vector3(-8f, 0.5f, 4f));
-            var door = SpawnPoint(points, "DoorFromHouse2", new Vector3(8f, 0.5f, 0f)).gameObject.AddComponent<CharacterSpawnPoint>();
+            var door = SpawnPoint(points, "DoorFromHouse2", new Vector3(-10f, 0.5f, -10f)).gameObject.AddComponent<CharacterSpawnPoint>();
             door.cameFromLevel = new LevelParams(PrefsKeys.LevelType.House, 2, 0);
             init.doorSpawnPoints = new List<CharacterSpawnPoint> { door };
         }

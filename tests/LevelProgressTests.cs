@@ -10,7 +10,14 @@ namespace Tests
         static readonly LevelParams House1 = new LevelParams(PrefsKeys.LevelType.House, 1, 0), House2 = new LevelParams(PrefsKeys.LevelType.House, 2, 0),
             Garden1 = new LevelParams(PrefsKeys.LevelType.Garden, 1, 0);
 
-        string SpawnPoint() => Object.FindObjectOfType<MainCharacterInitializer>().getSpawnPoint().name;
+        // The point the cat stands at once the level's room is joined and the cat made.
+        string CatAt()
+        {
+            Run("wait 2.1");
+            Vector3 cat = GameObject.Find("Player").transform.position;
+            return new[] { "HouseDefault", "HouseTimeChallenge", "DoorFromHouse2" }.FirstOrDefault(name =>
+                Mathf.Abs(GameObject.Find(name).transform.position.x - cat.x) < 0.01f && Mathf.Abs(GameObject.Find(name).transform.position.z - cat.z) < 0.01f);
+        }
 
         [Fact]
         public void ALevelLoadsThroughTheLoadingSceneAfterTheLoadTimeAndStartsAtTheDefaultPoint()
@@ -24,7 +31,7 @@ namespace Tests
             Run("wait 0.2");
             Assert.Equal(Example.Scenes.HouseLevel, Application.loadedLevelName);
             Assert.Equal(PrefsKeys.LevelType.None, PrefsKeys.getDoorFrom().type);
-            Assert.Equal("HouseDefault", SpawnPoint());
+            Assert.Equal("HouseDefault", CatAt());
             Assert.Equal(1, PrefsKeysMain.getLevelsLoaded());
         }
 
@@ -36,16 +43,17 @@ namespace Tests
             Assert.Equal(Example.Scenes.Level, Application.loadedLevelName);
             Run("level House 1 0", "wait 2.1");
             Assert.Equal("House_2_0", PrefsKeys.getDoorFrom().makeString());
-            Assert.Equal("DoorFromHouse2", SpawnPoint());
+            Assert.Equal("DoorFromHouse2", CatAt());
             Assert.False(GameState.Instance.timeChallenge);
 
             Run("level House 1 0 tc", "wait 2.1");
             Assert.True(GameState.Instance.timeChallenge);
-            Assert.Equal("HouseTimeChallenge", SpawnPoint());
+            Assert.Equal("HouseTimeChallenge", CatAt());
 
-            // A door with no point of its own in the scene, or a restart (first load again), gives the default point.
-            Run("level Garden 1 0", "wait 2.1", "level House 1 0", "wait 2.1");
-            Assert.Equal("HouseDefault", SpawnPoint());
+            // Coming from a level with no door point here (House 1: the door's type, another number) gives the default point.
+            Run("level House 1 0", "wait 2.1");
+            Assert.Equal("House_1_0", PrefsKeys.getDoorFrom().makeString());
+            Assert.Equal("HouseDefault", CatAt());
         }
 
         [Fact]
