@@ -7,12 +7,17 @@ public class NetworkPlayer : Photon.PunBehaviour {
 
 	public static NetworkPlayer MyInstance;
 	public int Score;
+	// Other players' cats are told apart by tag (NetworkPoints) and layer (AttackController.otherPlayerLayer).
+	public int otherPlayerLayer = 29;
 
 	private NetworkPlayerList playerList;
 
 	private void Awake() {
 		if (photonView.isMine) {
 			MyInstance = this;
+		} else {
+			gameObject.tag = "OtherPlayer";
+			gameObject.layer = otherPlayerLayer;
 		}
 		playerList = FindObjectOfType<NetworkPlayerList>();
 		playerList.RegisterNetworkPlayer(this);

@@ -196,10 +196,12 @@ namespace Tests
             Run("wait 0.06");
             Assert.True(MoveState.Instance.CanWalk && MoveState.Instance.currentMoveState == MoveState.moveState.Walk);
 
-            bob.GetComponent<NetworkHitReceiver>().ApplyForce(new Vector3(0f, 0f, 50f));
+            int score = me.Score;
+            Object.FindObjectOfType<AttackController>().proceedAttackOnObject(bob.gameObject, Vector3.forward);
             Run("frames 2");
             Assert.Contains(PhotonHost.SentToOthers, s => s.viewID == bob.photonView.viewID && s.method == "applyForce");
             Assert.Equal(0f, bob.rigidbody.velocity.z);
+            Assert.Equal(score + 10, me.Score);
         }
     
         [Fact]
