@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,6 +6,128 @@ namespace Tests
 {
     public class CameraTests : Harness
     {
+        NetworkPlayer cat;
+        Transform Cam => GameObject.Find("3rdPersonCamera").transform;
+        float Yaw => Cam.eulerAngles.y;
+        float Distance => Vector3.Distance(Cam.position, GameObject.Find("CameraPivot").transform.position);
+
+        // Single player from the Menu, past the intro that hides the camera and the joystick.
+        void StartLevel(int width = 1280, int height = 720, float dpi = 320f)
+        {
+            Setup();
+            Screen.SetSize(width, height, dpi);
+            Host.LoadFirstScene("Menu");
+            Run("click SinglePlayerButton OnClick", "wait 3");
+            cat = NetworkPlayer.MyInstance;
+        }
+
+        [Fact]
+        public void SwipeTurnsTheCameraAroundTheCatAndItEasesBackBehindIt()
+        {
+            StartLevel();
+            Assert.Equal(4f, Distance, 2);
+            Run("swipe 300 0");
+            Assert.InRange(Yaw, 40f, 80f);
+            Assert.Equal(4f, Distance, 2);
+            Run("wait 4");
+            Assert.InRange(Yaw, 0f, 2f);
+        }
+
+        [Fact]
+        public void StickWalksTheCatAlongTheCameraFacingAndReleasingItStops()
+        {
+            StartLevel();
+            Run("swipe 300 0", "stick 0 1", "frames 5");
+            Vector3 facing = Vector3.Scale(Cam.forward, new Vector3(1f, 0f, 1f)).normalized;
+            Assert.True(Vector3.Angle(facing, cat.rigidbody.velocity) < 5f);
+            Assert.True(cat.rigidbody.velocity.magnitude > 3f);
+            Run("stick 0 0", "frames 2");
+            Vector3 at = cat.transform.position;
+            Run("wait 0.5");
+            Assert.False(MoveState.Instance.IsMoving);
+            Assert.Equal(0f, Vector3.Distance(at, cat.transform.position), 2);
+        }
+
+        [Fact]
+        public void TapJumpsAndADoubleTapInTheAirJumpsAgain()
+        {
+            StartLevel();
+            float jump = cat.GetComponent<CharacterStats>().walkStats.data.JUMP_SPEED;
+            Run("doubletap 900 500");
+            Assert.False(MoveState.Instance.isFlying);
+            Run("touchtap 900 500", "frames 10");
+            Assert.True(MoveState.Instance.isFlying);
+            Assert.True(cat.rigidbody.velocity.y < jump - 1f);
+            Run("doubletap 900 500");
+            Assert.Equal(jump, cat.rigidbody.velocity.y, 0);
+        }
+
+        [Fact]
+        public void TouchesInReservedAreasNeitherTurnTheCameraNorJump()
+        {
+            StartLevel();
+            var easyTouch = Object.FindObjectOfType<EasyTouch>();
+            easyTouch.reservedAreas.Add(new Rect(1000f, 0f, 280f, 200f));
+            easyTouch.reservedGuiAreas.Add(new Rect(1000f, 0f, 280f, 100f));
+            easyTouch.reservedVirtualAreas.Add(new Rect(0f, 0f, 200f, 100f));
+            Run("touch 100 100 300 0", "touchtap 100 380", "touch 1100 150 300 0", "touch 1100 650 300 0", "touch 100 650 300 0");
+            Assert.Equal(0f, Yaw, 1);
+            Assert.False(MoveState.Instance.isFlying);
+            Run("touch 500 100 300 0");
+            Assert.True(Yaw > 40f);
+        }
+
+        [Fact]
+        public void AWallBehindTheCatBringsTheCameraIn()
+        {
+            StartLevel();
+            cat.transform.position = new Vector3(-3f, 0.25f, -4.6f);
+            Run("frames 2");
+            Assert.InRange(Distance, 0.6f, 1.2f);
+            Run("stick 0 1", "wait 1", "stick 0 0", "frames 2");
+            Assert.Equal(4f, Distance, 2);
+        }
+
+        [Fact]
+        public void SwipesTurnByInchesOfScreenAndPitchStaysWithinItsLimits()
+        {
+            float Turn(int width, int height, float dpi)
+            {
+                StartLevel(width, height, dpi);
+                Run("swipe 300 0");
+                return Yaw;
+            }
+            float phone = Turn(1280, 720, 320f);
+            Assert.Equal(phone / 2f, Turn(2560, 1440, 320f), 2);
+            Assert.Equal(phone, Turn(2560, 1440, 640f), 2);
+
+            Transform pivot = GameObject.Find("CameraPivot").transform;
+            Run("swipe 0 -3000");
+            Assert.Equal(45f, pivot.eulerAngles.x, 2);
+            Run("swipe 0 3000");
+            Assert.Equal(350f, pivot.eulerAngles.x, 2);
+        }
+
+        [Fact]
+        public void CameraSwitchesToFirstPersonAndToTheCinematicCameraAndBack()
+        {
+            StartLevel();
+            var cameras = GameObject.Find("CameraRig").GetComponent<CameraController>();
+            string On() => string.Join(",", Object.FindObjectsOfType<Camera>().Where(c => c.enabled && c.GetComponent<AudioListener>().enabled).Select(c => c.name));
+            cameras.toggleActiveCamera(false);
+            Assert.Equal("1stPersonCamera", On());
+            Assert.Equal(Quaternion.identity, cameras.getCameraRotation());
+            Transform first = GameObject.Find("1stPersonCamera").transform;
+            cameras.toggleCinematic(true, true);
+            Assert.Equal("CinematicCamera", On());
+            Assert.Equal(first.position, GameObject.Find("CinematicCamera").transform.position);
+            cameras.toggleCinematic(false, true);
+            Assert.Equal("1stPersonCamera", On());
+            cameras.toggleActiveCamera(true);
+            Assert.Equal("3rdPersonCamera", On());
+            Assert.Equal(Cam.rotation, cameras.getCameraRotation());
+        }
+
         static GameObject Wall(Vector3 at)
         {
             var wall = new GameObject("Wall") { layer = 10 };

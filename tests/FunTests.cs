@@ -16,6 +16,9 @@ namespace Tests
         {
             Start();
             Run("wait 3", "click SinglePlayerButton OnClick", "wait 3");
+            // The camera keeps facing ahead instead of easing round behind the cat, so the axes steer along the world's.
+            var camera = Object.FindObjectOfType<MoveCamera3rdPerson>();
+            camera.slowComebackMovingX = camera.slowComebackStaticX = false;
             return NetworkPlayer.MyInstance;
         }
 
