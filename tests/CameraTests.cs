@@ -25,10 +25,12 @@ namespace Tests
         public void SwipeTurnsTheCameraAroundTheCatAndItEasesBackBehindIt()
         {
             StartLevel();
-            Assert.Equal(4f, Distance, 2);
+            var stats = cat.GetComponent<CharacterStats>();
+            Assert.Equal(stats.cameraDistance, Distance, 3);
+            Assert.Equal(stats.lookatHeight, GameObject.Find("CameraLookPoint").transform.localPosition.y);
             Run("swipe 300 0");
             Assert.InRange(Yaw, 40f, 80f);
-            Assert.Equal(4f, Distance, 2);
+            Assert.Equal(stats.cameraDistance, Distance, 2);
             Run("wait 4");
             Assert.InRange(Yaw, 0f, 2f);
         }
