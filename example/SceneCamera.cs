@@ -10,7 +10,8 @@ namespace Example
 
         static partial void RegisterCamera()
         {
-            // A finger put down at x y (screen pixels, origin bottom-left), dragged by dx dy over 10 frames' worth of moves and lifted.
+            // A finger put down at x y (screen pixels, origin bottom-left), dragged by dx dy in 10 moves and lifted; swipe starts it
+            // on the game screen, outside the joystick corner.
             Program.Commands["touch"] = a => { EasyTouch.SimulateSwipe(new Vector2(Program.F(a[1]), Program.F(a[2])), a.Length > 4 ? new Vector2(Program.F(a[3]), Program.F(a[4])) : Vector2.zero, 10); Host.Step(); };
             Program.Commands["swipe"] = a => { EasyTouch.SimulateSwipe(new Vector2(Screen.width * 0.6f, Screen.height * 0.6f), new Vector2(Program.F(a[1]), Program.F(a[2])), 10); Host.Step(); };
             Program.Commands["touchtap"] = a => { EasyTouch.SimulateTap(new Vector2(Program.F(a[1]), Program.F(a[2]))); Host.Step(); };
