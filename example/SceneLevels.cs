@@ -78,19 +78,11 @@ namespace Example
             BuildLevel();
             var init = UnityEngine.Object.FindObjectOfType<MainCharacterInitializer>();
             var points = new GameObject("HouseSpawnPoints");
-            init.defaultSpawnPoint = SpawnPoint(points, "HouseDefault", new Vector3(2f, 0.5f, -3f));
-            init.timeChallengeSpawnPoint = SpawnPoint(points, "HouseTimeChallenge", new Vector3(-8f, 0.5f, 4f));
-            var door = SpawnPoint(points, "DoorFromHouse2", new Vector3(-10f, 0.5f, -10f)).gameObject.AddComponent<CharacterSpawnPoint>();
+            init.defaultSpawnPoint = Point(points, "HouseDefault", new Vector3(2f, 0.5f, -3f));
+            init.timeChallengeSpawnPoint = Point(points, "HouseTimeChallenge", new Vector3(-8f, 0.5f, 4f));
+            var door = Point(points, "DoorFromHouse2", new Vector3(-10f, 0.5f, -10f)).gameObject.AddComponent<CharacterSpawnPoint>();
             door.cameFromLevel = new LevelParams(PrefsKeys.LevelType.House, 2, 0);
             init.doorSpawnPoints = new List<CharacterSpawnPoint> { door };
-        }
-
-        static Transform SpawnPoint(GameObject parent, string name, Vector3 position)
-        {
-            var point = new GameObject(name);
-            point.transform.parent = parent.transform;
-            point.transform.position = position;
-            return point.transform;
         }
 
         static string LevelsStatus()
