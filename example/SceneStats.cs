@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Example
 {
     // Level_1_New's sound and scene extras: the intro cat (intro camera, own meow, regular meows, blob shadow), the
-    // music, a TV, an ambient sound and a footstep source. Try them with `click TV destroyTV`, `click Music stopMusic`,
+    // music, a TV, an ambient sound (Clock) and a footstep source. Try them with `click TV destroyTV`, `click Music stopMusic`,
     // `click Footsteps playFootstepSound`; `status` shows the play statistics and these objects' state.
     public static partial class Scenes
     {
@@ -28,9 +28,10 @@ namespace Example
             introCat.introCamera = new GameObject("IntroCamera");
             introCat.introCamera.AddComponent<Camera>();
             introCat.musicSource = musicSource;
-            // The game camera rig (a placeholder until the camera part builds its rig in the level).
+            // The game camera: the camera rig's root when the level has one, else a plain camera.
             GameObject gameCamera = GameObject.Find("3rdPersonCamera");
             introCat.camera = gameCamera != null ? gameCamera.transform.root.gameObject : new GameObject("GameCamera");
+            if (gameCamera == null) introCat.camera.AddComponent<Camera>();
             introCat.controls = GameObject.Find("Joystick");
             introCat.camera.SetActive(false);
             introCat.controls.SetActive(false);
@@ -43,10 +44,24 @@ namespace Example
             shadow.AddComponent<Projector>();
             shadow.AddComponent<BlobShadowQuality>();
 
+            // A TV the cat can break with an attack ("h" facing it, or `click TV destroyTV`): the screen goes off or dark and
+            // its crack shows.
             var tv = new GameObject("TV");
-            tv.transform.position = new Vector3(3f, 0.5f, 3f);
+            tv.transform.position = new Vector3(6f, 0.4f, 1f);
             tv.AddComponent<Renderer>().material = new Material("tv_screen");
             tv.AddComponent<AudioSource>();
+            tv.AddComponent<BoxCollider>().size = new Vector3(1f, 0.8f, 0.4f);
+            tv.AddComponent<Rigidbody>().isKinematic = true;
+            var crack = new GameObject("TVCrack");
+            crack.transform.parent = tv.transform;
+            var broken = tv.AddComponent<ChangeRendererProperties>();
+            broken.renderersToChange = new List<Renderer> { crack.AddComponent<Renderer>() };
+            broken.renderersToChange[0].enabled = false;
+            broken.newMaterial = new Material("tv_cracked");
+            var hit = tv.AddComponent<CustomCollision>();
+            hit.eventReceiver = tv;
+            hit.methodName = "destroyTV";
+            hit.otherObjectsToCall = new List<EventReceiverData> { new EventReceiverData { receiver = tv, method = "changeRenderers" } };
             var screen = tv.AddComponent<TVScreen>();
             screen.changeScreenRepeatRate = 0.5f;
             screen.changeProbability = 0.7f;

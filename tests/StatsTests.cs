@@ -69,16 +69,21 @@ namespace Tests
         }
 
         [Fact]
-        public void TheTvFlickersWithItsSoundUntilDestroyed()
+        public void TheTvFlickersWithItsSoundUntilTheCatBreaksIt()
         {
-            Start(Example.Scenes.Level);
+            Start();
+            Run("wait 1", "click SinglePlayerButton OnClick", "wait 3");
             GameObject tv = GameObject.Find("TV");
             var offsets = new HashSet<Vector2>();
             for (int i = 0; i < 10; i++) { Run("wait 0.5"); offsets.Add(tv.renderer.material.mainTextureOffset); }
             Assert.True(offsets.Count > 2);
             Assert.True(tv.audio.isPlaying && tv.audio.loop);
 
-            Run("click TV destroyTV");
+            NetworkPlayer.MyInstance.transform.position = new Vector3(6f, 0.25f, 0.1f);
+            Run("frames 2", "key h");
+            Renderer crack = GameObject.Find("TVCrack").renderer;
+            Assert.True(crack.enabled);
+            Assert.Equal("tv_cracked", crack.material.name);
             Vector2 off = tv.renderer.material.mainTextureOffset;
             Run("wait 5");
             Assert.False(tv.audio.isPlaying);
