@@ -30,8 +30,8 @@ namespace Example
             introCat.musicSource = musicSource;
             // The game camera: the camera rig's root when the level has one, else a plain camera.
             GameObject gameCamera = GameObject.Find("3rdPersonCamera");
-            introCat.camera = gameCamera != null ? gameCamera.transform.root.gameObject : new GameObject("GameCamera");
-            if (gameCamera == null) introCat.camera.AddComponent<Camera>();
+            if (gameCamera == null) (gameCamera = new GameObject("GameCamera")).AddComponent<Camera>();
+            introCat.camera = gameCamera.transform.root.gameObject;
             introCat.controls = GameObject.Find("Joystick");
             introCat.camera.SetActive(false);
             introCat.controls.SetActive(false);
