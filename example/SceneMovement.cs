@@ -80,8 +80,6 @@ namespace Example
             var movement = new GameObject("MovementController");
             var move = movement.AddComponent<MovementController>();
             move.walkController = movement.AddComponent<WalkingController>();
-            // A camera controller without cameras (moves are then relative to the world) until LevelCamera hands its rig over.
-            move.camController = movement.AddComponent<CameraController>();
             var flow = Object.FindObjectOfType<GameflowController>();
             flow.moveController = move;
 

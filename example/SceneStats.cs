@@ -28,10 +28,7 @@ namespace Example
             introCat.introCamera = new GameObject("IntroCamera");
             introCat.introCamera.AddComponent<Camera>();
             introCat.musicSource = musicSource;
-            // The game camera: the camera rig's root when the level has one, else a plain camera.
-            GameObject gameCamera = GameObject.Find("3rdPersonCamera");
-            if (gameCamera == null) (gameCamera = new GameObject("GameCamera")).AddComponent<Camera>();
-            introCat.camera = gameCamera.transform.root.gameObject;
+            introCat.camera = GameObject.Find("3rdPersonCamera").transform.root.gameObject;
             introCat.controls = GameObject.Find("Joystick");
             introCat.camera.SetActive(false);
             introCat.controls.SetActive(false);
