@@ -127,6 +127,7 @@ namespace Tests
 
             Setup();
             PrefsKeysMain.setQuality(2);
+            QualitySettings.SetQualityLevel(0);
             Host.LoadFirstScene("Menu");
             Host.Step();
             Assert.True(Logged("quality settings don't match player prefs"));

@@ -109,11 +109,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level;
+        // The player keeps the chosen level between launches in its prefs, as Unity's player does.
+        const string LevelKey = "UnityGraphicsQuality";
         public static string[] names { get; } = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-        public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Math.Clamp(index, 0, names.Length - 1);
-        internal static void HostReset() => level = 0;
+        public static int GetQualityLevel() => PlayerPrefs.GetInt(LevelKey, 0);
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => PlayerPrefs.SetInt(LevelKey, Math.Clamp(index, 0, names.Length - 1));
     }
 
     public static class Screen
