@@ -53,20 +53,19 @@ namespace Example
         {
             GameObject.Find("Ground").layer = GroundLayer;
 
-            // A ladder at x 8 up to a ledge 3 high; the cat gets off on the ledge.
+            // A ladder 12 ahead of the spawn point up to a ledge 3 high; the cat gets off on the ledge.
             var ledge = new GameObject("Ledge") { layer = GroundLayer };
-            ledge.transform.position = new Vector3(11f, 1.5f, 0f);
+            ledge.transform.position = new Vector3(0f, 1.5f, 15f);
             ledge.AddComponent<BoxCollider>().size = new Vector3(4f, 3f, 4f);
             var ladderObject = new GameObject("Ladder") { layer = ClimbLayer };
-            ladderObject.transform.position = new Vector3(8f, 1.5f, 0f);
+            ladderObject.transform.position = new Vector3(0f, 1.5f, 12f);
             var trigger = ladderObject.AddComponent<BoxCollider>();
-            trigger.size = new Vector3(0.4f, 3f, 1f);
+            trigger.size = new Vector3(1f, 3f, 0.4f);
             trigger.isTrigger = true;
             var ladder = ladderObject.AddComponent<Ladder>();
-            ladder.startPoint = LadderPoint(ladderObject, "LadderStart", new Vector3(8f, 0.5f, 0f));
-            ladder.startPoint.rotation = Quaternion.Euler(0f, 90f, 0f);
-            ladder.endPoint = LadderPoint(ladderObject, "LadderEnd", new Vector3(8f, 3.2f, 0f));
-            ladder.goToPoint = LadderPoint(ladderObject, "LadderGoTo", new Vector3(10f, 3.5f, 0f));
+            ladder.startPoint = LadderPoint(ladderObject, "LadderStart", new Vector3(0f, 0.5f, 12f));
+            ladder.endPoint = LadderPoint(ladderObject, "LadderEnd", new Vector3(0f, 3.2f, 12f));
+            ladder.goToPoint = LadderPoint(ladderObject, "LadderGoTo", new Vector3(0f, 3.5f, 14f));
             ladderObject.AddComponent<BlockLadderForCharacters>().charactersToDisableLadder = new List<int> { 1 };
 
             // Made before the state objects: the input's OnDisable still moves through them when the level unloads.

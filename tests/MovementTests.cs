@@ -81,9 +81,8 @@ namespace Tests
         {
             StartLevel();
             var ladder = GameObject.Find("Ladder").GetComponent<Ladder>();
-            Run("axis HorizontalMain 1", "wait 2");
+            Run("axis VerticalMain 1", "wait 3.2");
             Assert.Equal(MoveState.moveState.Climb, MoveState.Instance.currentMoveState);
-            Run("axis HorizontalMain 0", "axis VerticalMain 1", "wait 0.5");
             float y = cat.transform.position.y;
             Run("wait 0.5");
             Assert.True(cat.transform.position.y > y + 0.5f);
@@ -96,7 +95,7 @@ namespace Tests
             for (int i = 0; i < 300 && MoveState.Instance.currentMoveState == MoveState.moveState.Climb; i++) Run("frames 1");
             Run("axis VerticalMain 0", "wait 0.5");
             Assert.Equal(MoveState.moveState.Walk, MoveState.Instance.currentMoveState);
-            Assert.Equal(ladder.goToPoint.position.x, cat.transform.position.x, 2);
+            Assert.Equal(ladder.goToPoint.position.z, cat.transform.position.z, 2);
             Assert.InRange(cat.transform.position.y, 3f, ladder.goToPoint.position.y);
             Assert.False(ladder.collider.enabled);
             Run("wait 1");
