@@ -67,6 +67,7 @@ namespace Example
             third.maximumY = 45f;
             third.shouldSmoothRotation = true;
             third.slowComebackStaticX = true;
+            third.slowComebackMovingX = false;
             var first = CameraObject("1stPersonCamera", look, false).AddComponent<MoveCamera1stPerson>();
             first.camTransform = first.transform;
             first.enabled = false;
