@@ -71,9 +71,6 @@ namespace Example
 
             var footsteps = new GameObject("Footsteps").AddComponent<Footsteps>();
             footsteps.groundType = Footsteps.GroundType.Floor;
-
-            System.Func<string> status = StatsStatus;
-            if (!Program.StatusParts.Contains(status)) Program.StatusParts.Add(status);
         }
 
         static string StatsStatus()

@@ -20,6 +20,7 @@ namespace Example
             RegisterMovement();
             RegisterCamera();
             RegisterFun();
+            Program.StatusParts.Add(StatsStatus);
             Host.Build(() =>
             {
                 var cat = new GameObject(PlayerPrefabName);
