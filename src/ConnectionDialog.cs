@@ -11,6 +11,6 @@ public class ConnectionDialog : MonoBehaviour {
 	}
 
 	public void back() {
-		Application.LoadLevel("Menu");
+		Application.LoadLevel(SceneManager.mainMenu);
 	}
 }
