@@ -35,7 +35,6 @@ public class PhotonPlayer
     public int ID { get; internal set; }
     public string name { get; set; }
     public bool isLocal { get; }
-    public bool isMasterClient => PhotonNetwork.masterClient == this;
 
     internal PhotonPlayer(bool isLocal, int id, string name) { this.isLocal = isLocal; ID = id; this.name = name; }
     public override string ToString() => "#" + ID + " '" + name + "'";

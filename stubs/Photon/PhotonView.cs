@@ -43,7 +43,6 @@ public class PhotonStream
 {
     internal readonly Queue<object> data;
     public bool isWriting { get; }
-    public bool isReading => !isWriting;
 
     internal PhotonStream(bool write, IEnumerable<object> values)
     {

@@ -23,8 +23,6 @@ public class SoundManager : MonoBehaviour
 
     public static float GetVolumeSFX() => volumeSFX;
     public static float GetPitchSFX() => pitchSFX;
-    public static void SetVolumeSFX(float volume) => volumeSFX = volume;
-    public static void SetPitchSFX(float pitch) => pitchSFX = pitch;
 
     public static AudioSource PlaySFX(GameObject gO, AudioClip clip, bool looping = false, float delay = 0f, float volume = 1f, float pitch = 1f) =>
         Play(SourceOn(gO), clip, looping, delay, volume, pitch);

@@ -59,7 +59,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public AnimationState this[string name] => name != null && states.TryGetValue(name, out var s) ? s : null;
-        public bool isPlaying => states.Values.Any(s => s.enabled);
         public bool IsPlaying(string name) => this[name]?.enabled == true;
         public AnimationClip GetClip(string name) => this[name]?.clip;
 
