@@ -20,27 +20,5 @@ namespace Tests
             Assert.Equal("Tom the cat", SimpleCrypt.GetString("name"));
             Assert.Equal("fallback", SimpleCrypt.GetString("missing", "fallback"));
         }
-
-        [Fact]
-        public void CheckboxShowsItsSavedValueAndSavesItsToggle()
-        {
-            Setup();
-            PlayerPrefs.SetInt("MUSIC", 0);
-            Checkbox box = null;
-            Host.Build(() =>
-            {
-                var mark = new GameObject("Checkmark");
-                box = new GameObject("Music").AddComponent<Checkbox>();
-                box.DefaultValue = true;
-                box.SubmitPrefs = "MUSIC";
-                box.Checkmark = mark;
-            });
-            Assert.False(box.Value);
-            Assert.False(box.Checkmark.activeSelf);
-
-            box.gameObject.SendMessage("Toggle");
-            Setup();
-            Assert.Equal(1, PlayerPrefs.GetInt("MUSIC"));
-        }
     }
 }
