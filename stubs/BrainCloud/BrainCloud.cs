@@ -64,8 +64,6 @@ namespace BrainCloud
 
     public class BrainCloudClient
     {
-        static readonly List<Action> replies = new List<Action>();
-        static bool hooked;
         internal bool initialized, authenticated;
 
         public BrainCloudClient() { GlobalAppService = new BrainCloudGlobalApp(this); }
@@ -78,31 +76,13 @@ namespace BrainCloud
         public bool IsInitialized() => initialized;
         public bool IsAuthenticated() => authenticated;
 
-        internal void Reply(Action reply)
-        {
-            if (!hooked) { Host.FrameStarted += Deliver; hooked = true; }
-            replies.Add(reply);
-        }
+        internal void Reply(Action reply) => Host.NextFrame(reply);
 
         internal void Fail(FailureCallback failure, int status, int reasonCode, string message, object cbObject)
         {
             string json = "{\"status\":" + status + ",\"reason_code\":" + reasonCode + ",\"status_message\":" + JsonSerializer.Serialize(message) + "}";
             Reply(() => failure?.Invoke(status, reasonCode, json, cbObject));
         }
-
-        // Replies queued during a frame are delivered at the start of the next one.
-        static void Deliver()
-        {
-            var due = replies.ToArray();
-            replies.Clear();
-            foreach (var reply in due)
-            {
-                try { reply(); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
-        }
-
-        internal static void HostReset() { Host.FrameStarted -= Deliver; hooked = false; replies.Clear(); }
     }
 
     public class BrainCloudGlobalApp

@@ -28,8 +28,7 @@ public static class GoogleMobileAd
     }
 
     static Dispatcher dispatcher;
-    static readonly List<Action> queue = new List<Action>();
-    static bool hooked, loaded;
+    static bool loaded;
 
     public static bool IsInited => dispatcher != null;
     public static GoogleMobileAdInterface controller => dispatcher;
@@ -54,22 +53,7 @@ public static class GoogleMobileAd
 
     static void Dispatch(string eventName) => dispatcher?.Dispatch(eventName);
 
-    static void Later(Action action)
-    {
-        if (!hooked) { Host.FrameStarted += Deliver; hooked = true; }
-        queue.Add(action);
-    }
+    static void Later(Action action) => Host.NextFrame(action);
 
-    static void Deliver()
-    {
-        var due = queue.ToArray();
-        queue.Clear();
-        foreach (var action in due)
-        {
-            try { action(); }
-            catch (Exception e) { Debug.LogException(e); }
-        }
-    }
-
-    internal static void HostReset() { Host.FrameStarted -= Deliver; hooked = false; queue.Clear(); dispatcher = null; loaded = false; }
+    internal static void HostReset() { dispatcher = null; loaded = false; }
 }

@@ -10,7 +10,6 @@ public static class PhotonNetwork
 {
     const int MaxViewIds = 1000;
     internal static readonly List<Room> rooms = new List<Room>();
-    static readonly List<Action> queue = new List<Action>();
     static readonly List<GameObject> instantiated = new List<GameObject>();
     static readonly System.Random random = new System.Random();
     static bool offline;
@@ -27,7 +26,7 @@ public static class PhotonNetwork
 
     internal static void Reset()
     {
-        rooms.Clear(); queue.Clear(); instantiated.Clear();
+        rooms.Clear(); instantiated.Clear();
         offline = false; state = ConnectionState.Disconnected; current = null;
         local = new PhotonPlayer(true, -1, "");
         generation++; serialMatch = 0; lastSerialize = 0f;
@@ -226,20 +225,13 @@ public static class PhotonNetwork
     internal static void Later(Action action)
     {
         int gen = generation;
-        queue.Add(() => { if (gen == generation) action(); });
+        Host.NextFrame(() => { if (gen == generation) action(); });
     }
     internal static void Send(string callback, params object[] args) => Later(() => Host.BroadcastAll(callback, args));
     static void Fail(string callback, short code, string message) => Send(callback, (object)new object[] { code, message });
 
     static void Frame()
     {
-        var due = queue.ToList();
-        queue.Clear();
-        foreach (var action in due)
-        {
-            try { action(); }
-            catch (Exception e) { Debug.LogException(e); }
-        }
         if (Time.time - lastSerialize < 1f / Math.Max(1, sendRateOnSerialize)) return;
         lastSerialize = Time.time;
         try { Serialize(); }

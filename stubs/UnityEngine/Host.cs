@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<(float at, Action action)> timers = new List<(float, Action)>();
+        static readonly List<Action> nextFrame = new List<Action>();
         internal static int building;
         static readonly List<Component> pendingAwake = new List<Component>();
 
@@ -46,7 +47,7 @@ namespace UnityEngine
             // Until none is left: an OnDestroy/OnDisable may make an object (a lazy singleton) while the others go.
             while (sceneObjects.Count > 0) { foreach (var g in sceneObjects.ToList()) g.DestroyNow(); sceneObjects.RemoveAll(g => g.destroyed); }
             pendingDestroy.Clear(); created.Clear(); awoken.Clear(); started.Clear();
-            coroutines.Clear(); invokes.Clear(); timers.Clear(); pendingAwake.Clear(); building = 0;
+            coroutines.Clear(); invokes.Clear(); timers.Clear(); nextFrame.Clear(); pendingAwake.Clear(); building = 0;
             scenes.Clear(); sceneOrder.Clear(); assets.Clear(); pendingLevel = null;
             Settings = settings ?? new Dictionary<string, string>();
             FrameStarted = null; PhysicsStep = null; Tap = null; QuitRequested = false; Log.Clear();
@@ -95,6 +96,13 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.BeginFrame();
+            var due = nextFrame.ToList();
+            nextFrame.Clear();
+            foreach (var action in due)
+            {
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             FrameStarted?.Invoke();
             foreach (var b in Live().Where(b => !started.Contains(b)).ToList())
             {
@@ -136,6 +144,8 @@ namespace UnityEngine
             }
         }
         internal static void Later(float at, Action action) => timers.Add((at, action));
+        // Run at the start of the next frame, as a reply from a service would arrive; what it queues waits one more frame.
+        internal static void NextFrame(Action action) => nextFrame.Add(action);
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
