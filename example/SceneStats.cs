@@ -83,7 +83,7 @@ namespace Example
                     + tv.renderer.material.mainTextureOffset.y.ToString("0.00", CultureInfo.InvariantCulture) : "hidden")
                     + (tv.audio.isPlaying ? "+sound" : "");
             var introCamera = GameObject.Find("IntroCamera");
-            var music = GameObject.Find("Music");
+            var music = Object.FindObjectOfType<MusicPlayer>();
             if (music != null) s += " camera=" + (introCamera != null ? "intro" : "game") + " music=" + (music.audio.isPlaying ? "on" : "off");
             foreach (var source in Object.FindObjectsOfType<AudioSource>())
                 if (source.isPlaying && source.gameObject.name.StartsWith("CappedSFX")) s += " sfx=" + source.clip.name;

@@ -30,6 +30,11 @@ public class GameflowController : GameflowControllersBase {
         GameState.Instance.pausedGame = false;
     }
 
+    // Leaving the level while paused must not leave the next scene frozen.
+    void OnDestroy() {
+        Time.timeScale = 1;
+    }
+
     public new void togglePause() {
         if (GameState.Instance.pausedGame)
             resumeGame();

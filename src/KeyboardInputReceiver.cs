@@ -92,7 +92,7 @@ public class KeyboardInputReceiver : MonoBehaviour {
 
         if (pauseEnabled && Input.GetButtonDown("Pause"))
         {
-            
+            inputController.togglePause();
         }
 	}
 }

@@ -59,7 +59,7 @@ public class MovementController : MonoBehaviour {
 	#region Movement
 	public void tryToMove(Vector2 moveValue) {
 		
-		if (GameState.Instance.cinematicAcive) {
+		if (GameState.Instance.cinematicAcive || playerObject == null) {
 			return;
 		}
 		
@@ -94,7 +94,7 @@ public class MovementController : MonoBehaviour {
 
 	public void tryToJump() {
 		
-		if (GameState.Instance.cinematicAcive) {
+		if (GameState.Instance.cinematicAcive || playerObject == null) {
 			return;
 		}
 		
@@ -115,7 +115,7 @@ public class MovementController : MonoBehaviour {
 	
 	public void tryToDoubleJump() {
 		
-		if (GameState.Instance.cinematicAcive) {
+		if (GameState.Instance.cinematicAcive || playerObject == null) {
 			return;
 		}
 		
@@ -226,7 +226,7 @@ public class MovementController : MonoBehaviour {
 	#region Attack
 	public void attack() {
 		
-		if (GameState.Instance.cinematicAcive) {
+		if (GameState.Instance.cinematicAcive || playerObject == null) {
 			return;
 		}
 		
@@ -272,6 +272,11 @@ public class MovementController : MonoBehaviour {
 			charStats.walkStats.data.JUMP_SPEED /= charStats.boostStats.stats.JUMP_MULTIPLIER;
 			boostActive = false;
 		}
+	}
+
+	// The stats object is the character's own and outlives the level, so a boost still running is undone here.
+	void OnDestroy() {
+		removeBoostMovementStats();
 	}
 	#endregion
 }

@@ -473,7 +473,7 @@ public float HIT_FORCE = 1000F;
 			}
 	}
 	void checkIfShouldRun() {
-		if(!runningAwayCheckEnabled || !runningAwayEnabled) return;
+		if(!runningAwayCheckEnabled || !runningAwayEnabled || player == null) return;
 		if((player.position - myTransform.position).sqrMagnitude < sqrSight) {
 				//dodatkowa opcja -> czy sa przeszkody ktore zatrzymaja go przed ucieczką,a raczej oznacze tylko trzymaniem sie odstepu
 				//bez gonitwy - stan Follow dla schowania.

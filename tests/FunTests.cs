@@ -145,6 +145,12 @@ namespace Tests
             Assert.Equal(speed, walk.WALK_SPEED);
             Assert.False(particles.isPlaying);
             Assert.True(Charge(BoostController.Instance) < 0.05f);
+
+            Run("wait 10", "click BoostButton OnClick", "click RestartButton OnClick", "wait 3");
+            Assert.NotSame(cat, NetworkPlayer.MyInstance);
+            Assert.Same(walk, NetworkPlayer.MyInstance.GetComponent<CharacterStats>().walkStats.data);
+            Assert.Equal(speed, walk.WALK_SPEED);
+            Assert.Equal(run, walk.RUN_SPEED);
         }
 
         [Fact]

@@ -68,7 +68,7 @@ namespace Tests
             StartLevel(offline: true, timeChallenge: true);
             NetworkPlayer first = Me;
 
-            Run("click RestartButton OnClick");
+            Run("click PauseButton OnClick", "click RestartButton OnClick");
             CameraStandIn();
             Run("wait 3");
             Assert.True(first == null);
@@ -76,8 +76,11 @@ namespace Tests
             Assert.Equal(2, Host.Log.Count(l => l.Contains("Photon: created room offline room")));
             Assert.Equal(1, PhotonNetwork.room.customProperties["isTimeChallenge"]);
 
-            Run("click BackButton OnClick");
+            Run("click PauseButton OnClick", "click BackButton OnClick");
             Assert.Equal("Menu", Application.loadedLevelName);
+            float time = Time.time;
+            Run("wait 1");
+            Assert.Equal(time + 1f, Time.time, 2);
             Assert.True(Logged("PlayerWaiting/PlayerLeft") && Logged("Total time played"));
             Assert.Null(PhotonNetwork.room);
             Assert.True(Clean);
@@ -87,6 +90,21 @@ namespace Tests
             Assert.Equal("Menu", Application.loadedLevelName);
             Assert.Null(PhotonNetwork.room);
             Assert.True(Clean);
+        }
+
+        [Fact]
+        public void InputChecksAndBackBeforeTheCatIsMadeDoNothing()
+        {
+            Start();
+            Run("wait 3", "click SinglePlayerButton OnClick", "frames 1");
+            var dog = GameObject.Find("Dog").GetComponent<NPC_AI>();
+            dog.runningAwayCheckEnabled = dog.runningAwayEnabled = true;
+            dog.changeState(NPC_AI.AiState.Idle);
+            Run("axis VerticalMain 1", "key Jump", "key h", "wait 1");
+            Assert.True(Me == null);
+            Run("click BackButton OnClick");
+            Assert.Equal("Menu", Application.loadedLevelName);
+            Assert.False(Logged("Exception: "));
         }
 
         [Fact]
@@ -117,6 +135,7 @@ namespace Tests
             Assert.True(Me == null);
             Run("click ConnectionDialogButton OnClick");
             Assert.Equal("Menu", Application.loadedLevelName);
+            Assert.False(Logged("Exception: "));
 
             Settings.Remove("GAME_PHOTON");
             StartLevel(offline: false, roomName: "no such room");

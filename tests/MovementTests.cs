@@ -128,10 +128,10 @@ namespace Tests
             Assert.Equal(1f, Time.timeScale);
             Assert.True(cat.transform.position.x < at.x - 3f);
 
-            var input = Object.FindObjectOfType<InputController>();
-            input.togglePause();
+            Run("key Pause");
+            Assert.True(GameState.Instance.pausedGame);
             Assert.Equal(0f, Time.timeScale);
-            input.togglePause();
+            Run("key Pause");
             Assert.Equal(1f, Time.timeScale);
         }
 
