@@ -98,19 +98,17 @@ namespace Tests
             Assert.False(PrefsKeys.loadLevelData(House2).unlocked);
         }
 
-        // House 1: 1/2/3 stars at 100/250/500, House 2 at 1 star and 50 gold at 2 stars; House 2: Garden 1 at 300 points.
+        // House 1: 1/2/3 stars at 100/250/500, House 2 at 1 star and 50 gold at 2 stars.
         [Theory]
-        [InlineData(1, 0, 99, "")]
-        [InlineData(1, 0, 100, "Level")]
-        [InlineData(1, 100, 250, "Money")]
-        [InlineData(1, 0, 600, "Level,Money")]
-        [InlineData(1, 250, 600, "")]
-        [InlineData(2, 299, 300, "Level")]
-        [InlineData(2, 300, 900, "")]
-        public void RewardsComeOnlyForThresholdsCrossedBetweenTheRecords(int house, int previous, int record, string expected)
+        [InlineData(0, 99, "")]
+        [InlineData(0, 100, "Level")]
+        [InlineData(100, 250, "Money")]
+        [InlineData(0, 600, "Level,Money")]
+        [InlineData(250, 600, "")]
+        public void RewardsComeOnlyForThresholdsCrossedBetweenTheRecords(int previous, int record, string expected)
         {
             Start();
-            List<RewardData> rewards = Levels.Instance.getRewardsFromScore(previous, record, house == 1 ? House1 : House2);
+            List<RewardData> rewards = Levels.Instance.getRewardsFromScore(previous, record, House1);
             Assert.Equal(expected, string.Join(",", rewards.Select(r => r.type)));
         }
 

@@ -16,15 +16,7 @@ namespace Tests
             RoomConnectionHandler.Create = false;
             PhotonNetwork.offlineMode = offline;
             Host.LoadFirstScene(Example.Scenes.Level);
-            CameraStandIn();
             Run("wait 3");
-        }
-
-        // MovementController.setPlayerObject aims the camera; the level's camera rig is the camera part's, so a bare one stands in.
-        static void CameraStandIn()
-        {
-            var move = Object.FindObjectOfType<MovementController>();
-            if (move.camController == null) move.camController = new GameObject("CameraStandIn").AddComponent<CameraController>();
         }
 
         static NetworkPlayer Me => NetworkPlayer.MyInstance;
@@ -40,7 +32,6 @@ namespace Tests
             Run("wait 3");
             Host.Log.Clear();
             Run("click SinglePlayerButton OnClick");
-            CameraStandIn();
             Run("wait 3");
 
             Assert.True(GameObject.Find("OfflinePanel").activeSelf);
@@ -69,7 +60,6 @@ namespace Tests
             NetworkPlayer first = Me;
 
             Run("click PauseButton OnClick", "click RestartButton OnClick");
-            CameraStandIn();
             Run("wait 3");
             Assert.True(first == null);
             Assert.Single(Object.FindObjectsOfType<NetworkPlayer>());

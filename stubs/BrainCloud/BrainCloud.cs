@@ -69,10 +69,8 @@ namespace BrainCloud
         public BrainCloudClient() { GlobalAppService = new BrainCloudGlobalApp(this); }
 
         public BrainCloudGlobalApp GlobalAppService { get; }
-        public int AuthenticationPacketTimeout { get; private set; } = 15;
-        public List<int> PacketTimeouts { get; private set; } = new List<int> { 15 };
-        public void SetAuthenticationPacketTimeout(int timeoutSecs) => AuthenticationPacketTimeout = timeoutSecs;
-        public void SetPacketTimeouts(List<int> timeouts) => PacketTimeouts = new List<int>(timeouts);
+        public void SetAuthenticationPacketTimeout(int timeoutSecs) { }
+        public void SetPacketTimeouts(List<int> timeouts) { }
         public bool IsInitialized() => initialized;
         public bool IsAuthenticated() => authenticated;
 

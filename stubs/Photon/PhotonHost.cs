@@ -16,7 +16,7 @@ public static class PhotonHost
         string error = target == null || PhotonNetwork.offlineMode ? "the local player is not in an online room"
             : Peer != null ? "a peer is already in room " + peerRoom.name : target.full ? "the room is full" : null;
         if (error != null) { Debug.LogError("Photon: peer " + name + " can't join, " + error); return null; }
-        Peer = new PhotonPlayer(false, target.nextActorId++, name);
+        Peer = new PhotonPlayer(target.nextActorId++, name);
         target.players.Add(Peer);
         peerRoom = target;
         Debug.Log("Photon: player " + Peer + " joined room " + target.name);

@@ -28,7 +28,7 @@ public static class PhotonNetwork
     {
         rooms.Clear(); instantiated.Clear();
         offline = false; state = ConnectionState.Disconnected; current = null;
-        local = new PhotonPlayer(true, -1, "");
+        local = new PhotonPlayer(-1, "");
         generation++; serialMatch = 0; lastSerialize = 0f;
         sendRate = 20; sendRateOnSerialize = 10;
         Host.FrameStarted -= Frame;

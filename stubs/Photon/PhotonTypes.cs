@@ -34,9 +34,8 @@ public class PhotonPlayer
     internal int lastViewId;
     public int ID { get; internal set; }
     public string name { get; set; }
-    public bool isLocal { get; }
 
-    internal PhotonPlayer(bool isLocal, int id, string name) { this.isLocal = isLocal; ID = id; this.name = name; }
+    internal PhotonPlayer(int id, string name) { ID = id; this.name = name; }
     public override string ToString() => "#" + ID + " '" + name + "'";
 }
 

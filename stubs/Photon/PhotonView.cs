@@ -17,13 +17,11 @@ namespace Photon
     public class PunBehaviour : MonoBehaviour
     {
         public virtual void OnConnectedToPhoton() { }
-        public virtual void OnConnectedToMaster() { }
         public virtual void OnDisconnectedFromPhoton() { }
         public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { }
         public virtual void OnJoinedLobby() { }
         public virtual void OnCreatedRoom() { }
         public virtual void OnJoinedRoom() { }
-        public virtual void OnLeftRoom() { }
         public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
         public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg) { }
         public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg) { }

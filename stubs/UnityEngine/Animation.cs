@@ -87,10 +87,5 @@ namespace UnityEngine
         }
 
         public void CrossFade(string name, float fadeLength = 0.3f) => Play(name);
-
-        public void Stop()
-        {
-            foreach (var s in states.Values) { s.enabled = false; s.time = 0f; }
-        }
     }
 }

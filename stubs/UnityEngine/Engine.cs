@@ -22,12 +22,9 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : Host.FrameStep * timeScale;
         public static float unscaledDeltaTime => Host.FrameStep;
         public static float realtimeSinceStartup => realTime;
-        public static float unscaledTime => realTime;
-        public static float timeSinceLevelLoad => frameTime - levelLoadTime;
-        internal static float levelLoadTime;
         public static int frameCount { get; private set; }
         internal static void BeginFrame() { frameCount++; frameTime += Host.FrameStep * timeScale; realTime += Host.FrameStep; }
-        internal static void Reset() { frameTime = realTime = fixedTime = levelLoadTime = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; inFixed = false; }
+        internal static void Reset() { frameTime = realTime = fixedTime = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; inFixed = false; }
     }
 
     public static class Debug
@@ -47,7 +44,6 @@ namespace UnityEngine
         public static void LogException(Exception e) => Print("Exception: ", e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static bool isDebugBuild => false;
     }
 
     public static class Application
@@ -55,8 +51,6 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; } = -1;
         public static bool runInBackground;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static string persistentDataPath { get { Directory.CreateDirectory(Host.DataDir); return Host.DataDir; } }
         public static RuntimePlatform platform =>
             Enum.TryParse(Host.Setting("GAME_PLATFORM", "Android"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
@@ -131,7 +125,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { prefs.Remove(key); Save(); }
         public static void DeleteAll() { prefs.Clear(); Save(); }
     }
 
@@ -150,16 +143,13 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => GetKey(Name(key));
         public static bool GetKeyDown(string name) => down.Contains(name);
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(Name(key));
-        public static bool GetButton(string name) => GetKey(name);
         public static bool GetButtonDown(string name) => down.Contains(name);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
     }
 
     public static class Resources
     {
         public static Object Load(string path) => Host.assets.TryGetValue(path, out var o) ? o : null;
         public static Object Load(string path, Type systemTypeInstance) => Load(path) is Object o && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
-        public static IEnumerable<string> SceneNames => sceneOrder;
         public static void RegisterAsset(string name, Object asset)
         {
             if (asset is GameObject go) foreach (var g in go.Hierarchy()) { g.MarkAsset(); pendingAwake.RemoveAll(c => c.gameObject == g); }
@@ -215,7 +214,6 @@ namespace UnityEngine
             Application.loadedLevelName = name;
             Application.loadedLevel = sceneOrder.IndexOf(name);
             Build(scenes[name]);
-            Time.levelLoadTime = Time.time;
             foreach (var c in created.ToList().OfType<MonoBehaviour>().Where(b => !b.destroyed && b.gameObject.activeInHierarchy))
                 Messages.Send(c, "OnLevelWasLoaded", Application.loadedLevel, true);
         }

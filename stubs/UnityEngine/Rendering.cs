@@ -38,8 +38,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public byte[] imageBytes { get; private set; }
-
         // Takes the size from a PNG IHDR chunk or a JPEG start-of-frame marker; anything else is refused.
         public bool LoadImage(byte[] data)
         {
@@ -70,7 +68,6 @@ namespace UnityEngine
             if (w <= 0 || h <= 0) return false;
             width = w;
             height = h;
-            imageBytes = data;
             return true;
         }
     }
