@@ -31,8 +31,7 @@ namespace Tests
             PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Character, 1);
             Run("wait 3");
             Host.Log.Clear();
-            Run("click SinglePlayerButton OnClick");
-            Run("wait 3");
+            Run("click SinglePlayerButton OnClick", "wait 3");
 
             Assert.True(GameObject.Find("OfflinePanel").activeSelf);
             Assert.True(Logged("Photon: random join failed") && Logged("Photon: created room offline room"));
@@ -59,8 +58,7 @@ namespace Tests
             StartLevel(offline: true, timeChallenge: true);
             NetworkPlayer first = Me;
 
-            Run("click PauseButton OnClick", "click RestartButton OnClick");
-            Run("wait 3");
+            Run("click PauseButton OnClick", "click RestartButton OnClick", "wait 3");
             Assert.True(first == null);
             Assert.Single(Object.FindObjectsOfType<NetworkPlayer>());
             Assert.Equal(2, Host.Log.Count(l => l.Contains("Photon: created room offline room")));
