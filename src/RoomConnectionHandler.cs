@@ -41,7 +41,7 @@ public class RoomConnectionHandler : Photon.PunBehaviour {
 					FindObjectOfType<RoomConnector>().JoinCustom(RoomName);
 				}
 			} else {
-				FindObjectOfType<RoomConnector>().ConnectToRandom(true);
+				FindObjectOfType<RoomConnector>().ConnectToRandom(TimeChallenge);
 			}
 		} else if (PhotonNetwork.offlineMode) {
 			offlinePanel.SetActive(true);

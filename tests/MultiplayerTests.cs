@@ -135,6 +135,9 @@ namespace Tests
             Assert.Equal(0, PhotonNetwork.room.customProperties["isTimeChallenge"]);
             Run("peer join Bob", "click BackButton OnClick", "click MultiplayerButton OnClick", "click QuickPlayButton OnClick", "wait 3");
             Assert.NotEqual("free", PhotonNetwork.room.name);
+            // With no name and the time challenge off (as last set), the custom panel's join is a random join in that mode.
+            Run("click BackButton OnClick", "click MultiplayerButton OnClick", "click CustomGameButton OnClick", "click JoinGameButton OnClick", "wait 3");
+            Assert.Equal(0, PhotonNetwork.room.customProperties["isTimeChallenge"]);
         }
     
         [Fact]
