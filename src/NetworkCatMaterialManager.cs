@@ -51,10 +51,13 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour {
         }    
 
 
-        // When every skin is taken, the player keeps the current material.
+        // When every skin is taken, the player keeps the current material. This copy takes the id at
+        // once, so a second request before the owner's copy sends it back does not get the same skin.
         if (materialsID.Count > 0)
         {
-            playerList.GetNetworkPlayerByID(playerID).GetComponent<NetworkCatMaterial>().NetworkSetMaterial(materialsID[Random.Range(0, materialsID.Count)]);
+            NetworkCatMaterial cat = playerList.GetNetworkPlayerByID(playerID).GetComponent<NetworkCatMaterial>();
+            cat.MaterialID = materialsID[Random.Range(0, materialsID.Count)];
+            cat.NetworkSetMaterial(cat.MaterialID);
         }
     }
 

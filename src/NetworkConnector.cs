@@ -35,7 +35,7 @@ public class NetworkConnector : Photon.PunBehaviour {
 		// Cancels a pending retry so two disconnect events do not queue two connects.
 		StopCoroutine("ReconnectIn");
 		if (AutoReconnect) {
-			StartCoroutine(ReconnectIn(reconnectDelay));
+			StartCoroutine("ReconnectIn", reconnectDelay);
 		}
 	}
 

@@ -30,12 +30,11 @@ public class NetworkPlayerList : Photon.PunBehaviour {
 
 	public override void OnDisconnectedFromPhoton()
 	{
-		// Removes at most one player that is not the local one per call.
-		foreach (NetworkPlayer networkPlayer in players) {
+		// Removes every player that is not the local one; the copy lets the loop go on over the changed list.
+		foreach (NetworkPlayer networkPlayer in players.ToArray()) {
 			if (networkPlayer != NetworkPlayer.MyInstance)
 			{
 				players.Remove(networkPlayer);
-				return;
 			}
 		}
 	}
