@@ -222,6 +222,9 @@ public class PanelAnimationInfo : MonoBehaviour {
 					// Called by name through NGUI's callback, so renaming disableNotify breaks
 					// hiding.
 					tweenPosition.callWhenFinished = "disableNotify";
+				} else {
+					tweenPosition.eventReceiver	= null;
+					tweenPosition.callWhenFinished = string.Empty;
 				}
 			}
 
@@ -336,6 +339,9 @@ public class PanelAnimationInfo : MonoBehaviour {
 					
 					tweenAlpha.eventReceiver	= gameObject;
 					tweenAlpha.callWhenFinished = "disableNotify";
+				} else {
+					tweenAlpha.eventReceiver	= null;
+					tweenAlpha.callWhenFinished = string.Empty;
 				}
 			}
 			tweenAlpha.PlayForward();		
@@ -418,6 +424,9 @@ public class PanelAnimationInfo : MonoBehaviour {
 				if(disableWhenOfScreen){					
 					tweenScale.eventReceiver	= gameObject;
 					tweenScale.callWhenFinished = "disableNotify";
+				} else {
+					tweenScale.eventReceiver	= null;
+					tweenScale.callWhenFinished = string.Empty;
 				}
 				tweenScale.transform.localScale = Vector3.one;
 			}
@@ -433,7 +442,7 @@ public class PanelAnimationInfo : MonoBehaviour {
 
             tweenScale.ResetToBeginning();
 
-            tweenScale.duration = FadeDuration;
+            tweenScale.duration = ScaleDuration;
 
             if (GUI == null)
             {
