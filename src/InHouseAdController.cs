@@ -277,7 +277,7 @@ public class InHouseAdController : MonoBehaviour {
     }
 
     void Update() {
-        if(Input.GetKey("b")) {
+        if(Input.GetKeyDown("b") && isDisplayingBanner) {
             bannerClicked();
         }
     }

@@ -31,8 +31,14 @@ public class InfoFeedback : MonoBehaviour {
 
     void Awake()
     {
+        // A later copy, made when the scene holding it loads again, removes itself, so the first
+        // copy and its feedbackGUI stay in use.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(gameObject);
-        // Each Awake overwrites the instance, so the last copy created wins.
         instance = gameObject.GetComponent<InfoFeedback>();
     }
 

@@ -100,7 +100,10 @@ public class QualityController : MonoBehaviour {
 		Method for camera script to call
 	*/
 	public void setUpCameraDistances(Camera cam){
-		// Unlike the getters, this requires params to exist for the current level.
+		// Like the getters, this leaves the camera as it is when there are no params for the current level.
+		if(ActiveListOfLevelParams == null || ActiveListOfLevelParams.Count <= qualityLevel){
+			return;
+		}
 		QualityLevelParams paramz = ActiveListOfLevelParams[qualityLevel];
 
 		cam.farClipPlane = paramz.cameraDistance;
@@ -151,8 +154,8 @@ public class QualityController : MonoBehaviour {
 			qualityLevel = QualitySettings.GetQualityLevel();
 		}
 		
-		// With no params, the skybox is left as it is.
-		if(ActiveListOfLevelParams == null || ActiveListOfLevelParams.Count == 0){
+		// With no params for the current level, the skybox is left as it is.
+		if(ActiveListOfLevelParams == null || ActiveListOfLevelParams.Count <= qualityLevel){
 			return;
 		}
 

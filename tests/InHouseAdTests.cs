@@ -120,6 +120,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBannerKeyClicksOnlyAShownBannerAndOncePerPress()
+        {
+            Start(SceneManager.mainMenu);
+            Load(Campaign("x"));
+            Run("key b", "wait 4.5");
+            Assert.True(Ads.isDisplayingBanner);
+            Run("hold b", "frames 5", "release b");
+            Assert.Equal(1, PrefsKeysInHouseAds.getAdClickedCnt("x", false));
+            Assert.True(Ads.isDisplayingInterstitial && !Ads.isDisplayingBanner);
+        }
+
+        [Fact]
         public void EveryKeyIsRequired()
         {
             Setup();

@@ -28,6 +28,11 @@ namespace Tests
             Assert.Equal("Settings", Application.loadedLevelName);
             Run("click BackButton OnClick");
             Assert.Equal("Menu", Application.loadedLevelName);
+            // A second copy, as the scene holding it makes when loaded again, leaves the first one in charge.
+            new GameObject("InfoFeedback").AddComponent<InfoFeedback>();
+            Run("frames 1");
+            Assert.Single(Object.FindObjectsOfType<InfoFeedback>());
+            InfoFeedback.Instance.showFeedback("Saved");
             Run("click MultiplayerButton OnClick");
             Assert.Equal("Multiplayer", Application.loadedLevelName);
             Assert.True(Logged("GoogleAnalytics event buttons/MultiPlayer/"));
@@ -133,6 +138,14 @@ namespace Tests
             Assert.True(Logged("quality settings don't match player prefs"));
             Assert.Null(RenderSettings.skybox);
             Assert.Equal(CameraClearFlags.SolidColor, GameObject.Find("Main Camera").GetComponent<Camera>().clearFlags);
+
+            // An engine level past the three params leaves the skybox and camera as they are.
+            Setup();
+            QualitySettings.SetQualityLevel(3);
+            Host.LoadFirstScene("Menu");
+            Host.Step();
+            Assert.False(Logged("Exception"));
+            Assert.Equal(1000f, GameObject.Find("Main Camera").GetComponent<Camera>().farClipPlane);
         }
 
         [Fact]
