@@ -82,8 +82,7 @@ public class BrainCloudStats : MonoBehaviour {
 
     void SetAppVersionAndPlatformName() {
         app_version = PrefsKeysMain.getCurrentVersion(1000);
-        platformName = "ios";
-        platformName = "android";
+        platformName = (Application.platform == RuntimePlatform.IPhonePlayer) ? "ios" : "android";
     }
 
     private void PropertiesSuccess_Callback(string responseData, object cbObject) {

@@ -211,9 +211,11 @@ public class MainPrefsInitializer : MonoBehaviour
         {
           qualityInit.applyQualityIfDifferent(qual);
         }
-        // minQuality is raised only on this first-run path; otherwise it stays 0 and the level
-        // check below always passes.
-        minQuality = replaysMinimumQualityAndroid;
+        // minQuality is raised only on this first-run path, to the platform's threshold; otherwise
+        // it stays 0 and the level check below always passes.
+        if (Application.platform == RuntimePlatform.Android) minQuality = replaysMinimumQualityAndroid;
+        else if (Application.platform == RuntimePlatform.IPhonePlayer) minQuality = replaysMinimumQualityIOS;
+        else minQuality = replaysMinimumQualityOther;
       }
      
     }

@@ -62,6 +62,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AnIosLaunchLoadsTheIosCampaignsAndTakesTheIosReplayThreshold()
+        {
+            Settings["GAME_PLATFORM"] = "IPhonePlayer";
+            Settings["GAME_BRAINCLOUD_PROPERTIES"] = Properties("\"TEST_in_house_ads_base_url\": {\"value\": \"file:///ads/\"}, "
+                + "\"TEST_in_house_ads_active_names_android\": {\"value\": \"NONE\"}, \"TEST_in_house_ads_active_names_ios\": {\"value\": \"ios.json\"}");
+            Start();
+            Run("wait 1");
+            Assert.Equal(new[] { "file:///ads/ios.json" }, BrainCloudStats.Instance.inHouseAdsUrls);
+            Assert.Equal(1, QualitySettings.GetQualityLevel());
+            Assert.True(PrefsKeysMain.getReplaysOn());
+        }
+
+        [Fact]
         public void OfflineLaunchSkipsTheBackendAndOpensTheMenu()
         {
             Settings["GAME_INTERNET"] = "none";
