@@ -16,9 +16,9 @@ public class GeneralStatsCounter : MonoBehaviour {
 			// creates one, so every caller shares one instance across scene loads.
 			if( instance == null ){ 
 				GameObject mainStats = GameObject.Find("GeneralStatsCounter");
-				DontDestroyOnLoad(mainStats);	//(child should also keep going)
 				
 				if(mainStats != null ){ 
+					DontDestroyOnLoad(mainStats);	//(child should also keep going)
 					GeneralStatsCounter statsCounter = mainStats.GetComponent<GeneralStatsCounter>();
 					if(statsCounter != null){
 						instance = statsCounter;

@@ -26,8 +26,8 @@ public class MainCharacters : MonoBehaviour {
             // inspector list is used. Otherwise a new object is created.
             if (instance == null) {
                 GameObject go = GameObject.Find("MainCharactersSingleton");
-                DontDestroyOnLoad(go);
                 if (go != null) {
+                    DontDestroyOnLoad(go);
                     MainCharacters npsc = (MainCharacters)go.GetComponent<MainCharacters>();
                     if (npsc != null) {
                         instance = npsc;

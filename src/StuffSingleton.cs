@@ -36,8 +36,8 @@ public class StuffSingleton : MonoBehaviour {
                 // Uses the scene object named StuffSingleton if there is one, so its inspector
                 // lists are used. Otherwise a new object is created.
                 GameObject go = GameObject.Find("StuffSingleton");
-                DontDestroyOnLoad(go);
                 if (go != null) {
+                    DontDestroyOnLoad(go);
                     StuffSingleton ssc = (StuffSingleton)go.GetComponent<StuffSingleton>();
                     if (ssc != null) {
                         instance = ssc;
