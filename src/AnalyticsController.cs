@@ -553,7 +553,7 @@ public class AnalyticsController  {
 	}
 
 	public static void reportFirstInapp(string inapp_name){
-		if (!PrefsKeysAnalytics.GetSocialReportingEnabled(false)) {return;}
+		if (!PrefsKeysAnalytics.GetFirstInapsReportingEnabled(false)) {return;}
 
 		SendEventHitToGoogleAnalytics(first_inapp, inapp_name, first_inapp_gems_collected, PrefsKeysMain.getTotalGemsCollected(0));
 		SendEventHitToGoogleAnalytics(first_inapp, inapp_name, first_inapp_gems_owned, PrefsKeysMain.getGems(0));

@@ -819,7 +819,6 @@ public static class PrefsKeys
 		{
 				string key = getStuffMainKey (type, number);
 				
-				// Initialized has no case, so it maps to the bare main key without a suffix.
 				switch (keyType) {
 				
 				case StuffKey.Purchased:
@@ -833,6 +832,9 @@ public static class PrefsKeys
 						break;
 				case StuffKey.Used:
 						key += stuff_used;
+						break;
+				case StuffKey.Initialized:
+						key += stuff_initialized;
 						break;
 				}
 				
@@ -1092,11 +1094,10 @@ public static class PrefsKeys
 
 		public static bool getDoorDisplayed (LevelParams levelFrom, LevelParams levelTo, bool defaultValue)
 		{
-				// Getter and setter must build the same key; both take the type from levelFrom for
-				// the two halves.
+				// Getter and setter must build the same key; each half takes its own level's type.
 				string key = doorDisplayed;
 				key += getLevelMainKey (levelFrom.type, levelFrom.number, levelFrom.partNumber);
-				key += getLevelMainKey (levelFrom.type, levelTo.number, levelTo.partNumber);
+				key += getLevelMainKey (levelTo.type, levelTo.number, levelTo.partNumber);
 		
 				int defInt = 0;
 				if (defaultValue) {
@@ -1116,7 +1117,7 @@ public static class PrefsKeys
 		{
 				string key = doorDisplayed;
 				key += getLevelMainKey (levelFrom.type, levelFrom.number, levelFrom.partNumber);
-				key += getLevelMainKey (levelFrom.type, levelTo.number, levelTo.partNumber);
+				key += getLevelMainKey (levelTo.type, levelTo.number, levelTo.partNumber);
 		
 				int defInt = 0;
 				if (value) {
