@@ -89,10 +89,6 @@ public float HIT_FORCE = 1000F;
 		
 		setAnimationNamesAndSpeeds();
 		
-		// changeState is called with the current state, so the Tween exit check is skipped and the
-		// initial state's animation, invokes and raycast flags are set up.
-		changeState(state);
-		
 		// The AudioSource is only added for NPCs that can run or chase; Update's Run and RandomRun
 		// cases and playBarkSound use audio without a null check, so those states need one of
 		// these flags.
@@ -104,6 +100,11 @@ public float HIT_FORCE = 1000F;
 			audio.priority = 256;
 			audio.rolloffMode = AudioRolloffMode.Linear;
 		}
+		
+		// changeState is called with the current state, so the Tween exit check is skipped and the
+		// initial state's animation, invokes and raycast flags are set up; it comes after the
+		// AudioSource, which a starting Chase or Run plays its scream on.
+		changeState(state);
 	}
 		
 		/// <summary>
@@ -159,13 +160,16 @@ public float HIT_FORCE = 1000F;
 		}
 		
 		//jesli nie uciekania i nie ma sie juz gonic ->to maze sie catchnac albo dostac runninga.
-			else if(newState != AiState.Run && newState != AiState.Chase && newState != AiState.RandomRun) {
+			if(newState != AiState.Run && newState != AiState.Chase && newState != AiState.RandomRun) {
 		toggleRun(false, false); toggleChase(false);
 				//czy juz trzeba jej uciekac, albo sie gonic, albo przestac?
 		if(runningAwayCheckEnabled) InvokeRepeating("checkIfShouldRun",runningCheckFrequency,runningCheckFrequency);
 			else if(chasingCheckEnabled) InvokeRepeating("checkIfShouldChase",runningCheckFrequency,runningCheckFrequency);
 			}
 	
+		// Assigned after the Tween exit check above and before the switch, so changeRandomDirection,
+		// reached from RandomRun below, computes its first target for the new state.
+		this.state = newState;
 			//dla nowego stanu:
 		switch(newState)
 		{
@@ -252,11 +256,6 @@ public float HIT_FORCE = 1000F;
 			InvokeRepeating("playBarkSound",0.1F,0.545F);
 				break;
 		}
-		
-		
-		// Assigned last because toggleTween, changeRandomDirection and playBarSoundCoroutine
-		// compare against the previous state during the switch.
-		this.state = newState;
 	}
 	
 	void Update()
@@ -485,9 +484,7 @@ public float HIT_FORCE = 1000F;
 	public void changeFollowPoint() {
 			if(randomFollow) {
 				Vector2 newPoint = UnityEngine.Random.insideUnitCircle;
-				// Y is set to startPosition.y before normalizing, so the offset leans vertically
-				// unless the start height is near zero.
-				goToPosition = followObject.position + new Vector3(newPoint.x, startPosition.y, newPoint.y).normalized * followRandomRadius;
+				goToPosition = followObject.position + new Vector3(newPoint.x, 0, newPoint.y).normalized * followRandomRadius;
 			}
 			else {
 				goToPosition = followObject.position;
@@ -571,7 +568,7 @@ public float HIT_FORCE = 1000F;
 	
 	public void changeTargetOnSphere() {
 		Vector2 newPoint = UnityEngine.Random.insideUnitCircle;
-		goToPosition = startPosition + new Vector3 (newPoint.x, startPosition.y, newPoint.y).normalized * freeRoamLimitDistance;
+		goToPosition = startPosition + new Vector3 (newPoint.x, 0, newPoint.y).normalized * freeRoamLimitDistance;
 	}
 	
 	public void changeRandomDirection() { //czas random (runRandomTime) % wplyw runRandomMin/MaxTime
@@ -589,7 +586,7 @@ public float HIT_FORCE = 1000F;
 		Vector2 newPoint = UnityEngine.Random.insideUnitCircle;
 		// The target is the away-from-player direction plus a random direction, each scaled by
 		// runRandomRadius, so at most twice that radius from the NPC.
-		goToPosition = myTransform.position + (myTransform.position - player.position).normalized * runRandomRadius + new Vector3(newPoint.x, myTransform.position.y, newPoint.y).normalized * runRandomRadius; //  myPosition + object.normalized*radius
+		goToPosition = myTransform.position + (myTransform.position - player.position).normalized * runRandomRadius + new Vector3(newPoint.x, 0, newPoint.y).normalized * runRandomRadius; //  myPosition + object.normalized*radius
 		Vector3 road = myTransform.position + (goToPosition - myTransform.position).normalized * runRandomMaxTime * runSpeed; //czas(max) razy predkosc
 		Invoke("changeRandomRunAwayDirection", UnityEngine.Random.value*(runRandomMaxTime-runRandomMinTime) + runRandomMinTime);
 	}
@@ -608,7 +605,7 @@ public float HIT_FORCE = 1000F;
 		}
 	
 	void OnCollisionEnter (Collision col) {
-		if(col.transform == followObject) {
+		if(state == AiState.Chase && col.transform == followObject) {
 		    dogCatchTarget();   
 		}
 	}
