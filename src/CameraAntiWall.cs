@@ -45,10 +45,12 @@ public class CameraAntiWall : MonoBehaviour
 		Vector3 forward=playerTransform.TransformDirection(-Vector3.forward);
 		// Casts backwards from the player up to the current follow distance. While it hits, the
 		// distance shrinks by 1 unit per second.
-		if (Physics.Raycast(playerTransform.position,forward,out ray,camFollow.distance,mask))
+		RaycastHit hit;
+		if (Physics.Raycast(playerTransform.position,forward,out hit,camFollow.distance,mask))
 		{
 			camFollow.distance-=speed*Time.fixedDeltaTime;
-			// rayDistance keeps the hit distance for the grow-back check below.
+			// ray and rayDistance keep the last hit for the grow-back check below; a miss clears hit.
+			ray=hit;
 			rayDistance=ray.distance;
 		} else if (camFollow.distance<originalDistance)
 		{

@@ -60,7 +60,8 @@ public class CameraController : MonoBehaviour {
 
 	public void toggleActiveCamera(bool is3personActive){
 
-		// Both flags are cleared; the branch below sets the one of the view switched to.
+		// Both flags are cleared; the branch below sets the one of the view switched to (the
+		// third-person one only with its camera, which rotate and getCameraRotation use).
 		camera1pActive = false;
 		camera3pActive = false;
 
@@ -74,8 +75,8 @@ public class CameraController : MonoBehaviour {
 					camera1Person.toggleActive(false);
 					camera1Person.enabled = false;
 				}
+				camera3pActive = true;
 			}
-			camera3pActive = true;
 		} else {
 			if (camera1Person != null) {
 				camera1Person.enabled = true;
@@ -109,8 +110,7 @@ public class CameraController : MonoBehaviour {
 			if (cameraCinematic != null) {
 				cameraCinematic.activate ();
 			}
-			// cameraCinematic is used here without the null check above.
-			if (correctposition) {
+			if (correctposition && cameraCinematic != null) {
 				cameraCinematic.positionCinematicCamera (cameraTransform.position, cameraTransform.rotation);
 			}
 			// cameraCinematicActive is not cleared when leaving cinematic mode.

@@ -18,7 +18,8 @@ public class CatController : MonoBehaviour {
 		_rigidbody = rigidbody;
 		_transform = transform;
 		_animation = animation;
-		// After 1 s, checks every 0.3 s and switches to idle when stick y is within ±0.05.
+		// After 1 s, checks every 0.3 s and switches to idle when stick y is within ±0.05 and the cat
+		// is not flying.
 		InvokeRepeating("checkIdle", 1f, 0.3f);
 	}
 	
@@ -60,7 +61,7 @@ public class CatController : MonoBehaviour {
 	}
 
 	void checkIdle(){
-		if (joyStick.JoystickValue.y > 0.050f || joyStick.JoystickValue.y < -0.050f){}
+		if (flying || joyStick.JoystickValue.y > 0.050f || joyStick.JoystickValue.y < -0.050f){}
 		else {
 				_animation.CrossFade("A_idle");
 		}

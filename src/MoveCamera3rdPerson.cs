@@ -94,7 +94,7 @@ public class MoveCamera3rdPerson : MoveCamera {
 		// Desired position is constantDistance straight behind the pivot along its forward axis.
 		Vector3 finalCamPos = rotatingCentralPoint.position - rotatingCentralPoint.forward * constantDistance;
 		if (MoveState.Instance.UseShortCamera) {
-			finalCamPos = rotatingCentralPoint.position - rotatingCentralPoint.forward * constantDistance;
+			finalCamPos = rotatingCentralPoint.position - rotatingCentralPoint.forward * shortDistance;
 		}
 		Vector3 goDir = (finalCamPos - lookAtPoint.position).normalized;
 		

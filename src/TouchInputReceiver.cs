@@ -129,9 +129,9 @@ public class TouchInputReceiver : MonoBehaviour {
         if (ifGestureExists(gesture))
         {
             touchBindings.touchUp(gesture);
-            // Remove goes by the list's equality, while tracking matches by start position, so an
-            // entry may remain if the instances differ.
-            gestures.Remove(gesture);
+            // The first entry with this start position goes, as ifGestureExists matches, since the
+            // instances differ from call to call.
+            gestures.Remove(gestures.Find(g => g.startPosition == gesture.startPosition));
         }
     }
 
@@ -176,7 +176,7 @@ public class TouchInputReceiver : MonoBehaviour {
         if (ifGestureExists(gesture))
         {
             touchBindings.swipeUp(gesture);
-            gestures.Remove(gesture);
+            gestures.Remove(gestures.Find(g => g.startPosition == gesture.startPosition));
         }
     }
 

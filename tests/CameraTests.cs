@@ -162,9 +162,10 @@ namespace Tests
             Assert.Equal(1f, follow.transform.position.y, 2);
 
             wall.SetActive(false);
+            follow.target.position = new Vector3(0f, 0f, 11f); // grows back once the player is away from the wall's hit point
             Host.Advance(2f);
             Assert.Equal(3f, follow.distance, 2);
-            Assert.Equal(7f, follow.transform.position.z, 2);
+            Assert.Equal(8f, follow.transform.position.z, 2);
         }
 
         [Fact]
