@@ -19,13 +19,12 @@ public class GameflowController : GameflowControllersBase {
         moveController.setPlayerObject(player);
     }
 
-    // The base's pause methods are not virtual, so these hide them; InputController calls them through this type.
-    public new void pauseGame() {
+    public override void pauseGame() {
         Time.timeScale = 0;
         GameState.Instance.pausedGame = true;
     }
 
-    public new void resumeGame() {
+    public override void resumeGame() {
         Time.timeScale = 1;
         GameState.Instance.pausedGame = false;
     }
@@ -33,12 +32,5 @@ public class GameflowController : GameflowControllersBase {
     // Leaving the level while paused must not leave the next scene frozen.
     void OnDestroy() {
         Time.timeScale = 1;
-    }
-
-    public new void togglePause() {
-        if (GameState.Instance.pausedGame)
-            resumeGame();
-        else
-            pauseGame();
     }
 }

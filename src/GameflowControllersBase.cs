@@ -17,8 +17,8 @@ public class GameflowControllersBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// These methods are not virtual, so a same-named method in a subclass hides them and a call
-	/// through a base-typed reference still reaches this version.
+	/// These methods, but for pauseGame and resumeGame, are not virtual, so a same-named method in a
+	/// subclass hides them and a call through a base-typed reference still reaches this version.
 	/// </summary>
 	public void setPlayerObject(GameObject go)
 	{
@@ -68,7 +68,7 @@ public class GameflowControllersBase : MonoBehaviour
 
 	/// <summary>
 	/// Reads the shared GameState flag, so pause and resume overrides must keep pausedGame in step
-	/// or toggling flips the wrong way.
+	/// or toggling flips the wrong way. Pause and resume are virtual, so this reaches a subclass's.
 	/// </summary>
 	public void togglePause()
 	{
@@ -78,7 +78,7 @@ public class GameflowControllersBase : MonoBehaviour
 			pauseGame();
 	}
 
-	public void pauseGame()
+	public virtual void pauseGame()
 	{
 		Debug.LogWarning("GameflowController.pauseGame() function not set, using parent method which does nothing." +
 			"To make this method work create it in GameFlowController. It should pause the game and change GameState");
@@ -100,7 +100,7 @@ public class GameflowControllersBase : MonoBehaviour
 			"To make this method work create it in GameFlowController. It should hide hud");
 	}
 	
-	public void resumeGame()
+	public virtual void resumeGame()
 	{
 		Debug.LogWarning("GameflowController. resumeGame() function not set, using parent method which does nothing." +
 			"To make this method work create it in GameFlowController. It should resume game, restore time and show proper hud or other GUI stuff");
