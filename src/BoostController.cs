@@ -86,6 +86,8 @@ public class BoostController : MonoBehaviour {
 
 	public void playBoostSound(){
 		if (_audioSource != null) {
+			// A fade-out of the last boost still running would lower the new sound.
+			StopCoroutine ("soundFadeOut");
 			_audioSource.volume = 1;
 			CharacterSounds.playCustomSound (boostStats.stats.soundOnBoost, _audioSource);
 		} else {

@@ -13,27 +13,24 @@ public class GuiBindings : MonoBehaviour {
     float lastJumpTime = -50;
 
 	/// <summary>
-	/// When doubleJumpEnabled is false, the button does nothing at all, not even a single jump.
+	/// When doubleJumpEnabled is false, every press is a single jump.
 	/// </summary>
 	public void jumpPressed()
 	{
-        if (doubleJumpEnabled)
+        float currentTime = Time.time;
+        // A second press within doubleJumpTime seconds, 0.3 by default, turns into a double
+        // jump instead of another jump.
+        if (doubleJumpEnabled && currentTime - lastJumpTime < doubleJumpTime)
         {
-            float currentTime = Time.time;
-            // A second press within doubleJumpTime seconds, 0.3 by default, turns into a double
-            // jump instead of another jump.
-            if (currentTime - lastJumpTime < doubleJumpTime)
-            {
-                inputController.doubleJump();
-                // Reset so a third quick press starts a fresh single jump rather than another
-                // double jump.
-                lastJumpTime = -50;
-            }
-            else
-            {
-                lastJumpTime = currentTime;
-                inputController.jump();
-            }
+            inputController.doubleJump();
+            // Reset so a third quick press starts a fresh single jump rather than another
+            // double jump.
+            lastJumpTime = -50;
+        }
+        else
+        {
+            lastJumpTime = currentTime;
+            inputController.jump();
         }
 	}
 	

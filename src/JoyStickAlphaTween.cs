@@ -39,6 +39,9 @@ public class JoyStickAlphaTween : MonoBehaviour
 			currentTime += Time.unscaledDeltaTime / fadeDuration;
 			if (currentTime >= 1)
 			{
+				// The alpha above was set before time advanced, so the fade ends on its target here.
+				joystick.areaColor.a = toValue;
+				joystick.touchColor.a = toValue;
 				fadeAnimation = false;
 				if (fadeOut)
 					joystick.enabled = false;

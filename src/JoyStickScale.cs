@@ -26,14 +26,14 @@ public class JoyStickScale : MonoBehaviour {
 
 	void Start()
 	{
-		// Screen.dpi can be 0 when unknown, which makes these sizes infinite or NaN; NaN fails
-		// both comparisons and keeps the defaults.
+		// Screen.dpi can be 0 when unknown, which makes these sizes infinite or NaN; then neither
+		// branch below applies and the defaults are kept.
 		float widthInInch = Screen.width / Screen.dpi;
 		float heightInInch = Screen.height / Screen.dpi;
 		// Diagonal in inches, e.g. 1920x1080 at 400 dpi gives 4.8 by 2.7, about 5.5 inches.
 		double diagonal = Mathf.Sqrt(Mathf.Pow(widthInInch, 2) + Mathf.Pow(heightInInch, 2));
 
-		if (diagonal > TabletInchSizeThreshold)
+		if (Screen.dpi > 0 && diagonal > TabletInchSizeThreshold)
 		{
 			joystick.ZoneRadius = TabletAreaRadius;
 			joystick.TouchSize = TabletTouchRadius;

@@ -67,20 +67,17 @@ public class KeyboardInputReceiver : MonoBehaviour {
 
         if (jumpEnabled && Input.GetButtonDown("Jump"))
         {
-            // As with the GUI button, no jump happens while doubleJumpEnabled is false.
-            if (doubleJumpEnabled)
+            // While doubleJumpEnabled is false, every press is a single jump.
+            float currentTime = Time.time;
+            if (doubleJumpEnabled && currentTime - lastJumpTime < doubleJumpTime)
             {
-                float currentTime = Time.time;
-                if (currentTime - lastJumpTime < doubleJumpTime)
-                {
-                    inputController.doubleJump();
-                    lastJumpTime = -50;
-                }
-                else
-                {
-                    lastJumpTime = currentTime;
-                    inputController.jump();
-                }
+                inputController.doubleJump();
+                lastJumpTime = -50;
+            }
+            else
+            {
+                lastJumpTime = currentTime;
+                inputController.jump();
             }
         }
 

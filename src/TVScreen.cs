@@ -43,7 +43,7 @@ public class TVScreen : MonoBehaviour
         else if (seed <= 0.15f)
         {
             //10% off tv
-            newOffset.Set(0.5f, 0.25f);
+            newOffset.Set(0.5f, 0f);
         }
         else
         {
