@@ -68,6 +68,7 @@ namespace Tests
         public void TouchesInReservedAreasNeitherTurnTheCameraNorJump()
         {
             StartLevel();
+            Run("touch 1100 150 300 0", "wait 8"); // lifted before its place is reserved
             var easyTouch = Object.FindObjectOfType<EasyTouch>();
             easyTouch.reservedAreas.Add(new Rect(1000f, 0f, 280f, 200f));
             easyTouch.reservedGuiAreas.Add(new Rect(1000f, 0f, 280f, 100f));
@@ -128,6 +129,14 @@ namespace Tests
             cameras.toggleActiveCamera(true);
             Assert.Equal("3rdPersonCamera", On());
             Assert.Equal(Cam.rotation, cameras.getCameraRotation());
+
+            // A rig without a third-person or cinematic camera.
+            cameras.camera3Person = null;
+            cameras.cameraCinematic = null;
+            cameras.toggleActiveCamera(true);
+            Run("swipe 300 0");
+            cameras.toggleCinematic(true, true);
+            Assert.False(Logged("NullReferenceException"));
         }
 
         static GameObject Wall(Vector3 at)
@@ -337,6 +346,9 @@ namespace Tests
             Assert.True(anim.IsPlaying("A_jump_idle"));
             stick.SetValue(new Vector2(0f, 0.4f));
             Host.Step();
+            Assert.True(anim.IsPlaying("A_jump_idle"));
+            stick.SetValue(Vector2.zero);
+            Host.Advance(0.4f);
             Assert.True(anim.IsPlaying("A_jump_idle"));
         }
     }

@@ -261,6 +261,65 @@ namespace Tests
             Assert.Equal(new[] { 1, 2, 1, 0, 1 }, new[] { path.getNextPoint(0), path.getNextPoint(1), path.getNextPoint(2), path.getNextPoint(1), path.getNextPoint(0) });
             path.loop = true;
             Assert.Equal(0, path.getNextPoint(2));
+
+            dog.die();
+            cat.transform.position = dog.transform.position + new Vector3(0.3f, 0f, 0f);
+            Run("wait 1");
+            Assert.Equal(State.Dead, dog.state);
+            Assert.Equal(-1, cat.Score);
+            Assert.False(Logged("Exception"));
+        }
+
+        static NPC_AI Dog(string name, Vector3 at, State state)
+        {
+            var go = new GameObject(name);
+            go.transform.position = at;
+            go.AddComponent<Rigidbody>().useGravity = false;
+            var animation = go.AddComponent<Animation>();
+            foreach (var clip in new[] { "idle1", "walk", "run" })
+                animation.AddClip(new AnimationClip { name = clip, length = 1f, wrapMode = WrapMode.Loop }, clip);
+            var dog = go.AddComponent<NPC_AI>();
+            dog.state = state;
+            return dog;
+        }
+
+        [Fact]
+        public void DogsStartingInChaseOrFreeRoamOnATableChaseAndRoamAround()
+        {
+            Setup();
+            NPC_AI chaser = null, roamer = null;
+            Host.Build(() =>
+            {
+                new GameObject("Cat") { tag = "Player" }.transform.position = new Vector3(0f, 0f, 20f);
+                chaser = Dog("Chaser", Vector3.zero, State.Chase);
+                chaser.chasingEnabled = true;
+                chaser.screamAudio = new[] { AudioClip.Create("bark", 0.5f) };
+                roamer = Dog("Roamer", new Vector3(30f, 3f, 0f), State.FreeRoam);
+                roamer.isFreeRoamSphereLimited = true;
+            });
+            float far = 0f;
+            for (int i = 0; i < 150; i++)
+            {
+                Host.Step();
+                Vector3 d = roamer.transform.position - new Vector3(30f, 3f, 0f);
+                far = Mathf.Max(far, new Vector2(d.x, d.z).magnitude);
+            }
+            Assert.False(Logged("Exception"));
+            Assert.Equal("bark", chaser.audio.clip.name);
+            Assert.True(chaser.transform.position.z > 5f);
+            Assert.True(far > 4f); // its targets lie 5 away on level ground, not mostly above it
+        }
+
+        [Fact]
+        public void TheDogLeavingTweenWatchesForTheCatAgain()
+        {
+            var cat = Cat();
+            var dog = Find<NPC_AI>("Dog");
+            dog.changeState(State.Tween);
+            dog.changeState(State.Normal);
+            cat.transform.position = dog.transform.position + new Vector3(3f, 0f, 0f);
+            Run("wait 1.1");
+            Assert.Equal(State.Chase, dog.state);
         }
 
         [Fact]
