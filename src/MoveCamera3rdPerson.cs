@@ -91,7 +91,8 @@ public class MoveCamera3rdPerson : MoveCamera {
 	
 	public void snapUpdateCamera() {
 		
-		// Desired position is constantDistance straight behind the pivot along its forward axis.
+		// Desired position is constantDistance (shortDistance with the short camera) straight behind
+		// the pivot along its forward axis.
 		Vector3 finalCamPos = rotatingCentralPoint.position - rotatingCentralPoint.forward * constantDistance;
 		if (MoveState.Instance.UseShortCamera) {
 			finalCamPos = rotatingCentralPoint.position - rotatingCentralPoint.forward * shortDistance;
