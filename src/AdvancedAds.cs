@@ -5,9 +5,9 @@ using UnityEngine.Advertisements;
 public class AdvancedAds : MonoBehaviour
 {
 
-    private bool admob_intestitial_loaded;
+    private bool admob_interstitial_loaded;
 
-    private bool chartboost_intestitial_loaded;
+    private bool chartboost_interstitial_loaded;
     private bool chartboost_video_loaded;
 
     private float video_time_stamp;
@@ -154,14 +154,13 @@ public class AdvancedAds : MonoBehaviour
     {
 
         showDebugLog("checkThresholdVideo");
-        bool try_show_result = false;
         if (Time.time - video_time_stamp > threshold)
         {
             showDebugLog("checkThresholdVideo. threshold correct");
 
             // True means a Unity ad was started, not that it finished; the outcome arrives in the
             // result callback.
-            try_show_result = showVideo();
+            bool try_show_result = showVideo();
 
             if (!try_show_result)
             {
@@ -179,11 +178,11 @@ public class AdvancedAds : MonoBehaviour
     private void showInterstitial()
     {
         try_show_admob = true;
-        if (admob_intestitial_loaded)
+        if (admob_interstitial_loaded)
         {
             showDebugLog("try show admob interstitial loaded");
 
-            // No timestamp or loaded flag is changed here; OnAdMobInterstisialsOpen updates both
+            // No timestamp or loaded flag is changed here; OnAdMobInterstitialsOpen updates both
             // once the ad opens.
             GoogleMobileAd.ShowInterstitialAd();
         }
@@ -255,7 +254,7 @@ public class AdvancedAds : MonoBehaviour
 
         // Once an interstitial is loaded, the repeating reload stops requesting until open, close
         // or a load failure clears the flag.
-        if (!admob_intestitial_loaded)
+        if (!admob_interstitial_loaded)
         {
             initAdmobAds();
         }
@@ -303,7 +302,7 @@ public class AdvancedAds : MonoBehaviour
 
     private void initAdmob()
     {
-        admob_intestitial_loaded = false;
+        admob_interstitial_loaded = false;
 
         initAdmobAds();
     }
@@ -314,16 +313,16 @@ public class AdvancedAds : MonoBehaviour
         if (!GoogleMobileAd.IsInited)
         {
             GoogleMobileAd.Init();
-            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_loaded", OnAdMobInterstisialsLoaded);
-            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_opened", OnAdMobInterstisialsOpen);
-            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", OnAdMobInterstisialsClosed);
-            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_failed_loading", OnAdMobInterstisialsFailedLoading);
+            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_loaded", OnAdMobInterstitialsLoaded);
+            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_opened", OnAdMobInterstitialsOpen);
+            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", OnAdMobInterstitialsClosed);
+            GoogleMobileAd.controller.addEventListener("on_interstitial_ad_failed_loading", OnAdMobInterstitialsFailedLoading);
 
             GoogleMobileAd.LoadInterstitialAd();
         }
         else
         {
-            if (!admob_intestitial_loaded)
+            if (!admob_interstitial_loaded)
             {
                 GoogleMobileAd.LoadInterstitialAd();
             }
@@ -365,36 +364,36 @@ public class AdvancedAds : MonoBehaviour
 
     #region intersitials_events
 
-    private void OnAdMobInterstisialsLoaded()
+    private void OnAdMobInterstitialsLoaded()
     {
-        admob_intestitial_loaded = true;
+        admob_interstitial_loaded = true;
         showDebugLog("admob interstitial loaded");
     }
 
-    private void OnAdMobInterstisialsOpen()
+    private void OnAdMobInterstitialsOpen()
     {
         ad_time_stamp = Time.time;
 
-        admob_intestitial_loaded = false;
+        admob_interstitial_loaded = false;
         first_impression = false;
 
         showDebugLog("admob interstitial open");
     }
 
-    private void OnAdMobInterstisialsClosed()
+    private void OnAdMobInterstitialsClosed()
     {
         videoNotifyExternalSingletons();
 
-        admob_intestitial_loaded = false;
+        admob_interstitial_loaded = false;
 
         showDebugLog("admob interstitial closed");
     }
 
-    private void OnAdMobInterstisialsFailedLoading()
+    private void OnAdMobInterstitialsFailedLoading()
     {
         videoNotifyExternalSingletons();
 
-        admob_intestitial_loaded = false;
+        admob_interstitial_loaded = false;
 
         showDebugLog("admob interstitial failed loading");
     }

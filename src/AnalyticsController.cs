@@ -42,7 +42,7 @@ public class AnalyticsController  {
 	private const string facebookClickedFirst = "facebook_ClickedFirst";
 	private const string facebookClickedCnt = "facebook_ClickedTotal";
 	private const string twitterClickedFirst = "twitter_ClickedFirst";
-	private const string twitterkClickedCnt = "twitter_ClickedTotal";
+	private const string twitterClickedCnt = "twitter_ClickedTotal";
 	private const string everyplayButtonClickedFirst = "everyplay_ClickedFirst";
 	private const string everyplayButtonClickedTotal = "everyplay_ClickedTotal";
 	private const string facebookShareClickedFirst = "facebook_ShareClickedFirst";
@@ -255,10 +255,10 @@ public class AnalyticsController  {
 		    if(PrefsKeysAnalytics.addEventsReported(behaviour_tag+sceneLaunched+sceneName
 		                                            ,1) == 1){
 				StaticHelpers.Log ("AnalyticsController.reportSceneFirst: " + sceneName);
-				SendEventHitToGoogleAnalytics(behaviour_tag, sceneLaunched, sceneName+launchedFirst, (int)1); 
+				SendEventHitToGoogleAnalytics(behaviour_tag, sceneLaunched, sceneName+launchedFirst, 1); 
 			}
 
-			SendEventHitToGoogleAnalytics(behaviour_tag, sceneLaunched, sceneName+launchedTotal, (int)1);  
+			SendEventHitToGoogleAnalytics(behaviour_tag, sceneLaunched, sceneName+launchedTotal, 1);  
 		}
 	}
 
@@ -356,14 +356,14 @@ public class AnalyticsController  {
 		if (!PrefsKeysAnalytics.GetSocialReportingEnabled(false)) {return;}
 
 		StaticHelpers.Log ("AnalyticsController.twitterClicked: " + sceneName);
-		if(PrefsKeysAnalytics.addEventsReported(social_tag+twitterkClickedCnt
+		if(PrefsKeysAnalytics.addEventsReported(social_tag+twitterClickedCnt
 		                                            ,1
 				                                   ) == 1){
 			StaticHelpers.Log ("AnalyticsController.twitterClickedFirst: " + sceneName);
 			SendEventHitToGoogleAnalytics(social_tag, twitterClickedFirst, sceneName, 1); 
 		}
 		
-		SendEventHitToGoogleAnalytics(social_tag, twitterkClickedCnt, sceneName, 1);  
+		SendEventHitToGoogleAnalytics(social_tag, twitterClickedCnt, sceneName, 1);  
 	}
 
 	public static void reportFacebookClicked(string sceneName){
@@ -516,7 +516,7 @@ public class AnalyticsController  {
 		// anything else.
 		UnityAnalyticsController.Instance.reportBuy( category, item_name, PrefsKeysMain.getPurchaseMadeSinceLastInapp(false),
                                     PrefsKeysMain.getLastInappValue(0f),
-                                    (int)PrefsKeysMain.getInapsBought(0),
+                                    PrefsKeysMain.getInapsBought(0),
                                     PrefsKeysMain.getInapsValue(0f),
                                     PrefsKeysMain.getTotalTimePlayed(0f),
                                     PrefsKeysMain.getCurrentVersion(1000),PrefsKeysMain.getFirstVersion());
@@ -563,11 +563,9 @@ public class AnalyticsController  {
 		SendEventHitToGoogleAnalytics(first_inapp, first_inapp_scene, Application.loadedLevelName, 1);
 		SendEventHitToGoogleAnalytics(first_inapp, inapp_name, first_inapp_tc_finished, PrefsKeys.getTimeChallengesFinished(0));
 
-		int time = 0;
-		
 		// Play time is rounded down to whole units and the hit is skipped when it is zero, so a
 		// player with under one unit of play time sends no time hit.
-		time = Mathf.FloorToInt(PrefsKeysMain.getTotalTimePlayed(0));
+		int time = Mathf.FloorToInt(PrefsKeysMain.getTotalTimePlayed(0));
 
 		
 		if (time > 0) {
@@ -1076,15 +1074,14 @@ public class AnalyticsController  {
 		// The enabled event is labelled with the current version, and it is sent on every call
 		// whatever the value of enabled.
 		int version = PrefsKeysMain.getCurrentVersion();
-		string label = "unknown";
-		label = version.ToString();
+		string label = version.ToString();
 		GoogleAnalytics.Client.SendEventHit(timeMilestone_tag, timeMilestoneReportingEnabled, label, 1);
 	}
 	
 	public static void reportTimeMilestone(int milestoneIndex){
 		StaticHelpers.Log ("analytics.reportTimeMilestone");
 		// Milestone reports are skipped entirely unless milestone reporting has been turned on.
-		if (!PrefsKeysAnalytics.GetTimeMilestioneReportingEnabled ())
+		if (!PrefsKeysAnalytics.GetTimeMilestoneReportingEnabled ())
 						return;
 		StaticHelpers.Log ("analytics.reportTimeMilestone PROCEED");
 		// The four hits share the milestone name as action and differ by label, each carrying one
@@ -1113,7 +1110,7 @@ public class AnalyticsController  {
 		// call that brings the count to 1.
 		bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+singlePlayer
 		                                                    ,1
-				                                           ) == 1)?true:false;
+				                                           ) == 1);
 		
 		string firstTotal = total;
 		if (was_first_clicked) {
@@ -1126,7 +1123,7 @@ public class AnalyticsController  {
 	public static void reportMultiplayerClicked(){
 	bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+multiPlayer
 	                                                               ,1
-	                                                               ) == 1)?true:false;
+	                                                               ) == 1);
 		string firstTotal = total;
 		if (was_first_clicked) {
 			firstTotal = first;
@@ -1147,7 +1144,7 @@ public class AnalyticsController  {
 	public static void reportQuickplayClicked(){
 		bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+quickPlay
 		                                                               ,1
-		                                                               ) == 1)?true:false;
+		                                                               ) == 1);
 		string firstTotal = total;
 		if (was_first_clicked) {
 			firstTotal = first;
@@ -1160,7 +1157,7 @@ public class AnalyticsController  {
 	public static void reportCustomGameClicked(){
 		bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+customGame
 		                                                               ,1
-		                                                               ) == 1)?true:false;
+		                                                               ) == 1);
 		string firstTotal = total;
 		if (was_first_clicked) {
 			firstTotal = first;
@@ -1172,7 +1169,7 @@ public class AnalyticsController  {
 	public static void reportJoinCustomGameClicked(string gameName){
 		bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+joinCustom
 		                                                               ,1
-		                                                               ) == 1)?true:false;
+		                                                               ) == 1);
 		string firstTotal = total;
 		if (was_first_clicked) {
 			firstTotal = first;
@@ -1186,7 +1183,7 @@ public class AnalyticsController  {
 	public static void reportCreateCustomGameClicked(string gameName, bool isPrivate, bool isTimeMode){
 		bool was_first_clicked = (PrefsKeysAnalytics.addEventsReported(buttons_tag+createCustom
 		                                                               ,1
-		                                                               ) == 1)?true:false;
+		                                                               ) == 1);
 		string firstTotal = total;
 		if (was_first_clicked) {
 			firstTotal = first;

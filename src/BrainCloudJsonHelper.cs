@@ -13,22 +13,21 @@ public class BrainCloudJsonHelper : MonoBehaviour {
     //If you have an Array, you can cast the item to "IList" or "Collections.IList"
 
     public static bool JsonDataContainsKey(JsonData data, string key) {
-        bool flag = false;
         if (data == null) {
-            return flag;
+            return false;
         }
         if (!data.IsObject) {
-            return flag;
+            return false;
         }
         System.Collections.IDictionary dictionary = (System.Collections.IDictionary)data;
         if (dictionary == null) {
-            return flag;
+            return false;
         }
 
         if (dictionary.Contains(key)) {
-            flag = true;
+            return true;
         }
-        return flag;
+        return false;
     }
 
     /// <summary>
@@ -42,8 +41,7 @@ public class BrainCloudJsonHelper : MonoBehaviour {
         if (!data.IsObject) {
             return null;
         }
-        System.Collections.IDictionary dictionary = (System.Collections.IDictionary)data;
-        return dictionary;
+        return (System.Collections.IDictionary)data;
     }
 
     /// <summary>

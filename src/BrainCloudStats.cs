@@ -165,7 +165,7 @@ public class BrainCloudStats : MonoBehaviour {
             }
     }
 
-    private void PropertiesFailure_Callback(int a, int b, string responseData, object cbObject) {
+    private void PropertiesFailure_Callback(int statusCode, int reasonCode, string responseData, object cbObject) {
         Debug.Log("propertiess FAILURE");
         AnalyticsController.reportBrainCloudReadPropertiesError();
         Debug.LogError(responseData);

@@ -60,15 +60,11 @@ public static class GlobalURLs
     public static string ANDROID_GAME_LINK          = "https://play.google.com/store/apps/details?id=com.example.catsimulatorpro";
     
     /// <summary>
-    /// Always returns the Play Store page; the first assignment is overwritten before use.
+    /// Always returns the Play Store page.
     /// </summary>
     public static string getGameLinkWithPlatform()
     {
-        string url = OTHER_GAMES_LINK;
-       
-        url = ANDROID_GAME_LINK;
-        
-        return url;
+        return ANDROID_GAME_LINK;
     }
     
     /// <summary>
@@ -76,10 +72,6 @@ public static class GlobalURLs
     /// </summary>
     public static string getOtherGamesLinkWithPlatform()
     {
-        string url = OTHER_GAMES_LINK;
-
-        url = OTHER_GAMES_LINK_GP;
-        
-        return url;
+        return OTHER_GAMES_LINK_GP;
     }
 }

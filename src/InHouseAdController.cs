@@ -116,7 +116,7 @@ public class InHouseAdController : MonoBehaviour {
                 ) {
                     if (Time.time >= nextInterstitialDisplayPossibleTime) {
                         if (InfoFeedback.Instance != null && InfoFeedback.Instance.checkIfFeedbackGuiLoaded()) {
-                            showInHouseAdInterstital(adData, false);
+                            showInHouseAdInterstitial(adData, false);
                         }
                     }
                 }
@@ -178,11 +178,10 @@ public class InHouseAdController : MonoBehaviour {
     private string getTextureNameFromPath(string path) {
         // Strips the persistent data folder prefix, so the name reported to analytics is just the
         // file name.
-        path = path.Replace(Application.persistentDataPath + "/", string.Empty);
-        return path;
+        return path.Replace(Application.persistentDataPath + "/", string.Empty);
     }
 
-    private void showInHouseAdInterstital(InHouseAdData adData, bool clickedFromBanner) {
+    private void showInHouseAdInterstitial(InHouseAdData adData, bool clickedFromBanner) {
         if (!ConnectionChecker.isConnectedToInternet())
             return;
 
@@ -209,9 +208,7 @@ public class InHouseAdController : MonoBehaviour {
         if (currentlyShowingInterstitial < 0 || currentlyShowingInterstitial > inHouseAds.Count)
             return;
 
-        string url = string.Empty;
-
-        url = this.inHouseAds[currentlyShowingInterstitial].serverData.targetUrlAndroid;
+        string url = this.inHouseAds[currentlyShowingInterstitial].serverData.targetUrlAndroid;
         Application.OpenURL(url);
 
         // Besides the click count, the clicked priority is recorded against the target game, which
@@ -302,7 +299,7 @@ public class InHouseAdController : MonoBehaviour {
 
         // A banner click opens the same campaign's interstitial, flagged as coming from a banner.
         // Its displays and clicks are then reported as banner events.
-        showInHouseAdInterstital(this.inHouseAds[currentlyShowingBanner], true);
+        showInHouseAdInterstitial(this.inHouseAds[currentlyShowingBanner], true);
     }
 
     public void closeBanner() {
@@ -1132,10 +1129,10 @@ public class InHouseAdController : MonoBehaviour {
         this.inHouseAds[index].processedData.isBannerActive = false;
         this.inHouseAds[index].processedData.isInterstitialActive = false;
 
-        removeAdFromCue(id, true, true);
+        removeAdFromQueue(id, true, true);
     }
 
-    private void removeAdFromCue(string id, bool interstitial, bool banner) {
+    private void removeAdFromQueue(string id, bool interstitial, bool banner) {
         if(interstitial) {
             if (this.activeInHouseAdsInterstitials != null || activeInHouseAdsInterstitials.Contains(id)) {
                 this.activeInHouseAdsInterstitials.Remove(id);

@@ -22,7 +22,7 @@ public static class PrefsKeysAnalytics
 	/// Only an exact stored 1 counts as enabled; a missing key reads as 0, so every flag starts
 	/// disabled.
 	/// </summary>
-	public static bool GetTimeMilestioneReportingEnabled ()
+	public static bool GetTimeMilestoneReportingEnabled ()
 	{
 		if( 
 			SimpleCrypt.GetInt (prefix + timeMilestoneReporting, 0) 

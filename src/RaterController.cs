@@ -40,14 +40,14 @@ public class RaterController : MonoBehaviour
 
         int gamesCompleted                  = PrefsKeysMain.getLevelsLoaded();
         int gamesCompletedWhenLastCheck     = PrefsKeysMain.getRaterWasAskedAtSceneCount();
-        int raterlaskedcount                = PrefsKeysMain.getRaterAskedCount();
+        int raterAskedCount                 = PrefsKeysMain.getRaterAskedCount();
         
-        if(raterlaskedcount >= maxAskCount)
+        if(raterAskedCount >= maxAskCount)
             return false;
         
-        if(raterlaskedcount == 0 && gamesCompleted > requiredLevelLoadsFirstTime)
+        if(raterAskedCount == 0 && gamesCompleted > requiredLevelLoadsFirstTime)
             return true;
-        else if(raterlaskedcount > 0 && gamesCompleted > requiredLevelLoadsNextTime + gamesCompletedWhenLastCheck)
+        else if(raterAskedCount > 0 && gamesCompleted > requiredLevelLoadsNextTime + gamesCompletedWhenLastCheck)
             return true;
             
         return false;   
@@ -67,9 +67,7 @@ public class RaterController : MonoBehaviour
     {
         PrefsKeysMain.setRaterYesWasClicked(true);
 
-        string url = string.Empty;
-        
-        url = androidRatingUrl + "com.example.catsimulator3dfree";
+        string url = androidRatingUrl + "com.example.catsimulator3dfree";
         
         Application.OpenURL(url);
     }

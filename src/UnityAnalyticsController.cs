@@ -69,7 +69,7 @@ public class UnityAnalyticsController : MonoBehaviour
 		Debug.Log("<color='lime'>UA.send reporting enabled</color>");
 	}
 	
-	public void reportStarsAchieved (string level, int starsCount, int timChallengesFinished, string characterName, int appVersion, int firstAppVersion)
+	public void reportStarsAchieved (string level, int starsCount, int timeChallengesFinished, string characterName, int appVersion, int firstAppVersion)
 	{
 	}
 	
