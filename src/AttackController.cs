@@ -94,7 +94,7 @@ public class AttackController : MonoBehaviour {
 		
 		
 		// for custom collision behaviour	
-		CustomCollision cc = rigidBody.gameObject.GetComponent<CustomCollision> ()as CustomCollision;
+		CustomCollision cc = rigidBody.gameObject.GetComponent<CustomCollision> ();
 		if (cc != null) {
 			cc.processCustomCollision();		
 		}

@@ -52,14 +52,14 @@ public class BoostController : MonoBehaviour {
 		playBoostSound ();
 		particleController.playParticleEffect ();
 		// Reset elapsed time so each boost lasts the full duration.
-		releaseTimeElapsed = (float)(0);
+		releaseTimeElapsed = 0;
 		releasing = true;
 	}
 
 	public void endBoost(){
 		stopBoostSound ();
 		particleController.stopParticleEffect ();
-		chargedAmount = (float)(0);
+		chargedAmount = 0;
 		releasing = false;
 		// Re-enables combo charging, which stays off once a charge has reached full.
 		chargingDisabled = false;
@@ -80,7 +80,7 @@ public class BoostController : MonoBehaviour {
 		if (value > 1) {
 			chargedAmount = 1;
 		}else if (value < 0) {
-			chargedAmount = (float)(0);
+			chargedAmount = 0;
 		}
 	}
 
@@ -151,17 +151,17 @@ public class BoostController : MonoBehaviour {
 	void charge(){
 		// Scaled by frame time: at chargeTimeStep 0.01 a full charge takes 100 seconds.
 		chargedAmount += chargeTimeStep * Time.deltaTime;
-		if (chargedAmount >= (float)(1)) {
-			chargedAmount = (float)(1);
+		if (chargedAmount >= 1) {
+			chargedAmount = 1;
 			chargingDisabled = true;
 		}
 	}
 
 	void release(){
 		releaseTimeElapsed += Time.deltaTime;
-		if (releaseTimeElapsed <= (float)(boostStats.stats.BOOST_DURATION)) {
+		if (releaseTimeElapsed <= boostStats.stats.BOOST_DURATION) {
 			// Linear drain: with BOOST_DURATION 5, after 2 seconds the charge is 0.6.
-			chargedAmount = 1 - releaseTimeElapsed/(float)(boostStats.stats.BOOST_DURATION);
+			chargedAmount = 1 - releaseTimeElapsed/boostStats.stats.BOOST_DURATION;
 
 			// if is not playing and is enabled to play inside update
 			if(!_audioSource.isPlaying){ 

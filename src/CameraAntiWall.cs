@@ -42,11 +42,11 @@ public class CameraAntiWall : MonoBehaviour
 			heightList.RemoveAt(0);
 		}
 		heightList.Add (playerTransform.position.y);
-		Vector3 forward=playerTransform.TransformDirection(-Vector3.forward);
+		Vector3 backward=playerTransform.TransformDirection(-Vector3.forward);
 		// Casts backwards from the player up to the current follow distance. While it hits, the
 		// distance shrinks by 1 unit per second.
 		RaycastHit hit;
-		if (Physics.Raycast(playerTransform.position,forward,out hit,camFollow.distance,mask))
+		if (Physics.Raycast(playerTransform.position,backward,out hit,camFollow.distance,mask))
 		{
 			camFollow.distance-=speed*Time.fixedDeltaTime;
 			// ray and rayDistance keep the last hit for the grow-back check below; a miss clears hit.

@@ -51,7 +51,7 @@ public class CameraController : MonoBehaviour {
 		}
 	}
 
-	public void setCamera3pDistace(float distance){
+	public void setCamera3pDistance(float distance){
 		if (camera3Person != null) {
 			camera3Person.constantDistance = distance;
 		}

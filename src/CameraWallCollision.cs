@@ -28,9 +28,9 @@ public class CameraWallCollision : MonoBehaviour {
 
 	void FixedUpdate () {
 
-		Vector3 forward = Target.TransformDirection(-Vector3.forward);
+		Vector3 backward = Target.TransformDirection(-Vector3.forward);
 		// The ray is only threshold long (1 unit), so only walls right behind Target trigger it.
-		if (Physics.Raycast(Target.position,forward,out ray,threshold,mask)) {
+		if (Physics.Raycast(Target.position,backward,out ray,threshold,mask)) {
 			if(currentCameraDistance > cameraStartDistance / 3.5f){
 				_transform.Translate(0, 0, speed * Time.fixedDeltaTime, Space.Self); // Сдвигаем камеру вперёд
 				// Tilts 10 degrees per unit moved, so the matching backward steps undo it in equal

@@ -49,9 +49,7 @@ public class GameflowControllersBase : MonoBehaviour
 		int minutes =(int) time / 60;
 		time %= 60;
 		int seconds =(int) time;
-		string timer = minutes.ToString("00") + ":" + seconds.ToString("00");
-
-		return timer;
+		return minutes.ToString("00") + ":" + seconds.ToString("00");
 	}
 
 	public void TimeOver()

@@ -27,10 +27,10 @@ public class KeyboardInputReceiver : MonoBehaviour {
     /// <summary>
     /// Holds half of root two, about 0.707, set in Start.
     /// </summary>
-    float sqrt2 = 0;
+    float halfSqrt2 = 0;
 
 	// Use this for initialization
-    void Start() { sqrt2 = Mathf.Sqrt(2) / 2; wasMovingPreviousFrame = false; }
+    void Start() { halfSqrt2 = Mathf.Sqrt(2) / 2; wasMovingPreviousFrame = false; }
 	
 	// Update is called once per frame
 	void Update () {
@@ -47,7 +47,7 @@ public class KeyboardInputReceiver : MonoBehaviour {
                 // about 1.41.
                 if ((moveUp != 0) && (moveLeft != 0))
                 {
-                    inputController.move(new Vector2(moveLeft, moveUp) * sqrt2);
+                    inputController.move(new Vector2(moveLeft, moveUp) * halfSqrt2);
                 }
 				else
 				{

@@ -7,8 +7,8 @@ public class MenuController : MonoBehaviour {
 	public GameObject loadingText;
 
 	void Start () {
-		// The menu runs online. Single player disconnects first at 632, since PUN will not enter
-		// offline mode while connected.
+		// The menu runs online. Single player disconnects first in LoadSinglePlayer, since PUN
+		// will not enter offline mode while connected.
 		PhotonNetwork.offlineMode = false;
 		applySettings();
 		InfoFeedback.Instance.init();

@@ -45,11 +45,11 @@ public class MoveCamera : MonoBehaviour
 				screenDpi = 1;
 			}
 			
-			float virtualWidht = Screen.width / screenDpi;
-			float virtuaHeight = Screen.height / screenDpi;
+			float virtualWidth = Screen.width / screenDpi;
+			float virtualHeight = Screen.height / screenDpi;
 			
-			sensitivityX = sensitivityX / virtualWidht;
-			sensitivityY = sensitivityY / virtuaHeight;
+			sensitivityX = sensitivityX / virtualWidth;
+			sensitivityY = sensitivityY / virtualHeight;
 		}
 	}
 
@@ -97,7 +97,7 @@ public class MoveCamera : MonoBehaviour
 		deltaPositions.Clear ();
 	}
 	
-	public void correctRotationBoundries ()
+	public void correctRotationBoundaries ()
 	{
 		// A negative minimum means the allowed range wraps through 0 on the 0..360 scale; a value
 		// in the gap snaps to whichever limit is nearer.

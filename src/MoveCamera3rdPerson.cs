@@ -73,7 +73,7 @@ public class MoveCamera3rdPerson : MoveCamera {
 		rotationX += avgDeltaPosition.x * sensitivityX;
 		rotationY -= avgDeltaPosition.y * sensitivityY;
 		// Clamp before applying to the pivot so an out-of-range angle never reaches the transform.
-		correctRotationBoundries();
+		correctRotationBoundaries();
 		updateCentralPointRotation();
 		snapUpdateCamera();
 		keepRotationReadable();
@@ -182,8 +182,7 @@ public class MoveCamera3rdPerson : MoveCamera {
 				currDamping = closeAngleFollowDamping;
 			}
 			
-			float newRotationX = Mathf.LerpAngle(prevRotationX, targetRotationX, Time.deltaTime * currDamping * speedMultiplier);
-			rotationX = newRotationX;
+			rotationX = Mathf.LerpAngle(prevRotationX, targetRotationX, Time.deltaTime * currDamping * speedMultiplier);
 		}
 		else {
 			rotationX = prevRotationX;
@@ -199,9 +198,7 @@ public class MoveCamera3rdPerson : MoveCamera {
 				speedMultiplier = Mathf.Abs(8/(targetRotationY - prevRotationY));
 			}
 			
-			float newRotationY = Mathf.LerpAngle(prevRotationY, targetRotationY, Time.deltaTime * currDamping * speedMultiplier);
-			
-			rotationY = newRotationY;
+			rotationY = Mathf.LerpAngle(prevRotationY, targetRotationY, Time.deltaTime * currDamping * speedMultiplier);
 		}
 		else {
 			rotationY = prevRotationY;

@@ -8,8 +8,8 @@ public class MovementAnimationSerialized {
     public string animationName;
     public float baseAnimationSpeed = 1;
     /// <summary>
-    /// Character speed range for this animation's use; the shown code does not check that the
-    /// minimum is below the maximum.
+    /// Character speed range for this animation's use; nothing checks that the minimum is below the
+    /// maximum.
     /// </summary>
     public float characterSpeedMinimum;
     public float characterSpeedMaximum;

@@ -40,7 +40,7 @@ public class MovementController : MonoBehaviour {
 		camController.setTarget(charStats.followTransform, true);
 		camController.setLookHeight(charStats.lookatHeight);
 		if (charStats.cameraDistance != 0) {
-			camController.setCamera3pDistace(charStats.cameraDistance);
+			camController.setCamera3pDistance(charStats.cameraDistance);
 		}
 
 		AnimationManager animManager = playerObject.GetComponent<AnimationManager>();

@@ -134,10 +134,8 @@ public class MultiplayerAnimationManager : AnimationManager {
 	/// </summary>
 	float getAverageVelocity(){
 		if(movements == null || movements.Count < 2)return 0.0f;
-		float avg = 0;
 		int count = movements.Count;
-		avg = (movements[count-1].position - movements[0].position).magnitude / (movements[count-1].time - movements[0].time);
-		return avg;
+		return (movements[count-1].position - movements[0].position).magnitude / (movements[count-1].time - movements[0].time);
 	}
 	
 	void addMovementToList(MovementInTime movement)

@@ -213,7 +213,7 @@ public float HIT_FORCE = 1000F;
 				animation.clip = animation.GetClip(TWEEN_ANIMATION_NAME);
 				if(modifyAnimationSpeed) if(animation[TWEEN_ANIMATION_NAME] != null) animation[TWEEN_ANIMATION_NAME].speed = tweenSpeed*tweenAnimationMultiplayer;
 				animation.Play();
-			} else { state = state; changeState(AiState.Idle); return; }
+			} else { changeState(AiState.Idle); return; }
 			if(disableRaycastsOnFakeTween) raycastsEnabled = false;
 			break;
 		

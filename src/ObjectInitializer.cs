@@ -12,8 +12,8 @@ public class ObjectInitializer : MonoBehaviour {
     public void initializeScene(GameflowController gf) {
         gameFlow = gf;
         // The saved Character selection is used directly as the list index.
-        GameObject characterPrefab = characterInit.InitializeCharacter(MainCharacters.Instance.characters[PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Character)]);
-        characterPrefab.GetComponent<CollisionHandler>().moveController = gameFlow.moveController;
-        gameFlow.setPlayerObject(characterPrefab);
+        GameObject character = characterInit.InitializeCharacter(MainCharacters.Instance.characters[PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Character)]);
+        character.GetComponent<CollisionHandler>().moveController = gameFlow.moveController;
+        gameFlow.setPlayerObject(character);
     }
 }

@@ -47,7 +47,7 @@ public class PanelAnimationInfo : MonoBehaviour {
 		private TweenScale tweenScale;
 
 		public bool startWithAnimation = false;
-		private bool isVissible = false;
+		private bool isVisible = false;
 
 		void Awake(){
 
@@ -91,7 +91,7 @@ public class PanelAnimationInfo : MonoBehaviour {
 				}
 			}
 			
-			// isVissible starts false, so this first show is never skipped.
+			// isVisible starts false, so this first show is never skipped.
 			if(startWithAnimation){
 				Animate(true);
 			}
@@ -99,12 +99,12 @@ public class PanelAnimationInfo : MonoBehaviour {
 
 		public void Animate(bool show, bool forceFastShow = false){
 
-			// isVissible records the last request, not tween completion. A second call with the
+			// isVisible records the last request, not tween completion. A second call with the
 			// same state is ignored, even while the opposite tween is still running.
-			if(show == isVissible)
+			if(show == isVisible)
 				return;
 		
-			isVissible = show;
+			isVisible = show;
 			if (SlideFrom != SlideAnimation.none) {//animation Slide
 				positionTween(show, forceFastShow);
 			}
@@ -124,10 +124,10 @@ public class PanelAnimationInfo : MonoBehaviour {
 		/// </summary>
 		public void Animate(bool show, GameObject notifyThis, string useThisMethod){
 			
-			if(show == isVissible)
+			if(show == isVisible)
 				return;
 			
-			isVissible = show;
+			isVisible = show;
             if (SlideFrom != SlideAnimation.none) {//animation Slide
                 positionTween(show, notifyThis, useThisMethod);
 			}

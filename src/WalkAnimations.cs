@@ -36,7 +36,7 @@ public class WalkAnimations : MonoBehaviour
 
     public string walk;
     /// <summary>
-    /// Base speeds are stored next to walk, run and climb; the shown code does not read them.
+    /// Base speeds are stored next to walk, run and climb; the clip's speed is the movement speed over them.
     /// </summary>
     public float walkBaseSpeed = 2;
 
