@@ -93,7 +93,7 @@ namespace Example
             if (!levels.isLevelActive || Application.loadedLevelName != levels.getLevelScene(levels.getActiveLevel())) return text;
             GameObject cat = GameObject.Find("Player");
             return text + " level=" + levels.getActiveLevel().makeString() + " from=" + PrefsKeys.getDoorFrom().makeString()
-                + " tc=" + PrefsKeys.getTimeChallengeActiv() + " cat=" + (cat == null ? "none" : cat.transform.position.ToString());
+                + " tc=" + PrefsKeys.getTimeChallengeActive() + " cat=" + (cat == null ? "none" : cat.transform.position.ToString());
         }
     }
 }

@@ -26,7 +26,7 @@ public class GameState : GameStateBase {
 
 	// The mode Levels.loadLevel saved for the level being played.
 	void Awake() {
-		timeChallenge = PrefsKeys.getTimeChallengeActiv();
+		timeChallenge = PrefsKeys.getTimeChallengeActive();
 	}
 
 	void Start() {

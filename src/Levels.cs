@@ -274,7 +274,7 @@ public class Levels : MonoBehaviour {
 				for(int j = 0; j < list.Count; j++){
 					if(list[j].type == RewardData.RewardType.Level && list[j].levelParams.type != PrefsKeys.LevelType.None){
 						int index = getLevelIndex(list[j].levelParams);
-						levels[getLevelIndex(list[j].levelParams)].levelPrefs.unlocked = true;
+						levels[index].levelPrefs.unlocked = true;
 						PrefsKeys.setLevelKeyBool(list[j].levelParams, PrefsKeys.LevelKey.Unlocked, true);
 					}
 				}
@@ -298,10 +298,7 @@ public class LevelParams {
 	}
 
 	public string makeString(){
-		string res = "unknown";
-		res = type.ToString() + "_" + number + "_" + partNumber; 
-		
-		return res;
+		return type.ToString() + "_" + number + "_" + partNumber;
 	}
 	
 }

@@ -28,9 +28,9 @@ public class MainCharacters : MonoBehaviour {
                 GameObject go = GameObject.Find("MainCharactersSingleton");
                 if (go != null) {
                     DontDestroyOnLoad(go);
-                    MainCharacters npsc = (MainCharacters)go.GetComponent<MainCharacters>();
-                    if (npsc != null) {
-                        instance = npsc;
+                    MainCharacters mainCharacters = go.GetComponent<MainCharacters>();
+                    if (mainCharacters != null) {
+                        instance = mainCharacters;
                     } else {
                         instance = go.AddComponent<MainCharacters>();
                     }
@@ -55,15 +55,15 @@ public class MainCharacters : MonoBehaviour {
     }
 
     public void loadDataFromPrefs() {
-        int avaliable = characters.Count;
-        for (int i = 0; i < avaliable; i++) {
+        int characterCount = characters.Count;
+        for (int i = 0; i < characterCount; i++) {
             loadCharacterFromPrefs(i);
         }
     }
 
     public void saveCharacters() {
-       int avaliable = characters.Count;
-        for (int i = 0; i < avaliable; i++) {
+       int characterCount = characters.Count;
+        for (int i = 0; i < characterCount; i++) {
             saveCharacterPrefs(i);
         }
     }

@@ -479,9 +479,9 @@ public static class PrefsKeys
 		}
 		
 		/// <summary>
-		/// This parameterless overload reads the stored value instead of writing it.
+		/// This parameterless overload leaves the missing-key result to SimpleCrypt.
 		/// </summary>
-		public static int setTotalPointsFreePlay ()
+		public static int getTotalPointsFreePlay ()
 		{
 				return SimpleCrypt.GetInt (PrefsKeys.totalPointsFreePlay);
 		}
@@ -580,7 +580,7 @@ public static class PrefsKeys
 		/// <summary>
 		/// A missing key reads as inactive.
 		/// </summary>
-		public static bool getTimeChallengeActiv ()
+		public static bool getTimeChallengeActive ()
 		{
 				if (SimpleCrypt.GetInt (isTimeChallengeActive, 0) == 1) {
 						return true;
@@ -671,8 +671,7 @@ public static class PrefsKeys
 				// With nothing saved the type defaults to "Map"; the parse ignores case and throws
 				// on text that names no LevelType.
 				string strType = SimpleCrypt.GetString (baseKey + PrefsKeys.levelSub_type, "Map");
-				PrefsKeys.LevelType lvlType = LevelType.None;
-				lvlType = (LevelType)System.Enum.Parse (typeof(LevelType), strType, true);
+				PrefsKeys.LevelType lvlType = (LevelType)System.Enum.Parse (typeof(LevelType), strType, true);
 				
 				
 				// A missing number or floor reads as 0.
@@ -1119,12 +1118,12 @@ public static class PrefsKeys
 				key += getLevelMainKey (levelFrom.type, levelFrom.number, levelFrom.partNumber);
 				key += getLevelMainKey (levelTo.type, levelTo.number, levelTo.partNumber);
 		
-				int defInt = 0;
+				int intVal = 0;
 				if (value) {
-						defInt = 1;
+						intVal = 1;
 				}
 				
 				
-				SimpleCrypt.SetInt (key, defInt);
+				SimpleCrypt.SetInt (key, intVal);
 		}
 }

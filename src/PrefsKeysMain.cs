@@ -363,7 +363,7 @@ public static class PrefsKeysMain
     return SimpleCrypt.GetFloat(totalTimeApplicationActive);
   }
 
-  public static float getTotalTimeAppActived(float defaultVal)
+  public static float getTotalTimeAppActive(float defaultVal)
   {
     return SimpleCrypt.GetFloat(totalTimeApplicationActive, defaultVal);
   }

@@ -116,7 +116,7 @@ using Rand = UnityEngine.Random;
  			}
  			else {
  				// Int Range excludes its maximum, so indices 0 to Length-2 are drawn.
- 				int randomNumber = Convert.ToInt32(Rand.Range(0, stringSeparators.Length - 1));
+ 				int randomNumber = Rand.Range(0, stringSeparators.Length - 1);
  				output += stringSeparators[randomNumber] + ascii[i].ToString();
  			}
  		}

@@ -2,16 +2,16 @@ using UnityEngine;
 
 public static class StaticHelpers 
 {
-	public static void SendCustomMessage(GameObject receiver_, string fn, GameObject sender)
+	public static void SendCustomMessage(GameObject receiver, string fn, GameObject sender)
 	{
 		if(string.IsNullOrEmpty(fn))
 		{
 			return;
 		}
 		
-		if (receiver_ != null && receiver_.gameObject.activeInHierarchy)
+		if (receiver != null && receiver.gameObject.activeInHierarchy)
 		{
-			receiver_.SendMessage(fn, sender, SendMessageOptions.DontRequireReceiver);
+			receiver.SendMessage(fn, sender, SendMessageOptions.DontRequireReceiver);
 		}		
 	}
 
@@ -24,23 +24,23 @@ public static class StaticHelpers
 			float result = -1;
 #if UNITY_IOS
 
-			string _version = UnityEngine.iOS.Device.systemVersion;
-			string[] _args = _version.Split(new char[]{'.'});
+			string version = UnityEngine.iOS.Device.systemVersion;
+			string[] versionParts = version.Split(new char[]{'.'});
 
-			int _digit1 = 0;
-			int _digit2 = 0;
+			int major = 0;
+			int minor = 0;
 
-			if(_args != null && _args.Length > 0)
+			if(versionParts != null && versionParts.Length > 0)
 			{
-				if(int.TryParse(_args[0], out _digit1));
+				int.TryParse(versionParts[0], out major);
 				
-				if(_args.Length>1)
+				if(versionParts.Length>1)
 				{
-					int.TryParse(_args[1], out _digit2);
+					int.TryParse(versionParts[1], out minor);
 				}
 			}
 			
-			result = _digit1 + _digit2 * 0.1f;
+			result = major + minor * 0.1f;
 
 #endif
 			return result;

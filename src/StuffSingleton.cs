@@ -38,7 +38,7 @@ public class StuffSingleton : MonoBehaviour {
                 GameObject go = GameObject.Find("StuffSingleton");
                 if (go != null) {
                     DontDestroyOnLoad(go);
-                    StuffSingleton ssc = (StuffSingleton)go.GetComponent<StuffSingleton>();
+                    StuffSingleton ssc = go.GetComponent<StuffSingleton>();
                     if (ssc != null) {
                         instance = ssc;
                     } else {
@@ -70,20 +70,20 @@ public class StuffSingleton : MonoBehaviour {
 
     public void loadDataFromPrefs() {
         //load Hats
-        int avaliable = hats.Count;
-        for (int i = 0; i < avaliable; i++) {
+        int itemCount = hats.Count;
+        for (int i = 0; i < itemCount; i++) {
             loadStuffFromPrefs(i, hats, PrefsKeys.StuffType.Hat);
         }
-        avaliable = collars.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = collars.Count;
+        for (int i = 0; i < itemCount; i++) {
             loadStuffFromPrefs(i, collars, PrefsKeys.StuffType.Collar);
         }
-        avaliable = shoes.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = shoes.Count;
+        for (int i = 0; i < itemCount; i++) {
             loadStuffFromPrefs(i, shoes, PrefsKeys.StuffType.Shoes);
         }
-        avaliable = glasses.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = glasses.Count;
+        for (int i = 0; i < itemCount; i++) {
             loadStuffFromPrefs(i, glasses, PrefsKeys.StuffType.Glasses);
         }
     }
@@ -124,21 +124,20 @@ public class StuffSingleton : MonoBehaviour {
     /// Writes the params of every item of all four types back to prefs.
     /// </summary>
     public void saveAllStuff() {
-        int avaliable = 0;
-        avaliable = hats.Count;
-        for (int i = 0; i < avaliable; i++) {
+        int itemCount = hats.Count;
+        for (int i = 0; i < itemCount; i++) {
             saveStuffPrefs(i, PrefsKeys.StuffType.Hat);
         }
-        avaliable = collars.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = collars.Count;
+        for (int i = 0; i < itemCount; i++) {
             saveStuffPrefs(i, PrefsKeys.StuffType.Collar);
         }
-        avaliable = shoes.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = shoes.Count;
+        for (int i = 0; i < itemCount; i++) {
             saveStuffPrefs(i, PrefsKeys.StuffType.Shoes);
         }
-        avaliable = glasses.Count;
-        for (int i = 0; i < avaliable; i++) {
+        itemCount = glasses.Count;
+        for (int i = 0; i < itemCount; i++) {
             saveStuffPrefs(i, PrefsKeys.StuffType.Glasses);
         }
     }
