@@ -201,7 +201,7 @@ public float HIT_FORCE = 1000F;
 			
 				toggleChase(true);
 				if(stopCheckEnabled) InvokeRepeating("checkIfShouldStop",UnityEngine.Random.value,runningCheckFrequency);
-				StartCoroutine(playBarSoundCoroutine(0.6F, 0.5F, 5F, AiState.Chase));
+				StartCoroutine(playBarkSoundCoroutine(0.6F, 0.5F, 5F, AiState.Chase));
 			break;
 		
 		case AiState.FakeTween:
@@ -344,14 +344,14 @@ public float HIT_FORCE = 1000F;
 		 goToPosition = fakePath.getPoint(fakePathPoint);
 		}
 		
-		public IEnumerator playBarSoundCoroutine(float time_, float minTime_, float maxTime_, AiState state_) {
+		public IEnumerator playBarkSoundCoroutine(float time_, float minTime_, float maxTime_, AiState state_) {
 			yield return new WaitForSeconds(time_);
 			// Keeps rescheduling itself with a delay in minTime_..maxTime_, e.g. 0.5+4.5*0.4 = 2.3
 			// s, until the state differs from the one it was started for.
 			if(state == state_) {
 			playBarkSound();
-			StartCoroutine(playBarSoundCoroutine(minTime_ +(maxTime_ - minTime_) * UnityEngine.Random.value, minTime_, maxTime_, state_));
-			} else { StopCoroutine("playBarSoundCoroutine"); }
+			StartCoroutine(playBarkSoundCoroutine(minTime_ +(maxTime_ - minTime_) * UnityEngine.Random.value, minTime_, maxTime_, state_));
+			} else { StopCoroutine("playBarkSoundCoroutine"); }
 		}
 		
 		void playBarkSound() {
