@@ -12,7 +12,7 @@ public class Checkbox : MonoBehaviour
 	{
 		// Stored as 1 or 0. The setter writes it back, so the default is saved on first run, and
 		// Checkmark must be assigned.
-		Value = PlayerPrefs.GetInt(SubmitPrefs, (DefaultValue ? 1 : 0)) > 0 ? true : false;
+		Value = PlayerPrefs.GetInt(SubmitPrefs, (DefaultValue ? 1 : 0)) > 0;
 	}
 
 	public bool Value
